@@ -1,0 +1,49 @@
+// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour, the scripts' bases.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject m_GameObject;
+
+		public GameObject gameObject { get { return m_GameObject; } }
+		public Transform transform { get { return m_GameObject.transform; } }
+		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
+		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
+
+		public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
+		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
+		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { m_GameObject.GetComponentsInChildren(includeInactive, result); }
+		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool m_Enabled = true;
+
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set { if (m_Enabled != value) { m_Enabled = value; Lifetime.EnabledChanged(this); } }
+		}
+
+		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject.activeInHierarchy; } }
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool m_Awoken, m_OnEnabled, m_Started;
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
+
+		public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time); }
+	}
+}

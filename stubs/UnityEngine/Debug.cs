@@ -1,0 +1,15 @@
+// Stand-in for the Unity engine: Debug logging, to the console (messages to standard output, warnings and errors to standard error).
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message) { Console.Out.WriteLine(message); }
+		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
+		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
+		public static void LogError(object message, Object context) { LogError(message); }
+		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+		public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
+	}
+}
