@@ -41,7 +41,7 @@ public class FatAppTrunkInterface {
             AndroidJavaClass trunk = getTrunk();
             if (gResumed) {
                 gResumed = false;
-                trunk.CallStatic("q", false);	// q(boolean isPause)
+                trunk.CallStatic("q", true);	// q(boolean isPause)
             }
             trunk.CallStatic("r");					// r()
 

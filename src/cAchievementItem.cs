@@ -81,9 +81,6 @@ public class cAchievementItem : MonoBehaviour
             m_bAProgressAchievement = true;
         }
 
-        // This writes 100 to progress using the index of the previous achievement, before
-        // m_Achievement is reassigned.
-        Main.SaveDataAchievements.m_AchievementProgressData[(int)m_Achievement] = 100.0f;
         m_Achievement = achievement;
 
         UpdateText();

@@ -871,7 +871,7 @@ public class cButton : MonoBehaviour, IUIBackButtonListener
 
 					Main.AnalyticsManager.LogFreeGift( true );
 					Main.PopupManager.TryShowPopup( cPopupManager.ePopup.LOOT_BAG_RESULTS, true );
-					Main.LootBagResultsPopup.SetupLootBag( eLootBagType.ARREST_CARD, eEnvironment.NOT_SET, Main.GameManager.m_EconomyData.m_ArrestCardLootBagRarity, Main.GameManager.m_EconomyData.m_ArrestCardForceReward, Main.GameManager.m_EconomyData.m_ArrestCardCanGiveClue );
+					Main.LootBagResultsPopup.SetupLootBag( eLootBagType.ARREST_CARD, eEnvironment.NOT_SET, Main.GameManager.m_EconomyData.m_ArrestCardLootBagRarity, Main.GameManager.m_EconomyData.m_ArrestCardForceReward, Main.GameManager.m_EconomyData.m_ArrestCardCanGiveClue, false );
 
 					// Update state data
 					int tNewRobberCount = Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag();

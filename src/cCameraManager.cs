@@ -180,7 +180,7 @@ public class cCameraManager : MonoBehaviour
     }
 #endregion
 
-	public void SetState( eState state, bool instant )
+	public void SetState( eState state, bool instant = false )
 	{
 		// Repeating the current state is ignored unless an instant set is asked for, which
 		// reapplies it.

@@ -900,7 +900,7 @@ public class cCharacterManager : MonoBehaviour
 	/// Gets a random character item.
 	/// </summary>
 	/// <returns>The random character item.</returns>
-	public cCharacterData.sLootData GetRandomCharacterItemForEnvironment(eEnvironment environment, eCharacterRarity rarity, bool bAllowDuplicates)
+	public cCharacterData.sLootData GetRandomCharacterItemForEnvironment(eEnvironment environment, eCharacterRarity rarity, bool bAllowDuplicates = false)
 	{
 		// Build loot.
 		cCharacterData.sLootData characterLootData = new cCharacterData.sLootData();

@@ -231,7 +231,7 @@ public class cCharacterPanel : MonoBehaviour
         {
             // Rarity holders are indexed by the Rarity enum value, so their order must match the
             // enum.
-            m_RarityHolders[i].SetActive(m_Character.m_Rarity == (cCharacterData.Rarity)i);
+            m_RarityHolders[i].SetActive(m_Character.m_Rarity == (eCharacterRarity)i);
         }
 
 		// Characters without loot items show a speech bubble instead of the loot row.

@@ -366,7 +366,7 @@ public class cFindTheRobberScreen : MonoBehaviour, IAwake {
 		int iReward = Mathf.CeilToInt( (float)nAmount * fRewardModifier ) + nAmount;
 
 		switch (type) {
-		case eCurrencyType.COIN:              
+		case eCurrencyType.COINS:              
 			Main.PickupManager.SpawnUIPickup(cPickupManager.ePickupType.COINS, cPickupManager.ePickupDestination.COINS, pickupSource, iReward);
 			Main.SaveDataStats.IncreaseTempStat( cSaveDataComponent_Stats.eStats.FIND_THE_ROBBER_COINS_COLLECTED, iReward );
 

@@ -1,7 +1,6 @@
 using System;
 using ElneRex;
 using ElneRex.UI;
-using ElneRex.ServiceIAP;
 using UnityEngine;
 
 /////////////////////////////////////////////////////////////////////////////

@@ -132,7 +132,7 @@ public static class cGlobalData
         }
     }
 
-    public static void SetFormattedTime(TMP_Text textObject, float seconds, bool bIncludeHours = true)
+    public static void SetFormattedTime(this TMP_Text textObject, float seconds, bool bIncludeHours = true)
     {        
         FormatTime(seconds, bIncludeHours);
         textObject.SetText(m_SpeedString.string_base);

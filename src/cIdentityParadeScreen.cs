@@ -114,7 +114,7 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
         numSuspectPanels = m_ClueParents.Length;
         for (int index0 = 0; index0 < numSuspectPanels; index0++)
         {
-            cSuspectPanel suspectPanel = m_SuspectPanels[index0];
+            cSuspectPanel suspectPanel = m_ClueParents[index0];
             suspectPanel.Init(index0);
         }
 

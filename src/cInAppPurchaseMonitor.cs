@@ -17,6 +17,7 @@ public class cInAppPurchaseMonitor : cSoomlaMonitor
         PRICES_CAN_BE_QUERIED,
         PRICES_REFRESHED,
         PURCHASE_SUCCESS,
+        CONSUME_SUCCESS,
     }
 
     public delegate void Observer(EventType eventType, String itemId);

@@ -1016,14 +1016,14 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
 
     /// <summary>
     /// Returns true and fills in an ITEM reward for tutorial bags: the first free gift, and the
-    /// first set of find-the-robber bags in ENV_0 for each rarity. Returns false otherwise.
+    /// first set of find-the-robber bags in ENVIRONMENT_1 for each rarity. Returns false otherwise.
     /// </summary>
     private bool ProcessFTUERewards()
     {
         switch (m_LootBagType)
         {
             case eLootBagType.FIND_THE_ROBBER:
-                if (m_Environment == eEnvironment.ENV_0)
+                if (m_Environment == eEnvironment.ENVIRONMENT_1)
                 {
                     int nTotalBags = Main.GameManager.m_FTUEData.GetTotalInitialLootBags(m_LootBagRarity);
                     int nNumBagsRecevied = Main.SaveDataPlayer.GetLootBagRarityRewardsReceived(m_LootBagRarity);

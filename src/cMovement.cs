@@ -192,8 +192,8 @@ public class cMovement : MonoBehaviour
             }
 			else
             {
-				// The other runner's footsteps play only in the NORMAL and LOST_THE_ROBBER states.
-				if (Main.CharacterController.m_State == cCharacterController.eState.NORMAL || Main.CharacterController.m_State == cCharacterController.eState.LOST_THE_ROBBER)
+				// The other runner's footsteps play only in the RUNNING and LOST_THE_ROBBER states.
+				if (Main.CharacterController.m_State == cCharacterController.eState.RUNNING || Main.CharacterController.m_State == cCharacterController.eState.LOST_THE_ROBBER)
 				{
 					if (m_RotationOffset > 0f)
 					{
@@ -250,7 +250,7 @@ public class cMovement : MonoBehaviour
 	/// Turns a direction into the neighbouring lane; nothing happens at the outer lanes ONE and
 	/// FIVE or for NONE.
 	/// </summary>
-	public void ChangeLane(eLaneDirection direction, bool instant)
+	public void ChangeLane(eLaneDirection direction, bool instant = false)
 	{
 		if (direction != eLaneDirection.NONE)
 		{

@@ -20,7 +20,7 @@ public class cNoAdScreen : MonoBehaviour, IAwake
 	public GameObject m_NoTimerPanel;
 
 
-	eAdType m_AdType = eAdType.HIDDEN;
+	eAdType m_AdType = eAdType.NONE;
 	bool m_bRewardGiven = false;
 	bool m_bContinueRun = false;
 	float m_fSecondTimer = 0.0f;
@@ -80,9 +80,9 @@ public class cNoAdScreen : MonoBehaviour, IAwake
 
 	public void SetupPopup(eAdType adType)
 	{
-		// HIDDEN shows the panel with no timer and leaves the screen disabled, so no countdown
+		// NONE shows the panel with no timer and leaves the screen disabled, so no countdown
 		// runs.
-		if (adType == eAdType.HIDDEN)
+		if (adType == eAdType.NONE)
 		{
 			m_TimerPanel.SetActive(false);
 			m_NoTimerPanel.SetActive(true);
@@ -140,7 +140,7 @@ public class cNoAdScreen : MonoBehaviour, IAwake
 			else
 			{
 				// not enough coins
-				Main.PopupManager.TryShowPopup(ePopup.NOT_ENOUGH_COINS, okayEnabled: true, backgroundBlockerEnabled: false);
+				Main.PopupManager.TryShowPopup(ePopup.NOT_ENOUGH_COINS, false, false, false);
 
 				// Pause this until the player returns
 				m_PauseTimer = true;
@@ -163,7 +163,7 @@ public class cNoAdScreen : MonoBehaviour, IAwake
 			}
 
 			// let everything know that we're done here
-			Main.AdFrameworkManager.CompleteFallback();
+			Main.AdFrameworkManager.CompleteFallback(true);
 
 			// Reset timer state
 			m_bRewardGiven = true;

@@ -198,7 +198,7 @@ public class cSaveDataComponent_Stats : cSaveDataComponent
 		/// a slot, and a larger one throws IndexOutOfRangeException. The default branch needs an
 		/// eStatType outside the declared values.
 		/// </summary>
-		public int GetStatAsInt( eStats stat, eStatType statType )
+		public int GetStatAsInt( eStats stat, eStatType statType = eStatType.SAVE_STAT )
 		{
 			switch ( statType )
 			{
@@ -266,7 +266,7 @@ public class cSaveDataComponent_Stats : cSaveDataComponent
 			}
 		}
 
-		public void SetTempStat( eStats stat, int value, bool overwriteSaveData )
+		public void SetTempStat( eStats stat, int value, bool overwriteSaveData = false )
 		{
 			SetTempStat( stat, ( float )value, overwriteSaveData );
 		}
@@ -314,7 +314,7 @@ public class cSaveDataComponent_Stats : cSaveDataComponent
 			m_SaveStats[ ( int )stat ] += increaseValue;
 		}
 
-		public void IncreaseSaveStat( eStats stat, int increaseValue )
+		public void IncreaseSaveStat( eStats stat, int increaseValue = 1 )
 		{
 			IncreaseSaveStat( stat, ( float )increaseValue );
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SickDev.CommandSystem;
 
 public class cSuspectPanel : MonoBehaviour
 {
@@ -69,7 +68,7 @@ public class cSuspectPanel : MonoBehaviour
 		{
 			m_SuspectInstance.ProcessItemForBuildingInChildren( parentItem, m_SuspectInstance, true );
 			m_SuspectInstance.ProcessItemForColoursInChildren( parentItem, true );
-			m_SuspectInstance.ProcessCluesInChildren( item, clue );
+			m_SuspectInstance.ProcessCluesInChildren( item, clue, false );
 			m_SuspectInstance.ProcessItemForHighlightingInChildren( item );
 		}
 		else

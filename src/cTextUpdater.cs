@@ -2,7 +2,6 @@ using UnityEngine;
 using TMPro;
 using ElneRex;
 using I2.Loc;
-using UnityEngine.Purchasing;
 using Soomla.Store;
 
 /// <summary>

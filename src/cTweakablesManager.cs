@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
-using SimpleJSON;
 using ElneRex.RemoteData;
 
 /// <summary>

@@ -163,7 +163,7 @@ public class cVideoAdsManager : MonoBehaviour
                     Main.AnalyticsManager.LogVideoNotComplete( m_AdsData[m_CurrentAdType].m_Location );
                 }
 
-                if ( m_ControllingPage != cPage.ePage.NONE )
+                if ( m_ControllingPage != cPage.ePage.NOT_SET )
                 {
                     Main.UIManager.ShowPage( m_ControllingPage );
                 }
@@ -233,7 +233,7 @@ public class cVideoAdsManager : MonoBehaviour
         }
     }
 
-    public void AttemptToWatchVideo( eAdType type, cGameManager.eState onSuccessState, cPage.ePage controllingPage )
+    public void AttemptToWatchVideo( eAdType type, cGameManager.eState onSuccessState = cGameManager.eState.NONE, cPage.ePage controllingPage = cPage.ePage.NOT_SET )
     {
         // Only one view may be pending, whether it was started here or elsewhere in the framework.
         if ( Main.AdFrameworkManager.IsActive() || m_ViewAttempted )
@@ -261,7 +261,7 @@ public class cVideoAdsManager : MonoBehaviour
             }
 
             // Hidden while the video runs; Update shows it again only when no reward is given.
-            if ( m_ControllingPage != cPage.ePage.NONE )
+            if ( m_ControllingPage != cPage.ePage.NOT_SET )
             {
                 Main.UIManager.HidePage( m_ControllingPage );
             }

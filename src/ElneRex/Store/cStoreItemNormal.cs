@@ -53,11 +53,17 @@ public class cStoreItemNormal : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the results popup, takes the coins, reports analytics, then requests the
-    /// not-enough-coins popup.
+    /// With the coins in the balance, opens the results popup, takes the coins and reports
+    /// analytics; without them, shows the not-enough-coins popup.
     /// </summary>
     private void BuyBag(eLootBagRarity rarity, int nCost, string why)
     {
+        if (Main.Coins.PersistedBalance < nCost)
+        {
+            Main.PopupManager.TryShowPopup(cPopupManager.ePopup.NOT_ENOUGH_COINS, false, false, false);
+            return;
+        }
+
         Main.PopupManager.TryShowPopup(cPopupManager.ePopup.LOOT_BAG_RESULTS, true, false, true);
         Main.LootBagResultsPopup.SetupLootBag(eLootBagType.BLIND_BAG, eEnvironment.NOT_SET, rarity, Main.GameManager.m_EconomyData.m_BlindBagForceReward, Main.GameManager.m_EconomyData.m_BlindBagCanGiveClue, false);
 
@@ -65,8 +71,6 @@ public class cStoreItemNormal : MonoBehaviour
         // Logs coins spent on the bag, then a one-bag resource gain to GameAnalytics.
         Main.AnalyticsManager.VirtualPurchase("Coins", nCost, "LootBag", rarity.ToString());
         GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "LootBag", 1f, "Purchase", rarity.ToString());
-
-        Main.PopupManager.TryShowPopup(cPopupManager.ePopup.NOT_ENOUGH_COINS, false, false, false);
     }
 
     /// <summary>

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a data asset.
+/// </summary>
+public interface IRemoteAsset
+{
+}
