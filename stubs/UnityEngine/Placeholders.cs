@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: blank objects for the serialized references that scenes, prefabs and art would have set.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -45,6 +46,27 @@ namespace UnityEngine
 					FillFields(v, owner, root, queue, depth + 1);
 					if (t.IsValueType) f.SetValue(target, v);
 				}
+				else if (v is IList list && depth < MaxDepth && !f.IsDefined(typeof(HideInInspector), true))
+					FillElements(list, Serialized.ElementType(t), f.Name, owner, root, queue, depth);
+			}
+		}
+
+		/// <summary>The elements of an array or List, as the fields: a reference left empty gets its placeholder, a [Serializable] class is filled in turn.</summary>
+		static void FillElements(IList list, Type element, string name, GameObject owner, GameObject root, Queue<(Object, GameObject)> queue, int depth)
+		{
+			for (int i = 0; i < list.Count; i++)
+			{
+				object item = list[i];
+				if (item == null && typeof(Object).IsAssignableFrom(element))
+				{
+					Object p = Make(element, name, owner, root, queue);
+					if (p != null) list[i] = p;
+				}
+				else if (item != null && !(item is Object) && Serialized.IsSerializableClass(element))
+				{
+					FillFields(item, owner, root, queue, depth + 1);
+					if (element.IsValueType) list[i] = item;
+				}
 			}
 		}
 
@@ -54,6 +76,8 @@ namespace UnityEngine
 				return null;
 			if (typeof(ScriptableObject).IsAssignableFrom(t) && !Serialized.IsEngine(t))
 				return DataAssets.First(t) ?? (t.IsAbstract ? null : ScriptableObject.CreateInstance(t));
+			// A data asset holds no scene object: a Transform it names could only be a parent in some scene, left empty in the asset.
+			if (owner == null && typeof(Transform).IsAssignableFrom(t)) return null;
 			bool isComponent = typeof(Component).IsAssignableFrom(t);
 			if (!isComponent && t != typeof(GameObject)) return Art(t, name);
 			if (isComponent && !Serialized.IsEngine(t) && owner != null)
