@@ -45,6 +45,7 @@ public class AdFrameworkManager : MonoBehaviour
 	{
 		// Registered in Awake so other components can reach it from their Start.
 		Main.AdFrameworkManager = this;
+		Main.AdFrameworkInterface = m_AdNetworkInterface;
 	}
 
 	void Start()

@@ -847,6 +847,11 @@ public class cGameManager : MonoBehaviour, ITweakable
     {
         switch (page)
         {
+            case cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN:
+                {
+                    Main.CharacterManager.StopExpectingPurchase();
+                }
+                break;
             case cPage.ePage.LOOT_BAG_RESULTS_SCREEN:
                 {
                     if (!Main.FTUEManager.IsFTUEActive() &&

@@ -140,7 +140,7 @@ public class cNoAdScreen : MonoBehaviour, IAwake
 			else
 			{
 				// not enough coins
-				Main.PopupManager.TryShowPopup(ePopup.NOT_ENOUGH_COINS, false, false, false);
+				Main.PopupManager.TryShowPopup(ePopup.NOT_ENOUGH_COINS, true, true);
 
 				// Pause this until the player returns
 				m_PauseTimer = true;

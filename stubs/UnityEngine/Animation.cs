@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the legacy Animation component, its clips and their states, playing over time (no blending).
+// Stand-in for the Unity engine: the legacy Animation component, its clips and their states, playing over time (no blending), with their events.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -104,13 +104,31 @@ namespace UnityEngine
 
 		public bool IsPlaying(string name) { return m_States.TryGetValue(name, out AnimationState s) && s.enabled; }
 
+		/// <summary>The clip's events from the time it was at up to the time it reached (its end included when it ended), forward play only.</summary>
+		void SendEvents(AnimationClip clip, float from, float to, bool ended)
+		{
+			foreach (AnimationEvent e in clip.m_Events.ToArray())
+			{
+				if (e.time < from || e.time > to || (e.time == to && !ended)) continue;
+				foreach (Component c in gameObject.m_Components.ToArray())
+				{
+					if (!(c is MonoBehaviour mb) || mb.m_Destroyed || !mb.m_Awoken) continue;
+					System.Reflection.MethodInfo m = Messages.Find(mb.GetType(), e.functionName);
+					if (m != null) Messages.Invoke(mb, m);
+				}
+			}
+		}
+
 		void IAnimated.Animate()
 		{
 			foreach (AnimationState s in new List<AnimationState>(m_States.Values))
 			{
 				if (!s.enabled) continue;
+				float from = s.time;
 				s.time += Time.deltaTime * s.speed;
-				if (s.speed >= 0f ? s.time >= s.length : s.time <= 0f)
+				bool ended = s.speed >= 0f ? s.time >= s.length : s.time <= 0f;
+				SendEvents(s.clip, from, ended ? s.length : s.time, ended);
+				if (ended)
 				{
 					s.enabled = false;
 					s.time = 0f;
@@ -127,10 +145,21 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
+		internal readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+
 		/// <summary>In seconds; the host sets it for a clip that has a length.</summary>
 		public float length { get; set; }
 
+		/// <summary>An event: when playing passes its time, its function is called on the scripts of the animation's object.</summary>
+		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
+
 		public void SampleAnimation(GameObject go, float time) { }
+	}
+
+	public class AnimationEvent
+	{
+		public string functionName { get; set; }
+		public float time { get; set; }
 	}
 
 	public class AnimationState

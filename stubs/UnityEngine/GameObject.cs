@@ -44,6 +44,29 @@ namespace UnityEngine
 
 		public void SetActive(bool value) { Lifetime.SetActive(this, value); }
 
+		/// <summary>The first active object of that name in the scene, or null.</summary>
+		public static GameObject Find(string name)
+		{
+			foreach (Object o in Lifetime.LiveObjects(typeof(GameObject), false))
+				if (o.name == name) return (GameObject)o;
+			return null;
+		}
+
+		/// <summary>Calls the method of that name, taking the value, on every script of this object; an error is logged when none has it.</summary>
+		public void SendMessage(string methodName, object value)
+		{
+			bool received = false;
+			foreach (Component c in m_Components.ToArray())
+			{
+				if (!(c is MonoBehaviour mb) || c.m_Destroyed) continue;
+				System.Reflection.MethodInfo m = Messages.Find(mb.GetType(), methodName, new[] { value.GetType() });
+				if (m == null) continue;
+				Messages.Invoke(mb, m, value);
+				received = true;
+			}
+			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		/// <summary>Adds the component, after those its [RequireComponent] marks ask for; a RectTransform takes the Transform's place.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the player loop (Start, Update, coroutines, Invoke, animation, LateUpdate, end-of-frame destruction).
+// Stand-in for the Unity engine: the player loop (Start, trigger messages, Update, coroutines, Invoke, animation, LateUpdate, end-of-frame destruction).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -22,6 +22,7 @@ namespace UnityEngine
 
 			foreach (MonoBehaviour mb in s_Scripts.ToArray())
 				if (Runs(mb) && !mb.m_Started) { mb.m_Started = true; Messages.Send(mb, "Start"); }
+			Triggers.Step();
 			foreach (MonoBehaviour mb in s_Scripts.ToArray())
 				if (Runs(mb) && mb.m_Started) Messages.Send(mb, "Update");
 
@@ -70,6 +71,7 @@ namespace UnityEngine
 			s_Invokes.Clear();
 			s_ToDestroy.Clear();
 			Coroutines.Clear();
+			Triggers.Clear();
 			Input.EndFrame();
 		}
 
@@ -79,6 +81,7 @@ namespace UnityEngine
 		{
 			if (c is MonoBehaviour mb) s_Scripts.Add(mb);
 			if (c is IAnimated) s_Animated.Add((Behaviour)c);
+			if (c is Collider collider) Triggers.Added(collider);
 		}
 
 		internal static void QueueDestroy(Object o) { if (!s_ToDestroy.Contains(o)) s_ToDestroy.Add(o); }

@@ -40,13 +40,13 @@ namespace ElneRex.ZendeNor
 		}
 
 		/// <summary>
-		/// Progress by achievement id; bNormalised: 1 is complete, else 100.
+		/// Progress by achievement id; bNormalised: a percentage, as the save keeps it (100 is complete), else 1 is complete.
 		/// </summary>
 		public void SubmitAchievements( Dictionary<string, double> achievements, bool bNormalised )
 		{
 			foreach ( KeyValuePair<string, double> achievement in achievements )
 			{
-				double percent = bNormalised ? achievement.Value * 100.0 : achievement.Value;
+				double percent = bNormalised ? achievement.Value : achievement.Value * 100.0;
 				Debug.Log( GetType().Name + ": achievement " + achievement.Key + " at " + percent + "%" );
 			}
 		}

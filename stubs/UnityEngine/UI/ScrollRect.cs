@@ -27,9 +27,23 @@ namespace UnityEngine.UI
 		public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 		public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
 
-		public Vector2 normalizedPosition { get { return m_NormalizedPosition; } set { m_NormalizedPosition = value; } }
-		public float horizontalNormalizedPosition { get { return m_NormalizedPosition.x; } set { m_NormalizedPosition.x = value; } }
-		public float verticalNormalizedPosition { get { return m_NormalizedPosition.y; } set { m_NormalizedPosition.y = value; } }
+		public Vector2 normalizedPosition { get { return m_NormalizedPosition; } set { m_NormalizedPosition = value; PlaceContent(); } }
+		public float horizontalNormalizedPosition { get { return m_NormalizedPosition.x; } set { m_NormalizedPosition.x = value; PlaceContent(); } }
+		public float verticalNormalizedPosition { get { return m_NormalizedPosition.y; } set { m_NormalizedPosition.y = value; PlaceContent(); } }
+
+		/// <summary>
+		/// Moves the content as the engine does for a normalized position: 0 puts its left (bottom) edge on the viewport's,
+		/// 1 its right (top) edge, the part hidden outside the viewport shared out between.
+		/// </summary>
+		void PlaceContent()
+		{
+			if (m_Content == null || m_Viewport == null) return;
+			Vector2 hidden = new Vector2(m_Content.rect.width - m_Viewport.rect.width, m_Content.rect.height - m_Viewport.rect.height);
+			Vector3 p = m_Content.localPosition;
+			p.x = hidden.x * (0.5f - m_NormalizedPosition.x);
+			p.y = hidden.y * (0.5f - m_NormalizedPosition.y);
+			m_Content.localPosition = p;
+		}
 
 		public virtual void StopMovement() { m_Velocity = Vector2.zero; }
 

@@ -8,8 +8,8 @@ using UnityEngine;
 /// Keeps what the game gives it, the ad configuration (SetNewData), block times, the payment
 /// flag and per-location counters, and answers from them. No ad is ever cached or shown, except
 /// one given by TestGivesAd: that one shows at the next request for its location, plays for a
-/// frame and, for a rewarded video, sends the reward back to AdFrameworkManager as the native
-/// side does. It registers itself in Main, as the native framework's object does.
+/// frame and, for a rewarded video, sends the reward back as the native side does: a message by
+/// method name to the game's object named CallbackObject (AdFrameworkManager's).
 ///
 /// The configuration: {"ads":{"noadspaid":1,"locations":{"Continue":{"reward":1,
 /// "fallback":{"time":30,"cost":50,"currency":"Coins"}},"Title_Return_Int":{"skip":1,"max":5}}}}
@@ -19,6 +19,9 @@ using UnityEngine;
 /// </summary>
 public class AdFrameworkInterface : MonoBehaviour
 {
+	// The object the native side sends its callbacks to
+	private const string CallbackObject = "AdFramework";
+
 	private class cLocation
 	{
 		public int m_Reward;
@@ -52,11 +55,6 @@ public class AdFrameworkInterface : MonoBehaviour
 		s_TestAds[location] = reward;
 	}
 
-	void Awake()
-	{
-		Main.AdFrameworkInterface = this;
-	}
-
 	void Update()
 	{
 		// The ad has played: a rewarded video sends its reward back, then the framework closes.
@@ -66,7 +64,7 @@ public class AdFrameworkInterface : MonoBehaviour
 			if ( m_ShowingCurrency != null )
 			{
 				string message = JsonSerializer.Serialize( new Dictionary<string, int> { { m_ShowingCurrency, m_ShowingReward } } );
-				Main.AdFrameworkManager.RewardGivenCallBack( message );
+				GameObject.Find( CallbackObject ).SendMessage( "RewardGivenCallBack", message );
 			}
 		}
 	}

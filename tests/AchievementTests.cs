@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using ElneRex.SaveData;
+using eAchievements = ElneRex.SaveData.cSaveDataComponent_Achievements.cAchievements.eAchievements;
+
+public class AchievementTests : GameTest
+{
+	static float Progress(eAchievements achievement)
+	{
+		return Main.SaveDataAchievements.m_AchievementProgressData[(int)achievement];
+	}
+
+	/// <summary>A crime lord caught in the first area, as the identity parade hands it on.</summary>
+	static void CatchCrimeLord()
+	{
+		Main.EnvironmentManager.CrimeLordCaught(eEnvironment.ENVIRONMENT_1, false);
+		Main.TimeManager.MarkSaveDirty();
+	}
+
+	static cAchievementItem Row(eAchievements achievement)
+	{
+		// Row i shows achievement i (cAchievementScreen.OnAwake), in order under the list.
+		Transform list = Main.UIManager.TryGetPage(cPage.ePage.ACHIEVEMENT_SCREEN).GetComponentInChildren<cAchievementScreen>(true).m_AchievementItemTemplate.transform.parent;
+		return list.GetChild((int)achievement).GetComponent<cAchievementItem>();
+	}
+
+	/// <summary>The row's part of that name (its prefab's holders and button).</summary>
+	static Transform Part(cAchievementItem row, string name)
+	{
+		for (int i = 0; i < row.transform.childCount; i++)
+			if (row.transform.GetChild(i).name == name) return row.transform.GetChild(i);
+		throw new InvalidOperationException("no " + name);
+	}
+
+	static bool Shown(cAchievementItem row, string part)
+	{
+		return Part(row, part).gameObject.activeSelf;
+	}
+
+	[Fact]
+	public void PlayMovesTheAchievementsOnAndTheSaveKeepsThem()
+	{
+		CatchCrimeLord();
+		cCharacterData character = Main.CharacterManager.m_Characters.First(c => !c.m_Unlocked);
+		Main.CharacterManager.GiveCharacterForFree(character.m_SoomlaID, "Achievement", false);
+		m_Host.Wait(0.5f);
+
+		Restart();
+		Assert.Equal(100f, Progress(eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY));
+		Assert.Equal(20f, Progress(eAchievements.IDENTIFY_5_CRIME_LORDS_MAJOR));
+		Assert.Equal(100f, Progress(eAchievements.UNLOCK_1_CHARACTER_NEWCOMER));
+		Assert.Equal(100f * Main.CharacterManager.GetNumUnlockedCharacters(false) / 10f, Progress(eAchievements.UNLOCK_10_CHARACTERS_HOBBYIST), 3);
+		Assert.Equal(0f, Progress(eAchievements.CATCH_1_ROBBER_ROOKIE));
+		Assert.Equal(2, Main.SaveDataComponentAchievements.GetCompletedCount());
+	}
+
+	[Fact]
+	public void TheScreenShowsARowPerAchievementWithItsProgress()
+	{
+		CatchCrimeLord();
+		m_Host.Press(cButton.eButton.VIEW_ACHIEVEMENTS);
+		m_Host.Wait(1f);
+
+		string screen = m_Host.Screen();
+		Assert.Contains("m_OverallProgressText=\"1/24\"", screen);
+		Assert.Contains("m_ProgressText=\"20%\"", screen);
+		Assert.Equal(24, Row(eAchievements.CATCH_1_ROBBER_ROOKIE).transform.parent.GetComponentsInChildren<cAchievementItem>(true).Length);
+		cAchievementItem done = Row(eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY);
+		Assert.True(Shown(done, "m_CompletedHolder"));
+		Assert.False(Shown(done, "m_IncompleteHolder"));
+		Assert.True(Shown(done, "m_RewardCollectHolder"));
+		cAchievementItem partly = Row(eAchievements.IDENTIFY_5_CRIME_LORDS_MAJOR);
+		Assert.False(Shown(partly, "m_CompletedHolder"));
+		Assert.True(Shown(partly, "m_IncompleteHolder"));
+		Assert.False(Shown(partly, "m_RewardCollectHolder"));
+	}
+
+	[Fact]
+	public void ACompletedRowsRewardIsCollectedOnce()
+	{
+		int reward = Main.GameManager.m_EconomyData.GetAchievementRewardValue();
+		Assert.True(reward > 0);
+		CatchCrimeLord();
+		m_Host.Press(cButton.eButton.VIEW_ACHIEVEMENTS);
+		m_Host.Wait(1f);
+		int coins = Main.Coins.PersistedBalance;
+
+		cAchievementItem row = Row(eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY);
+		Part(row, "m_RewardCollectButton").GetComponent<Button>().onClick.Invoke();
+		m_Host.Wait(1f);
+		Assert.Equal(coins + reward, Main.Coins.PersistedBalance);
+		Assert.False(Shown(row, "m_RewardCollectHolder"));
+
+		// Back in a later session the reward stays collected: the row offers nothing more.
+		Restart();
+		Assert.Equal(coins + reward, Main.Coins.PersistedBalance);
+		m_Host.Press(cButton.eButton.VIEW_ACHIEVEMENTS);
+		m_Host.Wait(1f);
+		Assert.True(Shown(Row(eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY), "m_CompletedHolder"));
+		Assert.False(Shown(Row(eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY), "m_RewardCollectHolder"));
+	}
+
+	[Fact]
+	public void ACompletedAchievementIsHandedToTheSignInService()
+	{
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			CatchCrimeLord();
+			m_Host.Step();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		string id = cSaveDataComponent_Achievements.cAchievements.achievementIDs[(int)eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY];
+		Assert.Contains("achievement " + id + " at 100%", log.ToString());
+		Assert.DoesNotContain(cSaveDataComponent_Achievements.cAchievements.achievementIDs[(int)eAchievements.CATCH_1_ROBBER_ROOKIE], log.ToString());
+	}
+}

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using ElneRex.SaveData;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Boot to the title, privacy consent, deep links and the remote tweakables.</summary>
+public class BootTests : GameTest
+{
+	[Theory]
+	[InlineData(cButton.eButton.ACCEPT_PRIVACY)]
+	[InlineData(cButton.eButton.DENY_PRIVACY)]
+	public void PrivacyConsentIsAskedAtEveryBootUntilAnswered(cButton.eButton answer)
+	{
+		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
+		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.PRIVACY_SCREEN));
+
+		// Not answered: asked again.
+		Restart();
+		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.PRIVACY_SCREEN));
+
+		// Answered either way: never asked again.
+		m_Host.Press(answer);
+		m_Host.Wait(1f);
+		Assert.False(Main.UIManager.IsPageActive(cPage.ePage.PRIVACY_SCREEN));
+		Restart();
+		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
+		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.TITLE_SCREEN));
+		Assert.False(Main.UIManager.IsPageActive(cPage.ePage.PRIVACY_SCREEN));
+	}
+
+	[Fact]
+	public void AFreeGiftDeepLinkGoesToTheFreeGift()
+	{
+		Main.DeepLinkManager.OnDeepLink("game://FreeGift/");
+		m_Host.Wait(1f);
+
+		Assert.Equal(cGameManager.eState.FREE_GIFT_ENTER, Main.GameManager.m_State);
+		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.FREE_GIFT_SCREEN));
+		Assert.False(Main.UIManager.IsPageActive(cPage.ePage.TITLE_SCREEN));
+	}
+
+	[Fact]
+	public void AnUnknownDeepLinkOnlyAlerts()
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			Main.DeepLinkManager.OnDeepLink("game://Nowhere");
+			m_Host.Wait(1f);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+
+		Assert.Contains("Deep Link - Nowhere", log.ToString());
+		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
+		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.TITLE_SCREEN));
+		Assert.False(Main.UIManager.IsPageActive(cPage.ePage.FREE_GIFT_SCREEN));
+	}
+
+	[Fact]
+	public void TweakablesFromTheRemoteDataReachTheGame()
+	{
+		XElement tweakables = XElement.Load(Path.Combine(cHost.FindDataFolder(), "server", "remotedata", "tweakables.xml"));
+		int initialCoins = (int)tweakables.Element("initialCoins");
+
+		Assert.True(Main.TweakablesManager.HasRemoteDataBeenProcessed);
+		// cGameManager, the ITweakable, hands the initial coins to the coins, which give them to the new player.
+		Assert.Equal(initialCoins, Main.Coins.StartingAmount);
+		Assert.Equal(initialCoins, Main.Coins.BalanceToReport);
+		Assert.Equal((int)tweakables.Element("numberOfRunsBeforeFirstInterstitial"), Main.TweakablesManager.m_nNumberOfRunsBeforeFirstInterstitial);
+		Assert.Equal((int)tweakables.Element("disableAdsPopupTime"), Main.TweakablesManager.m_DisableAdsPopupTime);
+		Assert.Equal((float)tweakables.Element("loadingHighTimer"), Main.TweakablesManager.GetQualityRemoteTimer(cQualityManager.eQuality.HIGH));
+
+		// Given once: not again at the next boot.
+		Restart();
+		Assert.Equal(initialCoins, Main.Coins.BalanceToReport);
+	}
+
+	[Fact]
+	public void ProgressIsKeptAcrossARestartAndDeletingTheSaveStartsFresh()
+	{
+		const string character = "character_americanpolice";
+		const cSaveDataComponent_Achievements.cAchievements.eAchievements newcomer = cSaveDataComponent_Achievements.cAchievements.eAchievements.UNLOCK_1_CHARACTER_NEWCOMER;
+		int coins = Main.Coins.BalanceToReport;
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		Main.Coins.DepositReward(50, "test");
+		Main.CharacterManager.GiveCharacterForFree(character, "test", false);
+		m_Host.Press(cButton.eButton.TOGGLE_HAPTIC);
+		m_Host.Step();
+		Assert.Equal(100f, Main.SaveDataAchievements.m_AchievementProgressData[(int)newcomer]);
+
+		Restart();
+		Assert.Equal(coins + 50, Main.Coins.BalanceToReport);
+		Assert.True(Main.CharacterManager.GetCharacterWithSoomlaID(character).m_Unlocked);
+		Assert.Equal(100f, Main.SaveDataAchievements.m_AchievementProgressData[(int)newcomer]);
+		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_HAPTIC));
+		Assert.False(Main.UIManager.IsPageActive(cPage.ePage.PRIVACY_SCREEN));
+
+		m_Host.Shutdown();
+		foreach (string file in Directory.GetFiles(m_SaveDir)) File.Delete(file);
+		m_Host.Boot(cHost.FindDataFolder(), m_SaveDir);
+		Assert.Equal(coins, Main.Coins.BalanceToReport);
+		Assert.False(Main.CharacterManager.GetCharacterWithSoomlaID(character).m_Unlocked);
+		Assert.Equal(0f, Main.SaveDataAchievements.m_AchievementProgressData[(int)newcomer]);
+		Assert.False(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_HAPTIC));
+		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.PRIVACY_SCREEN));
+	}
+}

@@ -1,0 +1,192 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The characters: the gallery (cCharacterScreen, cCharacterPanel), picking the character the runs use, a character
+/// won by collecting its loot items (cCharacterUnlockScreen), an environment's own character, and all of it kept in the save.
+/// </summary>
+public class CharacterTests : GameTest
+{
+	/// <summary>A common character of London, with three loot items (data/cCharacterData/Character06_QueensGuard.json).</summary>
+	const string RoyalGuard = "character_queensguard";
+	/// <summary>An epic character of London, bought for money (Character16_Queen.json).</summary>
+	const string TheQueen = "character_thequeen";
+	/// <summary>The starter character (index 0 of the characters by rarity, Character01_EnglishPolice.json).</summary>
+	const string EnglishPolice = "character_englishpolice";
+	/// <summary>New York's own character (m_DefaultUnlocked, Character02_AmericanPolice.json).</summary>
+	const string AmericanPolice = "character_americanpolice";
+	/// <summary>The Wild West's own character (Character03_Sheriff.json).</summary>
+	const string Sheriff = "character_sheriff";
+
+	static cCharacterData Character(string soomlaId)
+	{
+		return Main.CharacterManager.GetCharacterWithSoomlaID(soomlaId);
+	}
+
+	static bool PageShown(cPage.ePage page)
+	{
+		return Main.UIManager.IsPageActive(page);
+	}
+
+	void EnterCharacters()
+	{
+		m_Host.Press(cButton.eButton.ENTER_CHARACTER_SCREEN);
+		m_Host.Wait(1f);
+		Assert.True(PageShown(cPage.ePage.CHARACTER_SCREEN));
+	}
+
+	static cButton PanelButton(string soomlaId, cButton.eButton value)
+	{
+		cCharacterPanel panel = Object.FindObjectsOfType<cCharacterPanel>().Single(p => p.m_Character.m_SoomlaID == soomlaId);
+		return panel.GetComponentsInChildren<cButton>(true).Single(b => b.m_Button == value);
+	}
+
+	static cButton SelectButton(string soomlaId)
+	{
+		return PanelButton(soomlaId, cButton.eButton.PICK_CHARACTER);
+	}
+
+	/// <summary>The model the player runs with: the clone of a character's prefab under the player.</summary>
+	static string PlayerModel()
+	{
+		return Main.CharacterController.GetComponentsInChildren<cCharacter>().Single().name;
+	}
+
+	[Fact]
+	public void GalleryShowsEveryCharacterAndPickCharacterSelectsAnOwnedOneForTheNextRun()
+	{
+		Main.CharacterManager.GiveCharacterForFree(RoyalGuard, "Test", false);
+		EnterCharacters();
+
+		int count = Main.CharacterManager.GetNumOfCharacters();
+		Assert.Equal(count, Object.FindObjectsOfType<cCharacterPanel>().Select(p => p.m_Character).Distinct().Count());
+		Assert.Contains("\"2/" + count + "\"", m_Host.Screen());
+		Assert.Contains("\"" + Character(RoyalGuard).GetCharacterName() + "\"", m_Host.Screen());
+		// Only an owned character that is not the one selected offers its select button.
+		Assert.False(SelectButton(EnglishPolice).gameObject.activeSelf);
+		Assert.False(SelectButton(TheQueen).gameObject.activeSelf);
+		Assert.True(SelectButton(RoyalGuard).gameObject.activeSelf);
+		// A character for money offers its price; an environment's own character is not for sale.
+		Assert.True(PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER).gameObject.activeSelf);
+		Assert.False(PanelButton(AmericanPolice, cButton.eButton.PURCHASE_CHARACTER).gameObject.activeSelf);
+
+		// A character not owned can't be picked, even by its hidden button.
+		Main.CharacterScreen.PickCharacter(SelectButton(TheQueen));
+		Assert.Equal(EnglishPolice, Main.Characters.SelectedItem);
+
+		m_Host.Press(cButton.eButton.PICK_CHARACTER);
+		Assert.Equal(RoyalGuard, Main.Characters.SelectedItem);
+		Assert.False(SelectButton(RoyalGuard).gameObject.activeSelf);
+		Assert.True(SelectButton(EnglishPolice).gameObject.activeSelf);
+
+		m_Host.Press(cButton.eButton.EXIT_CHARACTER_SCREEN);
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		m_Host.Wait(1f);
+		Assert.Equal(cGameManager.eState.PLAYING, Main.GameManager.m_State);
+		Assert.Equal(Character(RoyalGuard).m_CharacterPrefab.name + "(Clone)", PlayerModel());
+	}
+
+	[Fact]
+	public void CollectingAllOfACharactersItemsUnlocksItWithTheUnlockScreen()
+	{
+		cCharacterData guard = Character(RoyalGuard);
+
+		// As a loot bag gives an item: the item saved, then the character manager told.
+		for (int item = 0; item < 2; item++)
+		{
+			Main.SaveDataPlayer.SetCharacterLootItemUnlocked(guard.m_Index, item, true);
+			Main.CharacterManager.CharacterItemUnlocked(guard.m_Index);
+		}
+		m_Host.Wait(1f);
+		Assert.False(guard.m_Unlocked);
+		Assert.False(PageShown(cPage.ePage.CHARACTER_WON_SCREEN));
+
+		Main.SaveDataPlayer.SetCharacterLootItemUnlocked(guard.m_Index, 2, true);
+		Main.CharacterManager.CharacterItemUnlocked(guard.m_Index);
+		m_Host.Wait(1f);
+
+		Assert.True(guard.m_Unlocked);
+		Assert.Equal(1, Main.FatStoreManager.GetItemBalance(RoyalGuard));
+		Assert.True(PageShown(cPage.ePage.CHARACTER_WON_SCREEN));
+		Assert.Same(guard, Main.CharacterManager.GetLastAwardedCharacter());
+		Assert.Contains("\"" + guard.GetCharacterName() + "\"", m_Host.Screen());
+		// The character won is selected once its screen is in.
+		Assert.Equal(RoyalGuard, Main.Characters.SelectedItem);
+
+		m_Host.Press(cButton.eButton.SHARE_CHARACTER_LEAVE);
+		m_Host.Wait(1f);
+		Assert.False(PageShown(cPage.ePage.CHARACTER_WON_SCREEN));
+	}
+
+	[Fact]
+	public void CharacterBoughtForMoneyIsUnlockedShownAsWonAndSelected()
+	{
+		EnterCharacters();
+
+		Soomla.Store.SoomlaStore.TestPaysNextMarketPurchase = true;
+		PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER).GetComponent<UnityEngine.UI.Button>().OnPointerClick(null);
+		Assert.True(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
+		m_Host.Wait(1f);
+
+		Assert.True(Character(TheQueen).m_Unlocked);
+		Assert.False(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
+		Assert.True(PageShown(cPage.ePage.CHARACTER_WON_SCREEN));
+		Assert.Equal(TheQueen, Main.Characters.SelectedItem);
+	}
+
+	[Fact]
+	public void UnpaidCharacterPurchaseLeavesNothingExpected()
+	{
+		EnterCharacters();
+		PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER).GetComponent<UnityEngine.UI.Button>().OnPointerClick(null);
+		m_Host.Wait(1f);
+		Assert.False(Character(TheQueen).m_Unlocked);
+
+		// A pack bought later gives the Queen among its characters, selecting none and showing no won screen.
+		Soomla.Store.SoomlaStore.TestPaysNextMarketPurchase = true;
+		Main.FatStoreManager.StartPurchaseAttempt(ElneRex.Store.FatStore.CHARACTER_PACK_EPIC_ITEM_ID);
+		m_Host.Wait(1f);
+
+		Assert.True(Character(TheQueen).m_Unlocked);
+		Assert.False(PageShown(cPage.ePage.CHARACTER_WON_SCREEN));
+		Assert.Equal(EnglishPolice, Main.Characters.SelectedItem);
+	}
+
+	[Fact]
+	public void AnEnvironmentsOwnCharacterComesWithTheEnvironment()
+	{
+		Assert.True(Character(EnglishPolice).m_Unlocked);
+		Assert.False(Character(AmericanPolice).m_Unlocked);
+
+		// Catching London's crime lords opens New York.
+		int needed = Main.EnvironmentManager.GetEnvironmentData(eEnvironment.ENVIRONMENT_1).CrimeLordsToUnlockNext;
+		for (int i = 0; i < needed; i++)
+			Main.EnvironmentManager.CrimeLordCaught(eEnvironment.ENVIRONMENT_1, false);
+		m_Host.Wait(1f);
+
+		Assert.True(Main.SaveDataPlayer.IsEnvironmentUnlocked(eEnvironment.ENVIRONMENT_2));
+		Assert.True(Character(AmericanPolice).m_Unlocked);
+		Assert.False(Character(Sheriff).m_Unlocked);
+		Assert.Equal(EnglishPolice, Main.Characters.SelectedItem);
+	}
+
+	[Fact]
+	public void SelectionAndUnlocksAreKeptAcrossARestart()
+	{
+		Main.CharacterManager.GiveCharacterForFree(RoyalGuard, "Test", false);
+		Main.Characters.Select(RoyalGuard);
+		Main.SaveDataPlayer.SetCharacterLootItemUnlocked(Character(TheQueen).m_Index, 0, true);
+		Main.TimeManager.MarkSaveDirty();
+		m_Host.Wait(1f);
+
+		Restart();
+
+		Assert.True(Character(RoyalGuard).m_Unlocked);
+		Assert.True(Character(EnglishPolice).m_Unlocked);
+		Assert.False(Character(TheQueen).m_Unlocked);
+		Assert.True(Main.SaveDataPlayer.IsCharacterLootItemUnlocked(Character(TheQueen).m_Index, 0));
+		Assert.Equal(RoyalGuard, Main.Characters.SelectedItem);
+		Assert.Equal(Character(RoyalGuard).m_CharacterPrefab.name + "(Clone)", PlayerModel());
+	}
+}

@@ -1,0 +1,94 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ChaseTests : GameTest
+{
+	static readonly Vector2 Left = new Vector2(-1f, 0f);
+	static readonly Vector2 Right = new Vector2(1f, 0f);
+
+	/// <summary>Steps frames until the condition holds, for at most that many seconds; returns whether it came.</summary>
+	bool WaitUntil(Func<bool> condition, float seconds)
+	{
+		for (float t = 0f; t < seconds; t += cHost.FrameTime)
+		{
+			if (condition()) return true;
+			m_Host.Step();
+		}
+		return condition();
+	}
+
+	bool TutorialShown()
+	{
+		return Main.UIManager.TryGetPage(cPage.ePage.TUTORIAL_SCREEN).IsPageActive();
+	}
+
+	/// <summary>
+	/// Runs frames until the condition holds (at most that many seconds), doing what the gameplay tutorial asks
+	/// when it stops the run: the swipe it allows, or its continue button. eachFrame runs after every step.
+	/// </summary>
+	bool PlayUntil(Func<bool> condition, float seconds, Action eachFrame)
+	{
+		for (float t = 0f; t < seconds; t += cHost.FrameTime)
+		{
+			if (condition()) return true;
+			if (TutorialShown())
+			{
+				cFTUEStageData stage = Main.FTUEManager.GetCurrentStageData();
+				if (stage.m_InputProgressStage) m_Host.Swipe(stage.m_EnableLeftInput ? Left : Right);
+				else m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
+			}
+			else m_Host.Step();
+			eachFrame();
+		}
+		return condition();
+	}
+
+	[Fact]
+	public void ASwipeMovesThePlayerOneLaneAndTheLanesStopAtTheEdges()
+	{
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		cMovement movement = Main.CharacterController.m_Movement;
+
+		// The first run plays the gameplay tutorial: after the intro it runs on, then stops the run for a swipe right.
+		Assert.True(WaitUntil(TutorialShown, 15f));
+		Assert.Equal(cCharacterController.eState.RUNNING, Main.CharacterController.m_State);
+		Assert.False(Main.FTUEManager.GetCurrentStageData().m_EnableLeftInput);
+		Assert.Equal(eLane.MID, movement.m_CurrentLane);
+
+		m_Host.Swipe(Right);
+		m_Host.Wait(0.2f);
+		Assert.Equal(eLane.MID_RIGHT, movement.m_CurrentLane);
+		Assert.False(TutorialShown());
+
+		// Past the right edge, then past the left edge (the tutorial's next stop asks for a swipe left).
+		for (int i = 0; i < 3; i++) { m_Host.Swipe(Right); m_Host.Wait(0.2f); }
+		Assert.Equal(eLane.RIGHT, movement.m_CurrentLane);
+		for (int i = 0; i < 6; i++) { m_Host.Swipe(Left); m_Host.Wait(0.2f); }
+		Assert.Equal(eLane.LEFT, movement.m_CurrentLane);
+		Assert.Equal(eLane.LEFT, movement.m_TargetLane);
+	}
+
+	[Fact]
+	public void ARunEndsOnAnObstacleAndBanksItsCoinsOnlyAtTheResults()
+	{
+		// Fixes the obstacle rows and the robber's moves, so the obstacle that ends the run comes at the same point.
+		UnityEngine.Random.InitState(11);
+		int banked = Main.Coins.PersistedBalance;
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+
+		// The player keeps to the lanes the tutorial leads to until an obstacle fells him; the coins he runs through
+		// count on screen but stay out of the balance.
+		Assert.True(PlayUntil(() => Main.UIManager.IsPageActive(cPage.ePage.CONTINUE_SCREEN), 60f,
+			() => Assert.Equal(banked, Main.Coins.PersistedBalance)));
+		Assert.Equal(cCharacterController.eState.FALLING, Main.CharacterController.m_State);
+		int collected = Main.Coins.BalanceToReport - banked;
+		Assert.True(collected > 0);
+
+		m_Host.Press(cButton.eButton.CONTINUE_POPUP_DISMISS);
+		m_Host.Wait(1f);
+		Assert.Equal(cGameManager.eState.RESULTS_SCREEN, Main.GameManager.m_State);
+		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.RESULTS_SCREEN));
+		Assert.Equal(banked + collected, Main.Coins.PersistedBalance);
+	}
+}

@@ -1,0 +1,110 @@
+using Xunit;
+
+public class LootBagTests : GameTest
+{
+	/// <summary>A bag won from finding the robber, as cFindTheRobberScreen.GiveLootBag gives it.</summary>
+	static int GiveLootBag(eLootBagRarity rarity)
+	{
+		int slot = Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, rarity);
+		if (slot != -1)
+		{
+			Main.SaveDataPlayer.IncrementLootBagRarityReceived(rarity);
+			Main.SaveDataPlayer.IncrementLootBagsReceived();
+		}
+		Main.TimeManager.MarkSaveDirty();
+		return slot;
+	}
+
+	static cLootBagManager.cLootBag Bag(int slot)
+	{
+		return Main.LootBagManager.GetLootBag(slot);
+	}
+
+	static bool ResultsShown()
+	{
+		cPage page = Main.UIManager.TryGetPage(cPage.ePage.LOOT_BAG_RESULTS_SCREEN);
+		return page != null && page.IsPageActive();
+	}
+
+	static int UnlockedItems()
+	{
+		int count = 0;
+		for (int c = 0; c < Main.CharacterManager.m_Characters.Count; c++)
+			for (int item = 0; item < 3; item++)
+				if (Main.SaveDataPlayer.IsCharacterLootItemUnlocked(c, item)) count++;
+		return count;
+	}
+
+	[Fact]
+	public void OpeningAReadyBagPutsItsRewardInTheSave()
+	{
+		// The first bag has the tutorial's timer of 0 (data/cFTUEData.json), so it is ready at once; an epic one is
+		// not among the tutorial's initial bags, so its reward is rolled from the economy data.
+		int slot = GiveLootBag(eLootBagRarity.EPIC);
+		m_Host.Step();
+		Assert.Equal(0, slot);
+		Assert.True(Main.LootBagManager.HasLootBagToOpen());
+		int coins = Main.Coins.PersistedBalance;
+		int items = UnlockedItems();
+
+		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1);
+		Assert.True(ResultsShown());
+		Assert.Equal(eLootBagRarity.NOT_SET, Bag(slot).m_Rarity);
+		// Each tap waits for the step before to finish: the bag, the clue, the reward, then the popup closes.
+		for (int i = 0; i < 10 && ResultsShown(); i++)
+		{
+			m_Host.Wait(1f);
+			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+		}
+		m_Host.Wait(1f);
+		Assert.False(ResultsShown());
+
+		Restart();
+		// Coins (a currency roll, or a duplicate item paid in coins) or a new character item, never both.
+		bool coinsPaid = Main.Coins.PersistedBalance > coins;
+		bool itemWon = UnlockedItems() == items + 1;
+		Assert.True(coinsPaid != itemWon, "coins " + coins + " -> " + Main.Coins.PersistedBalance + ", items " + items + " -> " + UnlockedItems());
+		// The first bag opened always brings a clue, and the bag is counted under its rarity.
+		Assert.Equal(1, Main.SaveDataPlayer.GetClues());
+		Assert.Equal(1, Main.SaveDataPlayer.GetLootBagRewardsReceived());
+		Assert.Equal(1, Main.SaveDataPlayer.GetLootBagRarityRewardsReceived(eLootBagRarity.EPIC));
+		Assert.Equal(eLootBagRarity.NOT_SET, Bag(slot).m_Rarity);
+	}
+
+	[Fact]
+	public void ABagGoesToTheFirstFreeSlotAndAFifthIsRefused()
+	{
+		for (int i = 0; i < 4; i++)
+			Assert.Equal(i, GiveLootBag(eLootBagRarity.COMMON));
+
+		Assert.Equal(-1, GiveLootBag(eLootBagRarity.EPIC));
+		for (int i = 0; i < 4; i++)
+			Assert.Equal(eLootBagRarity.COMMON, Bag(i).m_Rarity);
+		Assert.Equal(4, Main.SaveDataPlayer.GetLootBagsReceived());
+
+		// With slots 1 and 3 emptied, the next bag takes slot 1.
+		Main.LootBagManager.LootBagOpened(3);
+		Main.LootBagManager.LootBagOpened(1);
+		Assert.Equal(1, GiveLootBag(eLootBagRarity.EPIC));
+		Assert.Equal(eLootBagRarity.EPIC, Bag(1).m_Rarity);
+		Assert.Equal(eLootBagRarity.NOT_SET, Bag(3).m_Rarity);
+	}
+
+	[Fact]
+	public void ABagStillTimingOrAnEmptySlotDoesNotOpen()
+	{
+		GiveLootBag(eLootBagRarity.COMMON);
+		int slot = GiveLootBag(eLootBagRarity.COMMON);
+		m_Host.Step();
+		Assert.True(Bag(slot).m_Timer > 0f);
+
+		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_2);
+		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_3);
+		m_Host.Wait(1f);
+
+		Assert.False(ResultsShown());
+		Assert.Equal(eLootBagRarity.COMMON, Bag(slot).m_Rarity);
+		Assert.True(Bag(slot).m_Timer > 0f);
+		Assert.Equal(0, Main.SaveDataPlayer.GetLootBagRewardsReceived());
+	}
+}

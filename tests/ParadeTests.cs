@@ -1,0 +1,147 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ParadeTests : GameTest
+{
+	/// <summary>The parade's intro, reveal and camera pan, until the suspects can be picked.</summary>
+	const float IntroTime = 7f;
+
+	static cIdentityParadeScreen Parade { get { return Main.IdentityParadeScreen; } }
+
+	static Color Colour(Transform mesh)
+	{
+		return mesh.GetComponent<Renderer>().materials[0].GetColor(Shader.PropertyToID("_Colour"));
+	}
+
+	/// <summary>The clues on show: each clue panel holds a copy of one of the crime lord's parts, in its colour.</summary>
+	static List<(string item, Color colour)> Clues()
+	{
+		return Parade.m_ClueParents
+			.Select(p => p.m_SuspectInstance.GetComponentsInChildren<Renderer>(true).Select(r => r.transform).Single(t => t.name.EndsWith(" mesh(Clone)")))
+			.Select(t => (t.name.Substring(0, t.name.Length - " mesh(Clone)".Length), Colour(t))).ToList();
+	}
+
+	/// <summary>Whether the suspect wears that item (its part has the item built) in that colour.</summary>
+	static bool Wears(cSuspectPanel suspect, string item, Color colour)
+	{
+		Transform part = suspect.m_SuspectInstance.GetComponentsInChildren<Transform>(true).Single(t => t.name == item);
+		return part.childCount > 1 && Colour(part.GetChild(0)) == colour;
+	}
+
+	/// <summary>The one suspect matching every clue.</summary>
+	static cSuspectPanel CrimeLord()
+	{
+		List<(string item, Color colour)> clues = Clues();
+		return Parade.m_SuspectPanels.Single(s => clues.All(c => Wears(s, c.item, c.colour)));
+	}
+
+	/// <summary>Scrolls the line-up to that suspect as the parade's own snapping does, then picks.</summary>
+	void Pick(cSuspectPanel suspect)
+	{
+		Parade.m_ScrollView.GetComponent<cScrollViewScroller>().ScrollToElement(suspect.gameObject);
+		m_Host.Wait(2.5f);
+		m_Host.Press(cButton.eButton.PICK_IDENTITY_PARADE);
+	}
+
+	void EnterParade()
+	{
+		m_Host.Press(cButton.eButton.ENTER_IDENTITY_PARADE);
+		m_Host.Wait(IntroTime);
+	}
+
+	/// <summary>Plays a parade, picks the crime lord and leaves for the environment screen.</summary>
+	void CatchCrimeLord()
+	{
+		EnterParade();
+		Pick(CrimeLord());
+		m_Host.Wait(3f);
+		m_Host.Press(cButton.eButton.EXIT_IDENTITY_PARADE);
+		m_Host.Wait(1f);
+	}
+
+	static int ColourIndex(Color colour)
+	{
+		cSuspectData data = Main.GameManager.m_SuspectData;
+		return System.Array.FindIndex(data.m_SuspectColours, c => c.m_Colour == colour);
+	}
+
+	[Fact]
+	public void CluesReachingTheThresholdEnterTheParadeOnTheTitleScreen()
+	{
+		int needed = Main.GameManager.m_EconomyData.m_CluesNeededForIdentityParade;
+		for (int i = 0; i < needed - 1; i++) Main.SaveDataPlayer.IncrementClues();
+		Main.GameManager.QueueCheckIdentityParadeTrigger();
+		m_Host.Wait(1f);
+		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
+
+		Main.SaveDataPlayer.IncrementClues();
+		Restart();
+		Assert.Equal(cGameManager.eState.IDENTITY_PARADE, Main.GameManager.m_State);
+		m_Host.Wait(IntroTime);
+		// The clues were spent on the parade and fly from the top bar onto its clue panels.
+		Assert.Equal(0, Main.SaveDataPlayer.GetClues());
+		Assert.Equal(needed, Clues().Count);
+	}
+
+	[Fact]
+	public void TheParadeShowsTheCluesOnTheCrimeLordAndPartlyOnTheDecoys()
+	{
+		EnterParade();
+		List<(string item, Color colour)> clues = Clues();
+		cSuspectPanel crimeLord = CrimeLord();
+		int[] itemsInCommon = Main.GameManager.m_SuspectData.m_ItemsInCommon;
+		// Each decoy shares as many clues as the suspect data gives it (never all of them).
+		int[] shared = Parade.m_SuspectPanels.Where(s => s != crimeLord).Select(s => clues.Count(c => Wears(s, c.item, c.colour))).OrderBy(n => n).ToArray();
+		Assert.Equal(itemsInCommon.Select(n => System.Math.Min(n, clues.Count - 1)).OrderBy(n => n).ToArray(), shared);
+	}
+
+	[Fact]
+	public void PickingTheCrimeLordCatchesItWithItsNameAndColours()
+	{
+		EnterParade();
+		cSuspectPanel crimeLord = CrimeLord();
+		Color skin = Colour(crimeLord.m_SuspectInstance.GetComponentsInChildren<Transform>(true).Single(t => t.name == "FaceHead mesh"));
+		Pick(crimeLord);
+		m_Host.Wait(3f);
+
+		Assert.Contains("CRIME_LORD_FOUND_SCREEN", m_Host.Screen());
+		Assert.Contains("\"Lady Pinch\"", m_Host.Screen());
+		Restart();
+		Assert.Equal(1, Main.SaveDataPlayer.GetCrimeLordsCaught(eEnvironment.ENVIRONMENT_1));
+		Assert.Equal(ColourIndex(skin), Main.SaveDataPlayer.GetCrimeLordSkinColour(eEnvironment.ENVIRONMENT_1, 0));
+		Assert.True(Main.SaveDataPlayer.GetCrimeLordHairColour(eEnvironment.ENVIRONMENT_1, 0) >= 0);
+	}
+
+	[Fact]
+	public void AWrongPickFailsAndAVideoRetryHidesThatSuspectAndRestartsTheTimer()
+	{
+		CatchCrimeLord();
+		EnterParade();
+		cSuspectPanel wrong = Parade.m_SuspectPanels.First(s => s != CrimeLord());
+		Pick(wrong);
+		m_Host.Wait(1f);
+		Assert.Contains("IDENTITY_PARADE_FAIL_SCREEN", m_Host.Screen());
+		Assert.Contains("WRONG!", m_Host.Screen());
+		Assert.Equal(1, Main.SaveDataPlayer.GetCrimeLordsCaught(eEnvironment.ENVIRONMENT_1));
+
+		AdFrameworkInterface.TestGivesAd("IdentityParade", 1);
+		m_Host.Press(cButton.eButton.IDENTITY_PARADE_WATCH_VIDEO);
+		m_Host.Wait(1f);
+		Assert.DoesNotContain("IDENTITY_PARADE_FAIL_SCREEN", m_Host.Screen());
+		Assert.False(wrong.gameObject.activeSelf);
+		Assert.True(Parade.m_TimerBar.sizeDelta.x > 0.9f * Parade.m_TimerBackground.sizeDelta.x);
+	}
+
+	[Fact]
+	public void RunningOutOfTimeFails()
+	{
+		CatchCrimeLord();
+		EnterParade();
+		m_Host.Wait(Main.GameManager.m_EconomyData.m_SecondsToIdentifyCrimeLord + 1f);
+		Assert.Contains("IDENTITY_PARADE_FAIL_SCREEN", m_Host.Screen());
+		Assert.Contains("TIME UP!", m_Host.Screen());
+		Assert.Equal(1, Main.SaveDataPlayer.GetCrimeLordsCaught(eEnvironment.ENVIRONMENT_1));
+	}
+}

@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class SaveDataTests : GameTest
+{
+	/// <summary>A bag won from finding the robber, as cFindTheRobberScreen.GiveLootBag gives it, with the save marked dirty as its GiveReward does.</summary>
+	static int GiveLootBag(eLootBagRarity rarity)
+	{
+		int slot = Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, rarity);
+		Main.SaveDataPlayer.IncrementLootBagRarityReceived(rarity);
+		Main.SaveDataPlayer.IncrementLootBagsReceived();
+		Main.SaveDataPlayer.IncrementRobbersCaught();
+		Main.TimeManager.MarkSaveDirty();
+		return slot;
+	}
+
+	[Fact]
+	public void ProgressIsSavedAndReadBackAfterARestart()
+	{
+		int slot = GiveLootBag(eLootBagRarity.RARE);
+		Main.SaveDataStats.IncreaseSaveStat(cSaveDataComponent_Stats.eStats.DEATHS_DIED);
+		Main.TimeManager.MarkSaveDirty();
+		m_Host.Step();
+
+		Restart();
+
+		Assert.Equal(1, Main.SaveDataPlayer.GetRobbersCaught());
+		Assert.Equal(1, Main.SaveDataPlayer.GetLootBagsReceived());
+		Assert.Equal(1, Main.SaveDataStats.GetStatAsInt(cSaveDataComponent_Stats.eStats.DEATHS_DIED));
+		Assert.Equal(eLootBagRarity.RARE, Main.LootBagManager.GetLootBag(slot).m_Rarity);
+		Assert.Equal(eEnvironment.ENVIRONMENT_1, Main.LootBagManager.GetLootBag(slot).m_Environment);
+	}
+
+	[Fact]
+	public void ALootBagTimerRunsDownByTheTimeTheGameWasAway()
+	{
+		// The first bags have the tutorial's short timers (data/cFTUEData.json): the second one is still timing.
+		GiveLootBag(eLootBagRarity.COMMON);
+		int slot = GiveLootBag(eLootBagRarity.COMMON);
+		m_Host.Step();
+		float before = Main.LootBagManager.GetLootBag(slot).m_Timer;
+		Assert.True(before > 10f);
+
+		// Closed, and away for half the bag's time: the last time seen moved back by that much.
+		m_Host.Shutdown();
+		float away = before / 2f;
+		DateTime lastSeen = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString(cTimeManager.PREFS_KEY_LAST_SEEN_TIME)));
+		PlayerPrefs.SetString(cTimeManager.PREFS_KEY_LAST_SEEN_TIME, lastSeen.AddSeconds(-away).ToBinary().ToString());
+		PlayerPrefs.Save();
+		m_Host.Boot(cHost.FindDataFolder(), m_SaveDir);
+
+		// Boot also runs the loop for a second.
+		float expected = before - away - cHost.BootTime;
+		Assert.InRange(Main.LootBagManager.GetLootBag(slot).m_Timer, expected - 2f, expected + 0.1f);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AMissingOrCorruptSaveFileStartsFreshAndIsSavedAgain(bool corrupt)
+	{
+		GiveLootBag(eLootBagRarity.RARE);
+		Main.SaveDataStats.IncreaseSaveStat(cSaveDataComponent_Stats.eStats.DEATHS_DIED);
+		m_Host.Step();
+		m_Host.Shutdown();
+
+		string file = Path.Combine(m_SaveDir, "ffsvg01_Player.ffg");
+		Assert.True(File.Exists(file));
+		if (corrupt) File.WriteAllText(file, "not a save");
+		else File.Delete(file);
+		m_Host.Boot(cHost.FindDataFolder(), m_SaveDir);
+
+		// The player's data starts fresh, the other files still load, and the game runs on.
+		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
+		Assert.Equal(0, Main.SaveDataPlayer.GetRobbersCaught());
+		Assert.Equal(eLootBagRarity.NOT_SET, Main.LootBagManager.GetLootBag(0).m_Rarity);
+		Assert.Equal(1, Main.SaveDataStats.GetStatAsInt(cSaveDataComponent_Stats.eStats.DEATHS_DIED));
+
+		// New progress is saved over it.
+		GiveLootBag(eLootBagRarity.COMMON);
+		m_Host.Step();
+		Restart();
+		Assert.Equal(1, Main.SaveDataPlayer.GetRobbersCaught());
+		Assert.Equal(eLootBagRarity.COMMON, Main.LootBagManager.GetLootBag(0).m_Rarity);
+	}
+}

@@ -1,0 +1,127 @@
+using System.IO;
+using System.Linq;
+using ElneRex;
+using I2.Loc;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The settings page (music, sounds, haptics, quality, credits) and the language choice.</summary>
+public class SettingsTests : GameTest
+{
+	public SettingsTests()
+	{
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		m_Host.Wait(1f);
+	}
+
+	/// <summary>The text of the label of that name on that page.</summary>
+	static string Label(cPage.ePage page, string name)
+	{
+		return Main.UIManager.TryGetPage(page).GetComponentsInChildren<TMP_Text>().Single(t => t.name == name).text;
+	}
+
+	/// <summary>The audio manager's source playing the menu music.</summary>
+	static AudioSource MenuMusic()
+	{
+		AudioClip clip = Main.AudioManager.m_Music.Single(m => m.m_Music == cAudioManager.eMusic.MAIN_MENU).m_Clip;
+		return Main.AudioManager.GetComponents<AudioSource>().Single(s => s.clip == clip);
+	}
+
+	/// <summary>A term's text in each language of the language source: [0] the key, then one per language.</summary>
+	static string[] Term(string key)
+	{
+		return File.ReadLines(Path.Combine(cHost.FindDataFolder(), "I2Languages.csv")).Select(l => l.Split(',')).Single(f => f[0] == key);
+	}
+
+	void EnterSettings()
+	{
+		m_Host.Press(cButton.eButton.SETTINGS_SCREEN_ENTER);
+		m_Host.Wait(1f);
+		Assert.Equal(cGameManager.eState.SETTINGS_SCREEN, Main.GameManager.m_State);
+	}
+
+	[Fact]
+	public void SettingsChangeTheGameAndAreKeptAcrossARestart()
+	{
+		string[] on = Term("UI/General/On"), off = Term("UI/General/Off");
+		EnterSettings();
+		Assert.False(MenuMusic().mute);
+		Assert.Equal(on[1], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));
+
+		m_Host.Press(cButton.eButton.TOGGLE_MUSIC);
+		m_Host.Press(cButton.eButton.TOGGLE_SFX);
+		m_Host.Press(cButton.eButton.TOGGLE_HAPTIC);
+		Slider quality = Main.UIManager.TryGetPage(cPage.ePage.SETTINGS_SCREEN).GetComponentInChildren<Slider>();
+		Assert.Equal((int)cQualityManager.eQuality.HIGH, quality.value);
+		quality.value = (int)cQualityManager.eQuality.LOW;
+		quality.GetComponentInParent<cQualityScreen>().TryUpdateQuality();
+		m_Host.Step();
+
+		Assert.True(MenuMusic().mute);
+		Assert.Equal(off[1], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));
+		Assert.Equal(off[1], Label(cPage.ePage.SETTINGS_SCREEN, "Sounds"));
+		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_HAPTIC));
+		Assert.Equal(cQualityManager.eQuality.LOW, Main.QualityManager.GetQualityLevel());
+
+		m_Host.Press(cButton.eButton.CREDITS_SCREEN_ENTER);
+		m_Host.Wait(1f);
+		Assert.Equal(Application.version + " - " + Main.FatApp.GetP4Version(), Label(cPage.ePage.CREDITS_SCREEN, "Version"));
+
+		Restart();
+		// The title's music starts unheard.
+		Assert.True(MenuMusic().mute);
+		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_SFX));
+		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_HAPTIC));
+		Assert.Equal(cQualityManager.eQuality.LOW, Main.QualityManager.GetQualityLevel());
+		EnterSettings();
+		Assert.Equal((int)cQualityManager.eQuality.LOW, Main.UIManager.TryGetPage(cPage.ePage.SETTINGS_SCREEN).GetComponentInChildren<Slider>().value);
+		Assert.Equal(off[1], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));
+		Assert.Equal(off[1], Label(cPage.ePage.SETTINGS_SCREEN, "Sounds"));
+
+		// And back on.
+		m_Host.Press(cButton.eButton.TOGGLE_MUSIC);
+		Assert.False(MenuMusic().mute);
+		Assert.Equal(on[1], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));
+	}
+
+	[Fact]
+	public void ChoosingALanguageChangesTheLabelsToItsTerms()
+	{
+		string[] on = Term("UI/General/On");
+		Assert.Equal("en", LocalizationManager.CurrentLanguageCode);
+		EnterSettings();
+		m_Host.Press(cButton.eButton.LANGUAGE_SELECT_ENTER);
+		m_Host.Wait(1f);
+		Assert.Equal(on[1], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));
+
+		int localized = 0;
+		LocalizationManager.OnLocalizeCallback count = () => localized++;
+		LocalizationManager.OnLocalizeEvent += count;
+		try
+		{
+			Button french = Main.UIManager.TryGetPage(cPage.ePage.LANGUAGE_SELECT_SCREEN).GetComponentsInChildren<cChangeLanguageButton>()
+				.Single(b => b.m_LanguageCode == "fr").GetComponent<Button>();
+			french.OnPointerClick(null);
+			m_Host.Step();
+			// The chosen language again changes nothing.
+			french.OnPointerClick(null);
+			m_Host.Step();
+		}
+		finally
+		{
+			LocalizationManager.OnLocalizeEvent -= count;
+		}
+
+		Assert.Equal("fr", LocalizationManager.CurrentLanguageCode);
+		Assert.Equal(1, localized);
+		Assert.Equal(on[2], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));
+		Assert.Equal(on[2], Label(cPage.ePage.SETTINGS_SCREEN, "Sounds"));
+
+		Restart();
+		Assert.Equal("fr", LocalizationManager.CurrentLanguageCode);
+		EnterSettings();
+		Assert.Equal(on[2], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));
+	}
+}
