@@ -117,17 +117,18 @@ public class cFTUEManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts a tutorial that is not done, when no other runs. Every attempt is counted; the first
-	/// starts it, and an unfinished one starts again every m_RepeatEveryAttempts attempts.
+	/// Starts a tutorial when no other runs. Every attempt is counted; the first starts it. A done
+	/// one starts no more, unless it has m_RepeatEveryAttempts: then it starts again every that
+	/// many attempts.
 	/// </summary>
 	public void AttemptToStartType(eFTUEType type)
 	{
-		if(HasFTUEBeenDone(type) || IsFTUEActive())
+		int nRepeat = Main.GameManager.m_FTUEData.GetFTUEStage(type).m_RepeatEveryAttempts;
+		if((nRepeat <= 0 && HasFTUEBeenDone(type)) || IsFTUEActive())
 		{
 			return;
 		}
 
-		int nRepeat = Main.GameManager.m_FTUEData.GetFTUEStage(type).m_RepeatEveryAttempts;
 		int nAttempts = Main.SaveDataPlayer.GetFTUEAttempts(type);
 		Main.SaveDataPlayer.IncrementFTUEAttempts(type);
 		Main.TimeManager.MarkSaveDirty();

@@ -494,7 +494,8 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
             !Main.SaveDataPlayer.IsSameSessionAsLootBagTutorial() &&
             Main.UserNotificationManager.ShowLocalNotificationRequestPopup())
         {
-            Main.PopupManager.TryShowPopup(cPopupManager.ePopup.ALLOW_NOTIFICATIONS_SCREEN);
+            // Queued: this popup is still the one shown, and a request that is not queued is dropped.
+            Main.PopupManager.TryShowPopup(cPopupManager.ePopup.ALLOW_NOTIFICATIONS_SCREEN, true);
         }
     }
 

@@ -31,9 +31,12 @@ public class AchievementTests : GameTest
 	/// <summary>The row's part of that name (its prefab's holders and button).</summary>
 	static Transform Part(cAchievementItem row, string name)
 	{
-		for (int i = 0; i < row.transform.childCount; i++)
-			if (row.transform.GetChild(i).name == name) return row.transform.GetChild(i);
-		throw new InvalidOperationException("no " + name);
+		return row.GetComponentsInChildren<Transform>(true).Single(t => t.name == name);
+	}
+
+	static string Text(cAchievementItem row, string part)
+	{
+		return Part(row, part).GetComponent<TMPro.TextMeshProUGUI>().text;
 	}
 
 	static bool Shown(cAchievementItem row, string part)
@@ -44,18 +47,23 @@ public class AchievementTests : GameTest
 	[Fact]
 	public void PlayMovesTheAchievementsOnAndTheSaveKeepsThem()
 	{
-		CatchCrimeLord();
+		// Enough crime lords in the first area unlock the next one.
+		int crimeLords = 0;
+		for (; !Main.SaveDataPlayer.IsEnvironmentUnlocked(eEnvironment.ENVIRONMENT_2) && crimeLords < 10; crimeLords++) CatchCrimeLord();
+		Assert.InRange(crimeLords, 1, 4);
 		cCharacterData character = Main.CharacterManager.m_Characters.First(c => !c.m_Unlocked);
 		Main.CharacterManager.GiveCharacterForFree(character.m_SoomlaID, "Achievement", false);
 		m_Host.Wait(0.5f);
 
 		Restart();
 		Assert.Equal(100f, Progress(eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY));
-		Assert.Equal(20f, Progress(eAchievements.IDENTIFY_5_CRIME_LORDS_MAJOR));
+		Assert.Equal(100f * crimeLords / 5f, Progress(eAchievements.IDENTIFY_5_CRIME_LORDS_MAJOR), 3);
+		Assert.Equal(100f, Progress(eAchievements.UNLOCK_A_NEW_AREA_TRAVELLER));
+		Assert.Equal(100f * Main.SaveDataPlayer.GetEnvironmentUnlockedCount() / 3f, Progress(eAchievements.UNLOCK_3_AREAS_GLOBETROTTER), 3);
 		Assert.Equal(100f, Progress(eAchievements.UNLOCK_1_CHARACTER_NEWCOMER));
 		Assert.Equal(100f * Main.CharacterManager.GetNumUnlockedCharacters(false) / 10f, Progress(eAchievements.UNLOCK_10_CHARACTERS_HOBBYIST), 3);
 		Assert.Equal(0f, Progress(eAchievements.CATCH_1_ROBBER_ROOKIE));
-		Assert.Equal(2, Main.SaveDataComponentAchievements.GetCompletedCount());
+		Assert.Equal(3, Main.SaveDataComponentAchievements.GetCompletedCount());
 	}
 
 	[Fact]
@@ -67,7 +75,6 @@ public class AchievementTests : GameTest
 
 		string screen = m_Host.Screen();
 		Assert.Contains("m_OverallProgressText=\"1/24\"", screen);
-		Assert.Contains("m_ProgressText=\"20%\"", screen);
 		Assert.Equal(24, Row(eAchievements.CATCH_1_ROBBER_ROOKIE).transform.parent.GetComponentsInChildren<cAchievementItem>(true).Length);
 		cAchievementItem done = Row(eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY);
 		Assert.True(Shown(done, "m_CompletedHolder"));
@@ -77,6 +84,11 @@ public class AchievementTests : GameTest
 		Assert.False(Shown(partly, "m_CompletedHolder"));
 		Assert.True(Shown(partly, "m_IncompleteHolder"));
 		Assert.False(Shown(partly, "m_RewardCollectHolder"));
+
+		Assert.Equal(new[] { "Deputy", "You identified a crime lord." }, new[] { Text(done, "Title"), Text(done, "Description") });
+		Assert.Equal(new[] { "Major", "Identify 5 crime lords.", "20%" }, new[] { Text(partly, "Title"), Text(partly, "Description"), Text(partly, "m_ProgressText") });
+		cAchievementItem robber = Row(eAchievements.CATCH_1_ROBBER_ROOKIE);
+		Assert.Equal(new[] { "Rookie", "Catch a robber.", "Incomplete" }, new[] { Text(robber, "Title"), Text(robber, "Description"), Text(robber, "m_ProgressText") });
 	}
 
 	[Fact]

@@ -200,7 +200,7 @@ public class EngagementTests : GameTest
 		m_Host.Press(cButton.eButton.ENTER_STORE_SCREEN);
 		m_Host.Wait(1f);
 		Assert.Null(Showing(cCTAManager.eCTAType.SHOP));
-		Assert.Equal((2 * common / common).ToString(), Showing(cCTAManager.eCTAType.LOOT_BAG_COMMON));
+		Assert.Equal("2", Showing(cCTAManager.eCTAType.LOOT_BAG_COMMON));
 		Assert.Equal(2 * common >= rare ? (2 * common / rare).ToString() : null, Showing(cCTAManager.eCTAType.LOOT_BAG_RARE));
 		m_Host.Press(cButton.eButton.EXIT_STORE_SCREEN);
 		m_Host.Wait(1f);
@@ -242,7 +242,7 @@ public class EngagementTests : GameTest
 			// The Facebook button's click, as its inspector event calls it.
 			Main.UIManager.TryGetPage(cPage.ePage.SETTINGS_SCREEN).GetComponentInChildren<cFacebookLogInOut>().ToggleFacebookLoginState();
 		});
-		Assert.Contains("log-in failed", log);
+		Assert.Contains(cNativeSocial.Agent.GetType().Name + ": log-in failed", log);
 		Assert.Contains("leaderboard Main cannot be shown", log);
 		Assert.Contains("Facebook: log-in failed", log);
 		Assert.False(cNativeSocial.Agent.IsLoggedIn());

@@ -67,22 +67,59 @@ public class ParadeTests : GameTest
 		return System.Array.FindIndex(data.m_SuspectColours, c => c.m_Colour == colour);
 	}
 
-	[Fact]
-	public void CluesReachingTheThresholdEnterTheParadeOnTheTitleScreen()
+	/// <summary>
+	/// A bag won from finding the robber, as cFindTheRobberScreen gives it (it can give a clue), made ready as a watched
+	/// video makes it, then opened and its results tapped through.
+	/// </summary>
+	void OpenABag()
 	{
-		int needed = Main.GameManager.m_EconomyData.m_CluesNeededForIdentityParade;
-		for (int i = 0; i < needed - 1; i++) Main.SaveDataPlayer.IncrementClues();
-		Main.GameManager.QueueCheckIdentityParadeTrigger();
+		int slot = Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, eLootBagRarity.COMMON);
+		m_Host.Step();
+		if (Main.LootBagManager.GetLootBag(slot).m_Timer > 0f) Main.LootBagManager.VideoWatched(slot);
+		m_Host.Step();
+		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1 + slot);
+		for (int i = 0; i < 10 && Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
+		{
+			m_Host.Wait(1f);
+			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+		}
 		m_Host.Wait(1f);
+		// What may come up after, answered as a player does: a character won with the items, the request to allow
+		// notifications (the first bag of the day).
+		for (int i = 0; i < 3 && Main.PopupManager.IsAnyPopupShown(); i++)
+		{
+			if (Main.UIManager.IsPageActive(cPage.ePage.CHARACTER_WON_SCREEN)) m_Host.Press(cButton.eButton.SHARE_CHARACTER_LEAVE);
+			if (Main.UIManager.IsPageActive(cPage.ePage.ALLOW_NOTIFICATIONS_SCREEN)) m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_LATER);
+			m_Host.Wait(1f);
+		}
+	}
+
+	[Theory]
+	[InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)] [InlineData(6)] [InlineData(7)] [InlineData(8)] [InlineData(9)] [InlineData(10)] [InlineData(11)] [InlineData(12)]
+	public void CluesFromBagsReachingTheThresholdEnterTheParadeOnTheTitleScreen(int seed)
+	{
+		UnityEngine.Random.InitState(seed);
+		// A returning player, past the tutorials; the first bags opened each give a clue.
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		for (cFTUEManager.eFTUEType type = cFTUEManager.eFTUEType.MAIN_GAMEPLAY; type <= cFTUEManager.eFTUEType.ENVIRONMENTS; type++)
+			Main.SaveDataPlayer.SetFTUEStage(type, cFTUEManager.eFTUEStage.DONE);
+		int needed = Main.GameManager.m_EconomyData.m_CluesNeededForIdentityParade;
+		for (int i = 0; i < needed - 1; i++) OpenABag();
+		Assert.Equal(needed - 1, Main.SaveDataPlayer.GetClues());
 		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
 
-		Main.SaveDataPlayer.IncrementClues();
-		Restart();
+		OpenABag();
 		Assert.Equal(cGameManager.eState.IDENTITY_PARADE, Main.GameManager.m_State);
 		m_Host.Wait(IntroTime);
 		// The clues were spent on the parade and fly from the top bar onto its clue panels.
 		Assert.Equal(0, Main.SaveDataPlayer.GetClues());
 		Assert.Equal(needed, Clues().Count);
+
+		// Clues at the threshold when the game starts: the title screen enters the parade.
+		for (int i = 0; i < needed; i++) Main.SaveDataPlayer.IncrementClues();
+		Main.TimeManager.MarkSaveDirty();
+		Restart();
+		Assert.Equal(cGameManager.eState.IDENTITY_PARADE, Main.GameManager.m_State);
 	}
 
 	[Fact]
@@ -102,7 +139,10 @@ public class ParadeTests : GameTest
 	{
 		EnterParade();
 		cSuspectPanel crimeLord = CrimeLord();
-		Color skin = Colour(crimeLord.m_SuspectInstance.GetComponentsInChildren<Transform>(true).Single(t => t.name == "FaceHead mesh"));
+		// Its skin and hair: the colours of the head and of the hair it wears.
+		Transform[] parts = crimeLord.m_SuspectInstance.GetComponentsInChildren<Transform>(true);
+		Color skin = Colour(parts.Single(t => t.name == "FaceHead mesh"));
+		Color hair = Colour(parts.Single(t => (t.name == "HairShort" || t.name == "HairLong") && t.childCount > 1).GetChild(0));
 		Pick(crimeLord);
 		m_Host.Wait(3f);
 
@@ -111,7 +151,7 @@ public class ParadeTests : GameTest
 		Restart();
 		Assert.Equal(1, Main.SaveDataPlayer.GetCrimeLordsCaught(eEnvironment.ENVIRONMENT_1));
 		Assert.Equal(ColourIndex(skin), Main.SaveDataPlayer.GetCrimeLordSkinColour(eEnvironment.ENVIRONMENT_1, 0));
-		Assert.True(Main.SaveDataPlayer.GetCrimeLordHairColour(eEnvironment.ENVIRONMENT_1, 0) >= 0);
+		Assert.Equal(ColourIndex(hair), Main.SaveDataPlayer.GetCrimeLordHairColour(eEnvironment.ENVIRONMENT_1, 0));
 	}
 
 	[Fact]

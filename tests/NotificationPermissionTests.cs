@@ -1,0 +1,110 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The request to allow notifications (cLocalNotificationRules, cUserNotificationManager) and the free gift
+/// reminders. The loot-bag-ready notification is NotificationTests'.
+/// </summary>
+public class NotificationPermissionTests : GameTest
+{
+	/// <summary>A returning player: privacy answered and the tutorials done in an earlier session.</summary>
+	void ReturningPlayer()
+	{
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		for (cFTUEManager.eFTUEType type = cFTUEManager.eFTUEType.MAIN_GAMEPLAY; type <= cFTUEManager.eFTUEType.ENVIRONMENTS; type++)
+			Main.SaveDataPlayer.SetFTUEStage(type, cFTUEManager.eFTUEStage.DONE);
+		Main.TimeManager.MarkSaveDirty();
+		Restart();
+	}
+
+	static bool Shown(cPage.ePage page)
+	{
+		return Main.UIManager.IsPageActive(page);
+	}
+
+	/// <summary>
+	/// A bag won from finding the robber, as cFindTheRobberScreen gives it, made ready as a watched video makes it,
+	/// then opened and its results tapped through; returns whether the request to allow notifications came after.
+	/// </summary>
+	bool OpenABag()
+	{
+		int slot = Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, eLootBagRarity.COMMON);
+		Main.SaveDataPlayer.IncrementLootBagRarityReceived(eLootBagRarity.COMMON);
+		Main.SaveDataPlayer.IncrementLootBagsReceived();
+		m_Host.Step();
+		if (Main.LootBagManager.GetLootBag(slot).m_Timer > 0f) Main.LootBagManager.VideoWatched(slot);
+		m_Host.Step();
+		Assert.True(Main.LootBagManager.GetLootBag(slot).m_Timer <= 0f);
+
+		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1 + slot);
+		Assert.True(Shown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN));
+		for (int i = 0; i < 10 && Shown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
+		{
+			m_Host.Wait(1f);
+			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+		}
+		m_Host.Wait(1f);
+		Assert.False(Shown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN));
+		return Shown(cPage.ePage.ALLOW_NOTIFICATIONS_SCREEN);
+	}
+
+	[Fact]
+	public void TheFirstBagOfTheDayAsksToAllowNotificationsAndTheAnswerIsKept()
+	{
+		ReturningPlayer();
+		Assert.True(OpenABag());
+
+		m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_OK);
+		m_Host.Wait(1f);
+		Assert.False(Shown(cPage.ePage.ALLOW_NOTIFICATIONS_SCREEN));
+
+		// Allowed, and kept: the game's notifications are scheduled when it goes to the background in a later session.
+		Restart();
+		for (int i = 0; i < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag(); i++) Main.SaveDataPlayer.IncrementRobbersCaught();
+		PlayerLoop.ApplicationPause(true);
+		Assert.NotEmpty(Main.UserNotificationManager.GetScheduledNotifications());
+	}
+
+	/// <summary>The rules ask once a day at most: after "later" a second bag the same day, even after a restart, asks nothing.</summary>
+	[Fact]
+	public void ItIsAskedOnceADayAtMost()
+	{
+		ReturningPlayer();
+		Assert.True(OpenABag());
+		m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_LATER);
+		m_Host.Wait(1f);
+		Assert.False(Shown(cPage.ePage.ALLOW_NOTIFICATIONS_SCREEN));
+
+		Assert.False(OpenABag());
+		Restart();
+		Assert.False(OpenABag());
+
+		// Refused, and kept: nothing is scheduled.
+		PlayerLoop.ApplicationPause(true);
+		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
+	}
+
+	[Fact]
+	public void AFullArrestCardIsRemindedTwiceWhenTheGameGoesToTheBackground()
+	{
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_OK);
+		int needed = Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag();
+		for (int i = 1; i < needed; i++) Main.SaveDataPlayer.IncrementRobbersCaught();
+		PlayerLoop.ApplicationPause(true);
+		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
+		PlayerLoop.ApplicationPause(false);
+
+		Main.SaveDataPlayer.IncrementRobbersCaught();
+		PlayerLoop.ApplicationPause(true);
+		var scheduled = Main.UserNotificationManager.GetScheduledNotifications();
+		Assert.Equal(new[] { Main.GameManager.m_FirstFreeGiftNotification, Main.GameManager.m_SecondFreeGiftNotification }, scheduled.Select(n => n.m_DelaySeconds));
+		Assert.All(scheduled, n => Assert.False(string.IsNullOrEmpty(n.m_Title) || string.IsNullOrEmpty(n.m_Body)));
+		Assert.Contains(scheduled[0].m_Body, Main.GameManager.m_FreeGiftNotifications.Select(c => I2.Loc.ScriptLocalization.Get(c.m_NotificationBody)));
+
+		// Back in the game, they are cancelled.
+		PlayerLoop.ApplicationPause(false);
+		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
+	}
+}

@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests : GameTest
+{
+	static readonly Vector2 Left = new Vector2(-1f, 0f);
+	static readonly Vector2 Right = new Vector2(1f, 0f);
+
+	/// <summary>Every obstacle put out on the track while waiting: what it is and its lane.</summary>
+	readonly Dictionary<cPooledObstacle, string> m_Seen = new Dictionary<cPooledObstacle, string>();
+
+	bool WaitUntil(Func<bool> condition, float seconds)
+	{
+		for (float t = 0f; t < seconds; t += cHost.FrameTime)
+		{
+			if (condition()) return true;
+			m_Host.Step();
+			foreach (cPooledObstacle o in UnityEngine.Object.FindObjectsOfType<cPooledObstacle>())
+				if (o.m_bAlive && o.GetComponent<cObstacle>() != null) m_Seen[o] = o.GetComponent<cObstacle>().m_Obstacle + " " + o.m_Lane;
+		}
+		return condition();
+	}
+
+	string SeenObstacles()
+	{
+		return string.Join(", ", m_Seen.Values.OrderBy(v => v));
+	}
+
+	static bool TutorialShown()
+	{
+		return Main.UIManager.IsPageActive(cPage.ePage.TUTORIAL_SCREEN);
+	}
+
+	static string StageName()
+	{
+		cFTUEStageData stage = Main.FTUEManager.GetCurrentStageData();
+		return stage != null ? stage.name : null;
+	}
+
+	static cFTUEScreenType Layout(cFTUEStageData.eScreenType type)
+	{
+		return Main.FTUEScreen.m_References.m_ScreenTypeObjects[(int)type];
+	}
+
+	static GameObject PauseButton()
+	{
+		return Main.UIManager.TryGetPage(cPage.ePage.GAMEPLAY_SCREEN).GetComponentsInChildren<cFTUEObject>(true).Single().m_FTUEObject;
+	}
+
+	/// <summary>
+	/// The stage waiting for a swipe, with the obstacles the tutorial put out so far: its text in the bottom layout, its
+	/// finger playing, the pause button hidden, the run stopped; a swipe the wrong way leaves it as it is.
+	/// </summary>
+	void AssertSwipeStage(string stage, string text, Vector2 wrong, string obstacles)
+	{
+		Assert.True(WaitUntil(TutorialShown, 20f), "no tutorial stop before " + stage);
+		Assert.Equal(stage, StageName());
+		Assert.Equal(obstacles, SeenObstacles());
+		Assert.True(Layout(cFTUEStageData.eScreenType.BOTTOM).m_RootObject.activeInHierarchy);
+		Assert.False(Layout(cFTUEStageData.eScreenType.TOP).m_RootObject.activeSelf);
+		Assert.Equal(text, Layout(cFTUEStageData.eScreenType.BOTTOM).m_Text.text);
+		Assert.True(Main.FTUEScreen.m_FingerHolder.gameObject.activeSelf);
+		Assert.Equal("Finger_" + Main.FTUEManager.GetCurrentStageData().m_FingerAnim, Main.FTUEScreen.m_FingerAnim.clip.name);
+		Assert.False(PauseButton().activeSelf);
+
+		float z = Main.CharacterController.m_Movement.m_CurrentZPosition;
+		eLane lane = Main.CharacterController.m_Movement.m_CurrentLane;
+		m_Host.Swipe(wrong);
+		m_Host.Wait(0.5f);
+		Assert.Equal(stage, StageName());
+		Assert.True(TutorialShown());
+		Assert.Equal(lane, Main.CharacterController.m_Movement.m_CurrentLane);
+		Assert.Equal(z, Main.CharacterController.m_Movement.m_CurrentZPosition);
+	}
+
+	[Fact]
+	public void TheFirstRunPlaysTheGameplayTutorialToDone()
+	{
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		Assert.True(Main.FTUEManager.IsFTUEActive(cFTUEManager.eFTUEType.MAIN_GAMEPLAY));
+
+		// Only the tutorial's henchman in the middle lane, then a stop asking for a swipe right, which alone moves it on.
+		AssertSwipeStage("Gameplay2_SwipeRight", "Swipe right to dodge!", Left, "HENCHMAN MID");
+		m_Host.Swipe(Right);
+		m_Host.Wait(0.5f);
+		Assert.False(TutorialShown());
+		Assert.Equal(eLane.MID_RIGHT, Main.CharacterController.m_Movement.m_CurrentLane);
+
+		// Its officer comes into that lane, then a stop asking for a swipe left.
+		AssertSwipeStage("Gameplay5_SwipeLeft", "Swipe left to dodge!", Right, "HENCHMAN MID, OFFICER MID_RIGHT");
+		m_Host.Swipe(Left);
+		Assert.True(WaitUntil(() => StageName() == "Gameplay6_CatchRobber" && TutorialShown(), 5f));
+		Assert.Equal("Keep up with the robber to catch them!", Layout(cFTUEStageData.eScreenType.BOTTOM).m_Text.text);
+		Assert.True(Main.FTUEScreen.m_Background.activeSelf);
+		Assert.False(Main.FTUEScreen.m_FingerHolder.gameObject.activeSelf);
+
+		Assert.Equal("HENCHMAN MID, OFFICER MID_RIGHT", SeenObstacles());
+		m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
+		Assert.False(Main.FTUEManager.IsFTUEActive());
+		Assert.True(Main.FTUEManager.HasFTUEBeenDone(cFTUEManager.eFTUEType.MAIN_GAMEPLAY));
+		Assert.True(PauseButton().activeSelf);
+
+		Restart();
+		Assert.True(Main.FTUEManager.HasFTUEBeenDone(cFTUEManager.eFTUEType.MAIN_GAMEPLAY));
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		m_Host.Wait(1f);
+		Assert.False(Main.FTUEManager.IsFTUEActive());
+	}
+
+	/// <summary>Whether an obstacle stands in that lane within that distance ahead of the player.</summary>
+	static bool Blocked(int lane, float ahead)
+	{
+		float z = Main.CharacterController.m_Movement.m_CurrentZPosition;
+		foreach (cObstacle o in UnityEngine.Object.FindObjectsOfType<cObstacle>())
+		{
+			Vector3 p = o.transform.position;
+			if (o.GetComponent<cPooledObstacle>().m_bAlive && Mathf.Abs(p.x - Main.LevelManager.GetLanePosition((eLane)lane)) < 1.5f && p.z > z - 1f && p.z < z + ahead) return true;
+		}
+		return false;
+	}
+
+	/// <summary>A frame of a run as a player plays it: what the tutorial asks when it stops the run, else a swipe to a free lane when an obstacle comes.</summary>
+	void Play()
+	{
+		cFTUEStageData stage = Main.FTUEManager.GetCurrentStageData();
+		if (TutorialShown() && stage.m_InputProgressStage) { m_Host.Swipe(stage.m_EnableLeftInput ? Left : Right); return; }
+		if (TutorialShown() && stage.m_TapToContinue) { m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE); return; }
+		int lane = (int)Main.CharacterController.m_Movement.m_TargetLane;
+		if (Main.CharacterController.m_State == cCharacterController.eState.RUNNING && Blocked(lane, 9f))
+			for (int d = 1; d <= 4; d++)
+				foreach (int to in new[] { lane - d, lane + d })
+					if (to >= (int)eLane.LEFT && to <= (int)eLane.RIGHT && !Blocked(to, 9f) && !Blocked(lane + Math.Sign(to - lane), 3f))
+					{
+						m_Host.Swipe(to < lane ? Left : Right);
+						return;
+					}
+		m_Host.Step();
+	}
+
+	/// <summary>That tutorial runs, showing its stage's text on the tutorial page.</summary>
+	void AssertStarted(cFTUEManager.eFTUEType type, string text)
+	{
+		Assert.True(WaitUntil(() => TutorialShown() && !Main.FTUEManager.IsTransitioning(), 3f), type + " not shown: " + m_Host.Screen());
+		Assert.True(Main.FTUEManager.IsFTUEActive(type));
+		Assert.Equal(text, Layout(Main.FTUEManager.GetCurrentStageData().m_ScreenType).m_Text.text);
+	}
+
+	[Fact]
+	public void EachTutorialStartsWhereTheGameFirstMeetsItOnce()
+	{
+		// The first run, played to the robber: the find-the-robber tutorial waits for the throw, which gives the
+		// first bag, forced COMMON by the tutorial's data.
+		UnityEngine.Random.InitState(5);
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		for (int i = 0; i < 60 * 30 && !Main.FTUEManager.IsFTUEActive(cFTUEManager.eFTUEType.FIND_THE_ROBBER); i++) Play();
+		AssertStarted(cFTUEManager.eFTUEType.FIND_THE_ROBBER, "Tap to throw your baton!");
+		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
+		m_Host.Wait(4f);
+		Assert.True(Main.FTUEManager.HasFTUEBeenDone(cFTUEManager.eFTUEType.FIND_THE_ROBBER));
+		Assert.Equal(eLootBagRarity.COMMON, Main.LootBagManager.GetLootBag(0).m_Rarity);
+
+		// The title with a bag to open: the loot bags tutorial, moved on by opening it; the results bring the clues one.
+		// The bag comes from an older environment than the last unlocked: its end brings the environments one.
+		Restart();
+		AssertStarted(cFTUEManager.eFTUEType.LOOT_BAGS, "Open your loot bag to get stolen items back!");
+		Main.SaveDataPlayer.SetEnvironmentUnlocked(eEnvironment.ENVIRONMENT_2, true);
+		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1);
+		Assert.True(Main.FTUEManager.HasFTUEBeenDone(cFTUEManager.eFTUEType.LOOT_BAGS));
+		AssertStarted(cFTUEManager.eFTUEType.CLUES, "Collect clues to find the crime lord!");
+		m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
+		for (int i = 0; i < 10 && !Main.FTUEManager.IsFTUEActive(); i++)
+		{
+			m_Host.Wait(1f);
+			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+		}
+		AssertStarted(cFTUEManager.eFTUEType.ENVIRONMENTS, "Clues only come from bags of your newest place.");
+		m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
+		Main.SaveDataPlayer.SetEnvironmentUnlocked(eEnvironment.ENVIRONMENT_2, false);
+
+		// A full arrest card on the title: the free gift tutorial, moved on by the card.
+		while (Main.SaveDataPlayer.GetRobbersCaught() < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag()) Main.SaveDataPlayer.IncrementRobbersCaught();
+		Main.TimeManager.MarkSaveDirty();
+		Restart();
+		AssertStarted(cFTUEManager.eFTUEType.FREE_GIFT, "Your arrest card is full! Tap it for a free gift.");
+		m_Host.Press(cButton.eButton.ARREST_CARD_BUTTON);
+		Assert.True(Main.FTUEManager.HasFTUEBeenDone(cFTUEManager.eFTUEType.FREE_GIFT));
+
+		// Enough clues: the parade, with its tutorial.
+		while (Main.SaveDataPlayer.GetClues() < Main.GameManager.m_EconomyData.m_CluesNeededForIdentityParade) Main.SaveDataPlayer.IncrementClues();
+		Main.TimeManager.MarkSaveDirty();
+		Restart();
+		Assert.Equal(cGameManager.eState.IDENTITY_PARADE, Main.GameManager.m_State);
+		AssertStarted(cFTUEManager.eFTUEType.IDENTITY_PARADE, "Match the clues and pick the crime lord!");
+
+		// Met again, the done ones start no more: a bag to open and a full arrest card on the title.
+		Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, eLootBagRarity.COMMON);
+		while (Main.SaveDataPlayer.GetRobbersCaught() < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag()) Main.SaveDataPlayer.IncrementRobbersCaught();
+		Main.TimeManager.MarkSaveDirty();
+		Restart();
+		m_Host.Wait(2f);
+		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
+		Assert.False(Main.FTUEManager.IsFTUEActive());
+		Assert.False(TutorialShown());
+	}
+}
