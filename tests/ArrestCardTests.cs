@@ -1,31 +1,127 @@
+using I2.Loc;
+using TMPro;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>
+/// The arrest card (cArrestCardProgress, cArrestCardDisplay, ARREST_CARD_BUTTON): robbers caught fill it, a full card
+/// opens the free gift (cLootBagResultsPopup, ARREST_CARD) and spends those robbers.
+/// </summary>
 public class ArrestCardTests : GameTest
 {
-	readonly ITestOutputHelper m_Out;
-	public ArrestCardTests(ITestOutputHelper o) { m_Out = o; }
+	static cEconomyData Economy { get { return Main.GameManager.m_EconomyData; } }
+
+	/// <summary>Robbers caught, each counted as cFindTheRobberScreen.GiveLootBag counts one.</summary>
+	static void CatchRobbers(int count)
+	{
+		for (int i = 0; i < count; i++) Main.SaveDataPlayer.IncrementRobbersCaught();
+		Main.TimeManager.MarkSaveDirty();
+	}
+
+	/// <summary>The title screen's arrest card text.</summary>
+	static string TitleCard()
+	{
+		cArrestCardDisplay card = Main.UIManager.TryGetPage(cPage.ePage.TITLE_SCREEN).GetComponentInChildren<cArrestCardDisplay>();
+		return card.GetComponentInChildren<TextMeshProUGUI>().text;
+	}
+
+	static bool ResultsShown()
+	{
+		return Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN);
+	}
+
+	/// <summary>Taps through the results popup (each step waits for the one before) until it closes.</summary>
+	void TapThroughResults()
+	{
+		for (int i = 0; i < 10 && ResultsShown(); i++)
+		{
+			m_Host.Wait(1f);
+			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+		}
+		m_Host.Wait(1f);
+		Assert.False(ResultsShown());
+	}
+
+	/// <summary>The character loot items unlocked in the save, as (character, item).</summary>
+	static System.Collections.Generic.List<(int, int)> UnlockedItems()
+	{
+		var items = new System.Collections.Generic.List<(int, int)>();
+		for (int c = 0; c < Main.CharacterManager.m_Characters.Count; c++)
+			for (int item = 0; item < Main.CharacterManager.m_Characters[c].m_CharacterLootItems.Length; item++)
+				if (Main.SaveDataPlayer.IsCharacterLootItemUnlocked(c, item)) items.Add((c, item));
+		return items;
+	}
 
 	[Fact]
-	public void Explore()
+	public void CaughtRobbersFillTheCardAndAFullCardOpensTheFreeGiftAndSpendsThem()
 	{
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
-		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.MAIN_GAMEPLAY, cFTUEManager.eFTUEStage.DONE);
-		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.FIND_THE_ROBBER, cFTUEManager.eFTUEStage.DONE);
-		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.LOOT_BAGS, cFTUEManager.eFTUEStage.DONE);
-		Main.TimeManager.MarkSaveDirty();
+		int needed = Economy.GetCaughtRobbersForLootBag();
+		Assert.Equal("0/" + needed, TitleCard());
+
+		CatchRobbers(1);
+		Assert.Equal("1/" + needed, TitleCard());
+		CatchRobbers(needed - 1);
+		Assert.Equal(ScriptLocalization.UI_General.Open, TitleCard());
+
+		m_Host.Press(cButton.eButton.ARREST_CARD_BUTTON);
+		Assert.True(ResultsShown());
+		Assert.Equal(0, Main.SaveDataPlayer.GetRobbersCaught());
+		Assert.Equal(1, Main.SaveDataPlayer.GetFreeGiftsReceived());
+		TapThroughResults();
+		// The next card needs the next threshold.
+		Assert.Equal("0/" + Economy.GetCaughtRobbersForLootBag(), TitleCard());
+		Assert.True(Economy.GetCaughtRobbersForLootBag() > needed);
+
+		// The first free gift is a rare character's item, with a clue; all kept in the save.
 		Restart();
-		m_Out.WriteLine(m_Host.Screen());
-		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
-		m_Host.Wait(5f);
-		m_Out.WriteLine(m_Host.Screen());
-		Main.GameManager.StartState(cGameManager.eState.HIT_THE_ROBBER);
-		Main.CharacterController.SetState(cCharacterController.eState.HIT_THE_ROBBER);
+		var items = UnlockedItems();
+		Assert.Single(items);
+		Assert.Equal(eCharacterRarity.RARE, Main.CharacterManager.m_Characters[items[0].Item1].m_Rarity);
+		Assert.Equal(1, Main.SaveDataPlayer.GetClues());
+		Assert.Equal(0, Main.SaveDataPlayer.GetRobbersCaught());
+		Assert.Equal(1, Main.SaveDataPlayer.GetFreeGiftsReceived());
+	}
+
+	/// <summary>Short of the card, the button opens nothing and spends nothing; over it, only the card's robbers are spent.</summary>
+	[Fact]
+	public void TheFreeGiftOpensOnlyWhenTheCardIsFull()
+	{
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		int needed = Economy.GetCaughtRobbersForLootBag();
+		CatchRobbers(needed - 1);
+
+		m_Host.Press(cButton.eButton.ARREST_CARD_BUTTON);
 		m_Host.Wait(1f);
-		m_Out.WriteLine("---- hit");
-		Main.CharacterController.HitRobber(true);
-		m_Host.Wait(5f);
-		m_Out.WriteLine(m_Host.Screen());
-		m_Out.WriteLine("robbers " + Main.SaveDataPlayer.GetRobbersCaught());
+		Assert.False(ResultsShown());
+		Assert.Equal(needed - 1, Main.SaveDataPlayer.GetRobbersCaught());
+		Assert.Equal(0, Main.SaveDataPlayer.GetFreeGiftsReceived());
+
+		CatchRobbers(3);
+		m_Host.Press(cButton.eButton.ARREST_CARD_BUTTON);
+		Assert.True(ResultsShown());
+		Assert.Equal(2, Main.SaveDataPlayer.GetRobbersCaught());
+		Assert.Equal(1, Main.SaveDataPlayer.GetFreeGiftsReceived());
+	}
+
+	/// <summary>With every loot item owned, the free gift's item is a duplicate: it is paid in the economy's duplicate coins.</summary>
+	[Fact]
+	public void ADuplicateItemIsPaidInCoins()
+	{
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		for (int c = 0; c < Main.CharacterManager.m_Characters.Count; c++)
+			for (int item = 0; item < Main.CharacterManager.m_Characters[c].m_CharacterLootItems.Length; item++)
+				Main.SaveDataPlayer.SetCharacterLootItemUnlocked(c, item, true);
+		int owned = UnlockedItems().Count;
+		CatchRobbers(Economy.GetCaughtRobbersForLootBag());
+		int coins = Main.Coins.PersistedBalance;
+
+		m_Host.Press(cButton.eButton.ARREST_CARD_BUTTON);
+		Assert.True(ResultsShown());
+		TapThroughResults();
+
+		Restart();
+		Assert.Equal(eCurrencyType.COINS, Economy.m_DuplicateCurrencyType);
+		Assert.Equal(coins + Economy.m_DuplicateCurrencyAmount, Main.Coins.PersistedBalance);
+		Assert.Equal(owned, UnlockedItems().Count);
 	}
 }

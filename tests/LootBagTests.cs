@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 public class LootBagTests : GameTest
@@ -106,5 +107,70 @@ public class LootBagTests : GameTest
 		Assert.Equal(eLootBagRarity.COMMON, Bag(slot).m_Rarity);
 		Assert.True(Bag(slot).m_Timer > 0f);
 		Assert.Equal(0, Main.SaveDataPlayer.GetLootBagRewardsReceived());
+	}
+
+	/// <summary>A player past the gameplay and throw tutorials (privacy accepted, the tutorials saved as done as cFTUEManager saves them).</summary>
+	void ReturningPlayer()
+	{
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.MAIN_GAMEPLAY, cFTUEManager.eFTUEStage.DONE);
+		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.FIND_THE_ROBBER, cFTUEManager.eFTUEStage.DONE);
+	}
+
+	bool WaitUntil(Func<bool> condition, float seconds)
+	{
+		for (float t = 0f; t < seconds; t += cHost.FrameTime)
+		{
+			if (condition()) return true;
+			m_Host.Step();
+		}
+		return condition();
+	}
+
+	[Fact]
+	public void WithAllFourSlotsFullACaughtRobbersBagIsRefusedAndThePlayerToldTheBagsAreFull()
+	{
+		UnityEngine.Random.InitState(1);
+		ReturningPlayer();
+		for (int i = 0; i < 4; i++) GiveLootBag(eLootBagRarity.COMMON);
+
+		// The stage's intro already tells it.
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		Assert.True(Main.GameplayScreen.m_BagsFullObject.activeSelf);
+		Assert.False(Main.GameplayScreen.m_LootBagsObject.activeSelf);
+		Assert.True(WaitUntil(() => Main.CharacterController.m_State == cCharacterController.eState.RUNNING, 10f));
+
+		// The stage ends (as cCharacterController's end of stage starts the throw) and the baton fells the robber (as cRobber tells the player).
+		Main.GameManager.StartState(cGameManager.eState.HIT_THE_ROBBER);
+		Main.CharacterController.SetState(cCharacterController.eState.HIT_THE_ROBBER);
+		m_Host.Step();
+		Main.CharacterController.HitRobber(true);
+
+		// Once the bag has flown, the find-the-robber screen says the bags are full; the robber still counts, on the top bar's arrest card too.
+		Assert.True(WaitUntil(() => Main.FindTheRobberScreen.m_BagsFullText.activeSelf, 10f));
+		Assert.Equal(1, Main.SaveDataPlayer.GetRobbersCaught());
+		Assert.Equal("1/" + Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag(), Main.TopBarScreen.m_ArrestCardPanel.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+		Assert.Equal(4, Main.SaveDataPlayer.GetLootBagsReceived());
+		for (int i = 0; i < 4; i++)
+			Assert.Equal(eLootBagRarity.COMMON, Bag(i).m_Rarity);
+	}
+
+	[Fact]
+	public void BagTimersRunWhilePlaying()
+	{
+		// Fixes the obstacle rows, so the run (or its continue offer) is still on at the end.
+		UnityEngine.Random.InitState(1);
+		ReturningPlayer();
+		GiveLootBag(eLootBagRarity.COMMON);
+		int slot = GiveLootBag(eLootBagRarity.COMMON);
+		m_Host.Step();
+		float before = Bag(slot).m_Timer;
+		Assert.True(before > 5f);
+
+		// The intro, then the run.
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		m_Host.Wait(5f);
+		Assert.Equal(cGameManager.eState.PLAYING, Main.GameManager.m_State);
+		Assert.InRange(Bag(slot).m_Timer, before - 5f - 0.2f, before - 5f + 0.2f);
 	}
 }

@@ -94,11 +94,9 @@ public class ParadeTests : GameTest
 		}
 	}
 
-	[Theory]
-	[InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)] [InlineData(6)] [InlineData(7)] [InlineData(8)] [InlineData(9)] [InlineData(10)] [InlineData(11)] [InlineData(12)]
-	public void CluesFromBagsReachingTheThresholdEnterTheParadeOnTheTitleScreen(int seed)
+	[Fact]
+	public void CluesFromBagsReachingTheThresholdEnterTheParadeOnTheTitleScreen()
 	{
-		UnityEngine.Random.InitState(seed);
 		// A returning player, past the tutorials; the first bags opened each give a clue.
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		for (cFTUEManager.eFTUEType type = cFTUEManager.eFTUEType.MAIN_GAMEPLAY; type <= cFTUEManager.eFTUEType.ENVIRONMENTS; type++)

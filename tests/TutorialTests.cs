@@ -110,6 +110,119 @@ public class TutorialTests : GameTest
 		Assert.False(Main.FTUEManager.IsFTUEActive());
 	}
 
+	/// <summary>Runs the current tutorial's stages to their end, as its screens and buttons move it on; returns how many.</summary>
+	static int FinishTutorial()
+	{
+		int stages = 0;
+		for (; Main.FTUEManager.IsFTUEActive() && stages < 20; stages++) Main.FTUEManager.ProgressCurrentStage();
+		return stages;
+	}
+
+	[Fact]
+	public void ADoneTutorialStartsAgainOnlyAsItsRepeatAttemptsSay()
+	{
+		// Each done one, met seven times over a restart: those without repeat attempts never start again; one with
+		// them starts on every that many attempts counted in the save (the environments one: the 1st, 4th and 7th).
+		cFTUEData data = Main.GameManager.m_FTUEData;
+		Dictionary<cFTUEManager.eFTUEType, int> starts = new Dictionary<cFTUEManager.eFTUEType, int>();
+		foreach (cFTUEManager.eFTUEType type in Enum.GetValues(typeof(cFTUEManager.eFTUEType)).Cast<cFTUEManager.eFTUEType>().Where(t => t >= 0).Distinct())
+		{
+			Main.SaveDataPlayer.SetFTUEStage(type, cFTUEManager.eFTUEStage.DONE);
+			starts[type] = 0;
+		}
+		for (int attempt = 0; attempt < 7; attempt++)
+		{
+			if (attempt == 2) Restart();
+			foreach (cFTUEManager.eFTUEType type in starts.Keys.ToList())
+			{
+				Main.FTUEManager.AttemptToStartType(type);
+				if (!Main.FTUEManager.IsFTUEActive(type)) continue;
+				starts[type]++;
+				Assert.Equal(data.GetFTUEStage(type).m_Stages.Length, FinishTutorial());
+				Assert.True(Main.FTUEManager.HasFTUEBeenDone(type));
+			}
+		}
+		foreach (KeyValuePair<cFTUEManager.eFTUEType, int> kv in starts)
+		{
+			int repeat = data.GetFTUEStage(kv.Key).m_RepeatEveryAttempts;
+			Assert.True((repeat > 0 ? (7 + repeat - 1) / repeat : 0) == kv.Value, kv.Key + " started " + kv.Value + " times");
+		}
+		Assert.Equal(3, starts[cFTUEManager.eFTUEType.ENVIRONMENTS]);
+	}
+
+	[Fact]
+	public void StagesRunInTheirOrderToDoneAndAConditionalStageReturnsToTheOneItInterrupted()
+	{
+		cFTUEData data = Main.GameManager.m_FTUEData;
+		Main.FTUEManager.AttemptToStartType(cFTUEManager.eFTUEType.MAIN_GAMEPLAY);
+		cFTUEStageData[] stages = data.GetFTUEStage(cFTUEManager.eFTUEType.MAIN_GAMEPLAY).m_Stages;
+		for (int i = 0; i < stages.Length; i++)
+		{
+			// Another tutorial's conditional stage does not interrupt it.
+			Main.FTUEManager.StartConditionalStage(data.GetFTUEStage(cFTUEManager.eFTUEType.IDENTITY_PARADE).m_ConditionalStages[0]);
+			Assert.Same(stages[i], Main.FTUEManager.GetCurrentStageData());
+			Assert.Equal((cFTUEManager.eFTUEStage)i, Main.SaveDataPlayer.GetFTUEStage(cFTUEManager.eFTUEType.MAIN_GAMEPLAY));
+			Main.FTUEManager.ProgressCurrentStage();
+			// A stage's wait after it ends holds the next one back.
+			Assert.Equal(stages[i].m_PostEndWaitTime > 0f, Main.FTUEManager.IsTransitioning());
+			m_Host.Wait(0.5f);
+		}
+		Assert.False(Main.FTUEManager.IsFTUEActive());
+		Assert.Equal(cFTUEManager.eFTUEStage.DONE, Main.SaveDataPlayer.GetFTUEStage(cFTUEManager.eFTUEType.MAIN_GAMEPLAY));
+
+		// The parade's: a wrong pick interrupts its stage with a conditional one, whose end goes back to that stage.
+		Main.FTUEManager.AttemptToStartType(cFTUEManager.eFTUEType.IDENTITY_PARADE);
+		cFTUEStageData identify = Main.FTUEManager.GetCurrentStageData();
+		cFTUEStageData wrong = data.GetFTUEStage(cFTUEManager.eFTUEType.IDENTITY_PARADE).m_ConditionalStages[0];
+		Main.FTUEManager.StartConditionalStage(wrong);
+		Assert.Same(wrong, Main.FTUEManager.GetCurrentStageData());
+		Assert.Equal("Not them! Check the clues again.", Layout(wrong.m_ScreenType).m_Text.text);
+		Main.FTUEManager.ProgressCurrentStage();
+		Assert.Same(identify, Main.FTUEManager.GetCurrentStageData());
+		Assert.Equal(cFTUEManager.eFTUEStage.STAGE_0, Main.SaveDataPlayer.GetFTUEStage(cFTUEManager.eFTUEType.IDENTITY_PARADE));
+		Main.FTUEManager.ProgressCurrentStage();
+		Assert.True(Main.FTUEManager.HasFTUEBeenDone(cFTUEManager.eFTUEType.IDENTITY_PARADE));
+	}
+
+	[Fact]
+	public void TheFirstBagsComeAsTheTutorialDataSays()
+	{
+		// Each run's bag as the game picks it (a new run skips to the next pick) and gives it (cFindTheRobberScreen).
+		cFTUEData data = Main.GameManager.m_FTUEData;
+		cEconomyData economy = Main.GameManager.m_EconomyData;
+		List<eLootBagRarity> random = new List<eLootBagRarity>(), initials = new List<eLootBagRarity>();
+		for (int bag = 0; bag < data.GetTotalInitialLootBags() + 1; bag++)
+		{
+			economy.SkipFindTheRobberLootBagRarity();
+			eLootBagRarity rarity = economy.GetFindTheRobberLootBagRarity();
+			if (bag >= data.GetTotalInitialLootBags())
+			{
+				// Past the initial bags, the economy's own cycle.
+				Assert.False(data.IsInitialLootBag());
+				Assert.Equal(economy.m_FindTheRobberLootBagData[Main.SaveDataPlayer.GetCurrentFindTheRobberIndex()], rarity);
+			}
+			else if (data.m_ForcedInitialLootBags[bag] != eLootBagRarity.NOT_SET)
+			{
+				// A forced one: its rarity, and the robber is always there to be found.
+				Assert.Equal(data.m_ForcedInitialLootBags[bag], rarity);
+				Assert.Equal(eFindTheRobberRewardType.ROBBER, economy.PickRandomFindTheRobberReward());
+			}
+			else
+			{
+				Assert.False(data.IsForcedInitialLootBag());
+				random.Add(rarity);
+			}
+			if (bag < data.GetTotalInitialLootBags()) initials.Add(rarity);
+			Assert.Equal(rarity, economy.GetFindTheRobberLootBagRarity());
+			Main.SaveDataPlayer.IncrementLootBagRarityReceived(rarity);
+			Main.SaveDataPlayer.IncrementLootBagsReceived();
+		}
+		// The unforced ones fill what the initial bag data leaves after the forced ones, whatever the roll.
+		Assert.Equal(new[] { eLootBagRarity.COMMON, eLootBagRarity.RARE }, random.OrderBy(r => r).ToArray());
+		foreach (cFTUEData.cInitialLootBagData initial in data.m_InitialLootBagData)
+			Assert.Equal(initial.m_Number, initials.Count(r => r == initial.m_Rarity));
+	}
+
 	/// <summary>Whether an obstacle stands in that lane within that distance ahead of the player.</summary>
 	static bool Blocked(int lane, float ahead)
 	{
@@ -167,9 +280,15 @@ public class TutorialTests : GameTest
 		// The bag comes from an older environment than the last unlocked: its end brings the environments one.
 		Restart();
 		AssertStarted(cFTUEManager.eFTUEType.LOOT_BAGS, "Open your loot bag to get stolen items back!");
+		// Its finger taps the bags, raised over the tutorial's background until it moves on.
+		Assert.Equal("Finger_TAP", Main.FTUEScreen.m_FingerAnim.clip.name);
+		Assert.True(Main.FTUEScreen.m_FingerHolder.gameObject.activeSelf && Main.FTUEScreen.m_Background.activeSelf);
+		Canvas bags = Main.UIManager.TryGetPage(cPage.ePage.TITLE_SCREEN).GetComponentsInChildren<cFTUEPanel>(true).First(p => p.GetComponent<cButton>() == null).GetComponent<Canvas>();
+		Assert.True(bags.overrideSorting && bags.sortingOrder == 10);
 		Main.SaveDataPlayer.SetEnvironmentUnlocked(eEnvironment.ENVIRONMENT_2, true);
 		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1);
 		Assert.True(Main.FTUEManager.HasFTUEBeenDone(cFTUEManager.eFTUEType.LOOT_BAGS));
+		Assert.False(bags.overrideSorting);
 		AssertStarted(cFTUEManager.eFTUEType.CLUES, "Collect clues to find the crime lord!");
 		m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
 		for (int i = 0; i < 10 && !Main.FTUEManager.IsFTUEActive(); i++)
@@ -198,11 +317,13 @@ public class TutorialTests : GameTest
 
 		// Met again, the done ones start no more: a bag to open and a full arrest card on the title.
 		Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, eLootBagRarity.COMMON);
+		m_Host.Wait(Main.LootBagManager.GetLootBag(0).m_Timer + 1f);
 		while (Main.SaveDataPlayer.GetRobbersCaught() < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag()) Main.SaveDataPlayer.IncrementRobbersCaught();
 		Main.TimeManager.MarkSaveDirty();
 		Restart();
 		m_Host.Wait(2f);
 		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
+		Assert.True(Main.LootBagManager.HasLootBagToOpen());
 		Assert.False(Main.FTUEManager.IsFTUEActive());
 		Assert.False(TutorialShown());
 	}

@@ -45,14 +45,21 @@ public class AdFrameworkInterface : MonoBehaviour
 	private bool m_bShowing;
 	private string m_ShowingCurrency;
 	private int m_ShowingReward;
+	private bool m_bBannerShowing;
 
 	/// <summary>
 	/// A test's own call: the next request for an ad at location (a rewarded video, an
-	/// interstitial or the offer wall) gets one, and a rewarded video pays reward.
+	/// interstitial, a banner or the offer wall) gets one, and a rewarded video pays reward.
 	/// </summary>
 	public static void TestGivesAd( string location, int reward )
 	{
 		s_TestAds[location] = reward;
+	}
+
+	// The game closes: ads given and not yet requested go with it.
+	void OnDestroy()
+	{
+		s_TestAds.Clear();
 	}
 
 	void Update()
@@ -312,13 +319,35 @@ public class AdFrameworkInterface : MonoBehaviour
 		return m_bPaymentMade && m_bPaymentBlocksAds;
 	}
 
+	/// <summary>
+	/// A banner given by TestGivesAd for location opens, unless a block time or the payment blocks it,
+	/// and the native side tells the game (bottom of the screen, 50 pixels high).
+	/// </summary>
 	public void ShowBanner( string location )
 	{
-		Debug.Log( "Ad framework: no banner to show at " + location );
+		if ( GetBannerBlockTime() > 0 || GetBannerPaymentBlock() || !s_TestAds.ContainsKey( location ) )
+		{
+			Debug.Log( "Ad framework: no banner to show at " + location );
+			return;
+		}
+
+		s_TestAds.Remove( location );
+		m_bBannerShowing = true;
+		SendBannerState();
 	}
 
 	public void HideBanner()
 	{
+		if ( m_bBannerShowing )
+		{
+			m_bBannerShowing = false;
+			SendBannerState();
+		}
+	}
+
+	private void SendBannerState()
+	{
+		GameObject.Find( CallbackObject ).SendMessage( "BannerAdvertOpenedCallback", "{\"banners\":{\"showing\":" + ( m_bBannerShowing ? 1 : 0 ) + ",\"top\":0,\"height\":50}}" );
 	}
 
 	//=============================================================================================
