@@ -14,9 +14,6 @@ using Xunit;
 /// </summary>
 public class AdvertTests : GameTest
 {
-	static readonly Vector2 Left = new Vector2(-1f, 0f);
-	static readonly Vector2 Right = new Vector2(1f, 0f);
-
 	/// <summary>The reward of a location, from the remote data file the game reads.</summary>
 	static int Reward(string location)
 	{
@@ -31,11 +28,6 @@ public class AdvertTests : GameTest
 		return Main.UIManager.IsPageActive(page);
 	}
 
-	bool TutorialShown()
-	{
-		return Shown(cPage.ePage.TUTORIAL_SCREEN);
-	}
-
 	/// <summary>
 	/// A new player's first run, played as the gameplay tutorial asks (its swipe or its continue button), until an
 	/// obstacle fells him past the score that offers a continue. The seed fixes the obstacle rows.
@@ -44,46 +36,20 @@ public class AdvertTests : GameTest
 	{
 		UnityEngine.Random.InitState(11);
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
-		for (float t = 0f; t < 60f && !Shown(cPage.ePage.CONTINUE_SCREEN); t += cHost.FrameTime)
-		{
-			if (!TutorialShown()) m_Host.Step();
-			else if (Main.FTUEManager.GetCurrentStageData().m_InputProgressStage) m_Host.Swipe(Main.FTUEManager.GetCurrentStageData().m_EnableLeftInput ? Left : Right);
-			else m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
-		}
+		PlayUntil(() => Shown(cPage.ePage.CONTINUE_SCREEN), 60f);
 		Assert.True(Shown(cPage.ePage.CONTINUE_SCREEN));
 	}
 
-	/// <summary>Whether an obstacle stands in that lane just behind or ahead of z.</summary>
-	static bool Blocked(int lane, float z)
-	{
-		return UnityEngine.Object.FindObjectsOfType<cObstacle>().Select(o => o.GetComponent<cPooledObstacle>())
-			.Any(o => o.m_bAlive && (int)o.m_Lane == lane && o.transform.position.z > z - 2f && o.transform.position.z < z + 14f);
-	}
-
 	/// <summary>
-	/// A new player's first stage, played to its end: the gameplay tutorial as it asks, and past it a swipe to a free
-	/// lane next to an obstacle ahead. The seed fixes the obstacle rows.
+	/// A new player's first stage, played to its end: the gameplay tutorial as it asks, past it dodging the obstacles,
+	/// ending in the left lane, beyond the robber's sway. The seed fixes the obstacle rows.
 	/// </summary>
 	void RunToTheRobber()
 	{
 		UnityEngine.Random.InitState(2);
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
-		cCharacterController player = Main.CharacterController;
-		for (float t = 0f; t < 120f && Main.GameManager.m_State == cGameManager.eState.PLAYING; t += cHost.FrameTime)
-		{
-			int lane = (int)player.m_Movement.m_TargetLane;
-			float z = player.transform.position.z;
-			if (TutorialShown())
-			{
-				cFTUEStageData stage = Main.FTUEManager.GetCurrentStageData();
-				if (stage.m_InputProgressStage) m_Host.Swipe(stage.m_EnableLeftInput ? Left : Right);
-				else m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
-			}
-			else if (player.m_State == cCharacterController.eState.RUNNING && Blocked(lane, z) && lane > 0 && !Blocked(lane - 1, z)) m_Host.Swipe(Left);
-			else if (player.m_State == cCharacterController.eState.RUNNING && Blocked(lane, z) && lane < 4 && !Blocked(lane + 1, z)) m_Host.Swipe(Right);
-			else m_Host.Step();
-		}
+		RunToTheStageEndIn(eLane.LEFT);
 		Assert.Equal(cGameManager.eState.HIT_THE_ROBBER, Main.GameManager.m_State);
 	}
 
@@ -149,7 +115,7 @@ public class AdvertTests : GameTest
 		Assert.Equal(cGameManager.eState.PLAYING, Main.GameManager.m_State);
 
 		// The continue's countdown, then the run goes on from the score it had.
-		for (float t = 0f; t < 6f && Main.CharacterController.m_State != cCharacterController.eState.RUNNING; t += cHost.FrameTime) m_Host.Step();
+		WaitUntil(() => Main.CharacterController.m_State == cCharacterController.eState.RUNNING, 6f);
 		Assert.Equal(cCharacterController.eState.RUNNING, Main.CharacterController.m_State);
 		Assert.Equal(score, Main.CharacterController.GetScore());
 	}

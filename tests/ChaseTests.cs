@@ -4,46 +4,6 @@ using Xunit;
 
 public class ChaseTests : GameTest
 {
-	static readonly Vector2 Left = new Vector2(-1f, 0f);
-	static readonly Vector2 Right = new Vector2(1f, 0f);
-
-	/// <summary>Steps frames until the condition holds, for at most that many seconds; returns whether it came.</summary>
-	bool WaitUntil(Func<bool> condition, float seconds)
-	{
-		for (float t = 0f; t < seconds; t += cHost.FrameTime)
-		{
-			if (condition()) return true;
-			m_Host.Step();
-		}
-		return condition();
-	}
-
-	bool TutorialShown()
-	{
-		return Main.UIManager.TryGetPage(cPage.ePage.TUTORIAL_SCREEN).IsPageActive();
-	}
-
-	/// <summary>
-	/// Runs frames until the condition holds (at most that many seconds), doing what the gameplay tutorial asks
-	/// when it stops the run: the swipe it allows, or its continue button. eachFrame runs after every step.
-	/// </summary>
-	bool PlayUntil(Func<bool> condition, float seconds, Action eachFrame)
-	{
-		for (float t = 0f; t < seconds; t += cHost.FrameTime)
-		{
-			if (condition()) return true;
-			if (TutorialShown())
-			{
-				cFTUEStageData stage = Main.FTUEManager.GetCurrentStageData();
-				if (stage.m_InputProgressStage) m_Host.Swipe(stage.m_EnableLeftInput ? Left : Right);
-				else m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
-			}
-			else m_Host.Step();
-			eachFrame();
-		}
-		return condition();
-	}
-
 	[Fact]
 	public void ASwipeMovesThePlayerOneLaneAndTheLanesStopAtTheEdges()
 	{

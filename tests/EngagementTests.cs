@@ -20,11 +20,12 @@ public class EngagementTests : GameTest
 		Restart();
 	}
 
-	/// <summary>A run started from the title and left with the pause button, back to the title.</summary>
+	/// <summary>A run started from the title and left with the pause button while the player runs, back to the title.</summary>
 	void Run()
 	{
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
-		m_Host.Wait(5f);
+		WaitUntil(() => Main.CharacterController.m_State == cCharacterController.eState.RUNNING, 10f);
+		m_Host.Wait(0.5f);
 		m_Host.Press(cButton.eButton.GAMEPLAY_PAUSE);
 		m_Host.Wait(3f);
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 // The engine stand-in's state is process-wide: one game at a time.
@@ -16,6 +17,105 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		m_Host.Boot(cHost.FindDataFolder(), m_SaveDir);
+	}
+
+	protected static readonly Vector2 Left = new Vector2(-1f, 0f);
+	protected static readonly Vector2 Right = new Vector2(1f, 0f);
+
+	/// <summary>Steps frames until the condition holds, for at most that many seconds; returns whether it came. eachFrame runs after every step.</summary>
+	protected bool WaitUntil(Func<bool> condition, float seconds, Action eachFrame = null)
+	{
+		for (float t = 0f; t < seconds; t += cHost.FrameTime)
+		{
+			if (condition()) return true;
+			m_Host.Step();
+			eachFrame?.Invoke();
+		}
+		return condition();
+	}
+
+	protected static bool TutorialShown()
+	{
+		return Main.UIManager.IsPageActive(cPage.ePage.TUTORIAL_SCREEN);
+	}
+
+	/// <summary>When the tutorial page stops the run, does what its stage asks (the swipe it allows, or its continue button); returns whether it did.</summary>
+	protected bool AnswerTutorial()
+	{
+		if (!TutorialShown()) return false;
+		cFTUEStageData stage = Main.FTUEManager.GetCurrentStageData();
+		if (stage.m_InputProgressStage) m_Host.Swipe(stage.m_EnableLeftInput ? Left : Right);
+		else if (stage.m_TapToContinue) m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
+		else return false;
+		return true;
+	}
+
+	/// <summary>
+	/// Runs frames until the condition holds (at most that many seconds), doing what the tutorial asks when it stops
+	/// the run, and no more: the player keeps to his lane. eachFrame runs after every frame.
+	/// </summary>
+	protected bool PlayUntil(Func<bool> condition, float seconds, Action eachFrame = null)
+	{
+		for (float t = 0f; t < seconds; t += cHost.FrameTime)
+		{
+			if (condition()) return true;
+			if (!AnswerTutorial()) m_Host.Step();
+			eachFrame?.Invoke();
+		}
+		return condition();
+	}
+
+	/// <summary>Seconds until a standing or running obstacle in that lane meets the player (0 for one beside him).</summary>
+	protected static float TimeToObstacle(int lane)
+	{
+		cCharacterController player = Main.CharacterController;
+		float z = player.m_Movement.m_CurrentZPosition;
+		float x = Main.LevelManager.GetLanePosition((eLane)lane);
+		float time = float.MaxValue;
+		foreach (cObstacle o in UnityEngine.Object.FindObjectsOfType<cObstacle>())
+		{
+			Vector3 p = o.transform.position;
+			if (!o.GetComponent<cPooledObstacle>().m_bAlive || !o.GetComponent<Collider>().enabled || Mathf.Abs(p.x - x) >= 1f || p.z < z - 1.5f) continue;
+			time = Mathf.Min(time, Mathf.Max(0f, p.z - z) / (player.GetRunningSpeed() + (o.m_Move ? o.m_Speed : 0f)));
+		}
+		return time;
+	}
+
+	/// <summary>
+	/// Runs frames until the condition holds (at most that many seconds), doing what the tutorial asks when it stops
+	/// the run; while the player runs and an obstacle comes up in his lane, swipes him towards the lane he can reach
+	/// whose next obstacle is furthest off. eachFrame runs before every frame.
+	/// </summary>
+	protected bool Dodge(Func<bool> condition, float seconds, Action eachFrame = null)
+	{
+		for (float t = 0f; t < seconds; t += cHost.FrameTime)
+		{
+			eachFrame?.Invoke();
+			if (condition()) return true;
+			if (AnswerTutorial()) continue;
+			cMovement movement = Main.CharacterController.m_Movement;
+			int lane = (int)movement.m_TargetLane;
+			int best = lane;
+			if (Main.CharacterController.m_State == cCharacterController.eState.RUNNING && TimeToObstacle(lane) < 1.6f)
+				foreach (int step in new[] { -1, 1 })
+					for (int to = lane + step, k = 1; to >= (int)eLane.LEFT && to <= (int)eLane.RIGHT && TimeToObstacle(to) > 0.3f * k + 0.2f; to += step, k++)
+						if (TimeToObstacle(to) > TimeToObstacle(best)) best = to;
+			if (best != lane) m_Host.Swipe(best < lane ? Left : Right);
+			else m_Host.Step();
+		}
+		return condition();
+	}
+
+	/// <summary>
+	/// Runs the stage to its end (the baton throw), past the last row of obstacles moving to that lane. Returns whether
+	/// the throw came within a minute.
+	/// </summary>
+	protected bool RunToTheStageEndIn(eLane lane)
+	{
+		cCharacterController player = Main.CharacterController;
+		if (!Dodge(() => player.m_Movement.m_CurrentZPosition > player.m_MaxDistance - 4f, 60f)) return false;
+		while (player.m_Movement.m_TargetLane != lane) m_Host.Swipe(player.m_Movement.m_TargetLane < lane ? Right : Left);
+		return WaitUntil(() => player.m_State == cCharacterController.eState.HIT_THE_ROBBER, 20f);
 	}
 
 	/// <summary>Closes the game and starts it again on the same save folder.</summary>

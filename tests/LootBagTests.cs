@@ -117,16 +117,6 @@ public class LootBagTests : GameTest
 		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.FIND_THE_ROBBER, cFTUEManager.eFTUEStage.DONE);
 	}
 
-	bool WaitUntil(Func<bool> condition, float seconds)
-	{
-		for (float t = 0f; t < seconds; t += cHost.FrameTime)
-		{
-			if (condition()) return true;
-			m_Host.Step();
-		}
-		return condition();
-	}
-
 	[Fact]
 	public void WithAllFourSlotsFullACaughtRobbersBagIsRefusedAndThePlayerToldTheBagsAreFull()
 	{

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,9 +10,6 @@ using Xunit;
 /// </summary>
 public class StageTests : GameTest
 {
-	static readonly Vector2 Left = new Vector2(-1f, 0f);
-	static readonly Vector2 Right = new Vector2(1f, 0f);
-
 	/// <summary>A player past the gameplay tutorial (privacy accepted, the tutorial saved as done as cFTUEManager saves it).</summary>
 	void PastTheGameplayTutorial()
 	{
@@ -18,70 +17,10 @@ public class StageTests : GameTest
 		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.MAIN_GAMEPLAY, cFTUEManager.eFTUEStage.DONE);
 	}
 
-	bool WaitUntil(Func<bool> condition, float seconds)
-	{
-		for (float t = 0f; t < seconds; t += cHost.FrameTime)
-		{
-			if (condition()) return true;
-			m_Host.Step();
-		}
-		return condition();
-	}
-
-	/// <summary>Seconds until a standing or running obstacle in that lane meets the player (0 for one beside him).</summary>
-	static float TimeToObstacle(int lane)
-	{
-		cCharacterController player = Main.CharacterController;
-		float z = player.m_Movement.m_CurrentZPosition;
-		float x = Main.LevelManager.GetLanePosition((eLane)lane);
-		float time = float.MaxValue;
-		foreach (cObstacle o in UnityEngine.Object.FindObjectsOfType<cObstacle>())
-		{
-			Vector3 p = o.transform.position;
-			if (!o.GetComponent<cPooledObstacle>().m_bAlive || !o.GetComponent<Collider>().enabled || Mathf.Abs(p.x - x) >= 1f || p.z < z - 1.5f) continue;
-			time = Mathf.Min(time, Mathf.Max(0f, p.z - z) / (player.GetRunningSpeed() + (o.m_Move ? o.m_Speed : 0f)));
-		}
-		return time;
-	}
-
-	/// <summary>
-	/// Runs frames until the condition holds (at most that many seconds); while the player runs and an obstacle comes
-	/// up in his lane, swipes him towards the lane he can reach whose next obstacle is furthest off.
-	/// </summary>
-	bool Dodge(Func<bool> condition, float seconds)
-	{
-		for (float t = 0f; t < seconds; t += cHost.FrameTime)
-		{
-			if (condition()) return true;
-			cMovement movement = Main.CharacterController.m_Movement;
-			int lane = (int)movement.m_TargetLane;
-			int best = lane;
-			if (Main.CharacterController.m_State == cCharacterController.eState.RUNNING && TimeToObstacle(lane) < 1.3f)
-				foreach (int step in new[] { -1, 1 })
-					for (int to = lane + step, k = 1; to >= (int)eLane.LEFT && to <= (int)eLane.RIGHT && TimeToObstacle(to) > 0.3f * k + 0.2f; to += step, k++)
-						if (TimeToObstacle(to) > TimeToObstacle(best)) best = to;
-			if (best != lane) m_Host.Swipe(best < lane ? Left : Right);
-			else m_Host.Step();
-		}
-		return condition();
-	}
-
-	/// <summary>
-	/// Runs the stage to its end (the baton throw), past the last row of obstacles moving to that lane. Returns whether
-	/// the throw came within a minute.
-	/// </summary>
-	bool RunToTheStageEndIn(eLane lane)
-	{
-		cCharacterController player = Main.CharacterController;
-		if (!Dodge(() => player.m_Movement.m_CurrentZPosition > player.m_MaxDistance - 4f, 60f)) return false;
-		while (player.m_Movement.m_TargetLane != lane) m_Host.Swipe(player.m_Movement.m_TargetLane < lane ? Right : Left);
-		return WaitUntil(() => player.m_State == cCharacterController.eState.HIT_THE_ROBBER, 20f);
-	}
-
 	[Fact]
 	public void AStageEndsWithTheRobberCaughtThenTheNextStageIsHarderWithTheScoreKept()
 	{
-		UnityEngine.Random.InitState(18);
+		UnityEngine.Random.InitState(5);
 		PastTheGameplayTutorial();
 		cCharacterController player = Main.CharacterController;
 		int caught = Main.SaveDataPlayer.GetRobbersCaught();
@@ -118,7 +57,7 @@ public class StageTests : GameTest
 	[Fact]
 	public void ABatonThrownFromAnOuterLaneMissesAndTheRobberEscapesThenTheNextStageComes()
 	{
-		UnityEngine.Random.InitState(18);
+		UnityEngine.Random.InitState(5);
 		PastTheGameplayTutorial();
 		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.FIND_THE_ROBBER, cFTUEManager.eFTUEStage.DONE);
 		cCharacterController player = Main.CharacterController;
@@ -142,5 +81,97 @@ public class StageTests : GameTest
 		Assert.True(WaitUntil(() => player.m_State == cCharacterController.eState.RUNNING, 10f));
 		Assert.Equal(1, Main.GameManager.m_DifficultyData.GetCurrentDifficulty());
 		Assert.Equal(score, player.GetScore());
+	}
+
+	static int Tally()
+	{
+		return Main.UIManager.TryGetPage(cPage.ePage.RESULTS_SCREEN).GetComponentInChildren<cTallyUp>().GetCurrentValue();
+	}
+
+	[Fact]
+	public void TheContinueIsOfferedOnceInARunWithScoreEnoughAndAVideoResumesTheRun()
+	{
+		UnityEngine.Random.InitState(5);
+		PastTheGameplayTutorial();
+		cCharacterController player = Main.CharacterController;
+		Func<bool> felled = () => player.m_State == cCharacterController.eState.FALLING;
+		Func<bool> results = () => Main.GameManager.m_State == cGameManager.eState.RESULTS_SCREEN;
+		Func<bool> offered = () => Main.UIManager.IsPageActive(cPage.ePage.CONTINUE_SCREEN);
+		int coins = Main.Coins.PersistedBalance;
+
+		// Felled before the score reaches 10: no offer; the results tally the score and the coins banked; back to the title.
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		Assert.True(WaitUntil(felled, 20f));
+		int score = player.GetScore();
+		Assert.True(score < 10);
+		Assert.True(WaitUntil(results, 5f));
+		Assert.False(offered());
+		m_Host.Wait(3f);
+		Assert.Equal(score, Tally());
+		Assert.Contains("\"+ " + (Main.Coins.PersistedBalance - coins) + "\"", m_Host.Screen());
+		m_Host.Press(cButton.eButton.RESULTS_TITLESCREEN);
+		Assert.True(WaitUntil(() => Main.GameManager.m_State == cGameManager.eState.TITLE_SCREEN && Main.UIManager.IsPageActive(cPage.ePage.TITLE_SCREEN), 3f));
+
+		// Felled with score enough: the offer; a video resumes the run where it stopped, the score kept.
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		Assert.True(Dodge(() => player.GetScore() >= 10, 30f));
+		Assert.True(WaitUntil(felled, 30f));
+		Assert.True(WaitUntil(offered, 5f));
+		score = player.GetScore();
+		float z = player.m_Movement.m_CurrentZPosition;
+		AdFrameworkInterface.TestGivesAd("Continue", 1);
+		m_Host.Press(cButton.eButton.CONTINUE_POP_VIDEO);
+		Assert.True(WaitUntil(() => player.m_State == cCharacterController.eState.RUNNING, 10f));
+		Assert.False(offered());
+		Assert.True(player.GetScore() >= score);
+		Assert.Equal(z, player.m_Movement.m_CurrentZPosition, 1f);
+
+		// Felled again: no second offer, the results.
+		Assert.True(WaitUntil(felled, 30f));
+		Assert.True(WaitUntil(results, 5f));
+		Assert.False(offered());
+	}
+
+	[Fact]
+	public void TheRowsOfObstaclesFollowTheDifficultyStageOfEachStretchOfTheRun()
+	{
+		UnityEngine.Random.InitState(5);
+		PastTheGameplayTutorial();
+		cCharacterController player = Main.CharacterController;
+		cDifficultyData difficulty = Main.GameManager.m_DifficultyData;
+		int stretch = (int)Main.GameManager.m_GameData.m_DistancePerDifficultyStage;
+
+		// The obstacles put out, by row (3 apart from 10 on), as they come alive: new, or back from the pool further on.
+		Dictionary<int, int> rows = new Dictionary<int, int>();
+		int officers = 0;
+		Dictionary<cObstacle, float> alive = new Dictionary<cObstacle, float>();
+		Action watch = () =>
+		{
+			Dictionary<cObstacle, float> now = UnityEngine.Object.FindObjectsOfType<cObstacle>().Where(o => o.GetComponent<cPooledObstacle>().m_bAlive).ToDictionary(o => o, o => o.transform.position.z);
+			foreach (KeyValuePair<cObstacle, float> o in now)
+			{
+				if (alive.TryGetValue(o.Key, out float z) && o.Value < z + 1f) continue;
+				int row = Mathf.RoundToInt((o.Value + 0.5f - 10f) / 3f);
+				rows[row] = rows.TryGetValue(row, out int n) ? n + 1 : 1;
+				if (o.Key.m_Obstacle == eObstacle.OFFICER) officers++;
+			}
+			alive = now;
+		};
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		Assert.True(Dodge(() => player.m_State == cCharacterController.eState.HIT_THE_ROBBER, 60f, watch));
+
+		// A stage for each stretch run, each with rows; rows of two only in the stretches whose stage (of the first
+		// difficulty) gives more than one a row.
+		int[] stages = difficulty.m_Difficulties[0].m_Stages;
+		Func<int, int> stretchOf = row => row * 3 / stretch;
+		int last = stretchOf(rows.Keys.Max());
+		Assert.Equal(last, Main.ObstacleSpawner.GetCurrentDifficultyStage());
+		for (int k = 0; k <= last; k++) Assert.Contains(rows.Keys, row => stretchOf(row) == k);
+		Assert.Equal(2, rows.Values.Max());
+		foreach (int row in rows.Keys.Where(row => rows[row] == 2))
+			Assert.True(difficulty.m_DifficultyStages[stages[stretchOf(row) % stages.Length]].m_ObstaclesPerRow > 1f);
+
+		// The officers passed go back to the pool, so officers keep coming beyond the pool's number.
+		Assert.True(officers > Main.EnvironmentManager.GetCurrentEnvironmentData().m_Officers.m_StartingCapacity);
 	}
 }

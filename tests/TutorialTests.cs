@@ -6,32 +6,19 @@ using Xunit;
 
 public class TutorialTests : GameTest
 {
-	static readonly Vector2 Left = new Vector2(-1f, 0f);
-	static readonly Vector2 Right = new Vector2(1f, 0f);
-
 	/// <summary>Every obstacle put out on the track while waiting: what it is and its lane.</summary>
 	readonly Dictionary<cPooledObstacle, string> m_Seen = new Dictionary<cPooledObstacle, string>();
 
-	bool WaitUntil(Func<bool> condition, float seconds)
+	/// <summary>Notes the obstacles alive on the track now (run after each frame of a wait).</summary>
+	void Watch()
 	{
-		for (float t = 0f; t < seconds; t += cHost.FrameTime)
-		{
-			if (condition()) return true;
-			m_Host.Step();
-			foreach (cPooledObstacle o in UnityEngine.Object.FindObjectsOfType<cPooledObstacle>())
-				if (o.m_bAlive && o.GetComponent<cObstacle>() != null) m_Seen[o] = o.GetComponent<cObstacle>().m_Obstacle + " " + o.m_Lane;
-		}
-		return condition();
+		foreach (cPooledObstacle o in UnityEngine.Object.FindObjectsOfType<cPooledObstacle>())
+			if (o.m_bAlive && o.GetComponent<cObstacle>() != null) m_Seen[o] = o.GetComponent<cObstacle>().m_Obstacle + " " + o.m_Lane;
 	}
 
 	string SeenObstacles()
 	{
 		return string.Join(", ", m_Seen.Values.OrderBy(v => v));
-	}
-
-	static bool TutorialShown()
-	{
-		return Main.UIManager.IsPageActive(cPage.ePage.TUTORIAL_SCREEN);
 	}
 
 	static string StageName()
@@ -56,7 +43,7 @@ public class TutorialTests : GameTest
 	/// </summary>
 	void AssertSwipeStage(string stage, string text, Vector2 wrong, string obstacles)
 	{
-		Assert.True(WaitUntil(TutorialShown, 20f), "no tutorial stop before " + stage);
+		Assert.True(WaitUntil(TutorialShown, 20f, Watch), "no tutorial stop before " + stage);
 		Assert.Equal(stage, StageName());
 		Assert.Equal(obstacles, SeenObstacles());
 		Assert.True(Layout(cFTUEStageData.eScreenType.BOTTOM).m_RootObject.activeInHierarchy);
@@ -92,7 +79,7 @@ public class TutorialTests : GameTest
 		// Its officer comes into that lane, then a stop asking for a swipe left.
 		AssertSwipeStage("Gameplay5_SwipeLeft", "Swipe left to dodge!", Right, "HENCHMAN MID, OFFICER MID_RIGHT");
 		m_Host.Swipe(Left);
-		Assert.True(WaitUntil(() => StageName() == "Gameplay6_CatchRobber" && TutorialShown(), 5f));
+		Assert.True(WaitUntil(() => StageName() == "Gameplay6_CatchRobber" && TutorialShown(), 5f, Watch));
 		Assert.Equal("Keep up with the robber to catch them!", Layout(cFTUEStageData.eScreenType.BOTTOM).m_Text.text);
 		Assert.True(Main.FTUEScreen.m_Background.activeSelf);
 		Assert.False(Main.FTUEScreen.m_FingerHolder.gameObject.activeSelf);
@@ -223,36 +210,6 @@ public class TutorialTests : GameTest
 			Assert.Equal(initial.m_Number, initials.Count(r => r == initial.m_Rarity));
 	}
 
-	/// <summary>Whether an obstacle stands in that lane within that distance ahead of the player.</summary>
-	static bool Blocked(int lane, float ahead)
-	{
-		float z = Main.CharacterController.m_Movement.m_CurrentZPosition;
-		foreach (cObstacle o in UnityEngine.Object.FindObjectsOfType<cObstacle>())
-		{
-			Vector3 p = o.transform.position;
-			if (o.GetComponent<cPooledObstacle>().m_bAlive && Mathf.Abs(p.x - Main.LevelManager.GetLanePosition((eLane)lane)) < 1.5f && p.z > z - 1f && p.z < z + ahead) return true;
-		}
-		return false;
-	}
-
-	/// <summary>A frame of a run as a player plays it: what the tutorial asks when it stops the run, else a swipe to a free lane when an obstacle comes.</summary>
-	void Play()
-	{
-		cFTUEStageData stage = Main.FTUEManager.GetCurrentStageData();
-		if (TutorialShown() && stage.m_InputProgressStage) { m_Host.Swipe(stage.m_EnableLeftInput ? Left : Right); return; }
-		if (TutorialShown() && stage.m_TapToContinue) { m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE); return; }
-		int lane = (int)Main.CharacterController.m_Movement.m_TargetLane;
-		if (Main.CharacterController.m_State == cCharacterController.eState.RUNNING && Blocked(lane, 9f))
-			for (int d = 1; d <= 4; d++)
-				foreach (int to in new[] { lane - d, lane + d })
-					if (to >= (int)eLane.LEFT && to <= (int)eLane.RIGHT && !Blocked(to, 9f) && !Blocked(lane + Math.Sign(to - lane), 3f))
-					{
-						m_Host.Swipe(to < lane ? Left : Right);
-						return;
-					}
-		m_Host.Step();
-	}
-
 	/// <summary>That tutorial runs, showing its stage's text on the tutorial page.</summary>
 	void AssertStarted(cFTUEManager.eFTUEType type, string text)
 	{
@@ -269,7 +226,7 @@ public class TutorialTests : GameTest
 		UnityEngine.Random.InitState(5);
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
-		for (int i = 0; i < 60 * 30 && !Main.FTUEManager.IsFTUEActive(cFTUEManager.eFTUEType.FIND_THE_ROBBER); i++) Play();
+		RunToTheStageEndIn(eLane.MID);
 		AssertStarted(cFTUEManager.eFTUEType.FIND_THE_ROBBER, "Tap to throw your baton!");
 		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
 		m_Host.Wait(4f);
