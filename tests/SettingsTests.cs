@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using ElneRex;
 using I2.Loc;
 using TMPro;
@@ -123,5 +125,17 @@ public class SettingsTests : GameTest
 		Assert.Equal("fr", LocalizationManager.CurrentLanguageCode);
 		EnterSettings();
 		Assert.Equal(on[2], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));
+	}
+
+	[Fact]
+	public void EveryTermTheScriptsNameHasATextInEveryLanguage()
+	{
+		foreach (string header in File.ReadLines(Path.Combine(cHost.FindDataFolder(), "I2Languages.csv")).First().Split(',').Skip(1))
+		{
+			LocalizationManager.CurrentLanguageCode = header.Substring(header.IndexOf('[') + 1).TrimEnd(']');
+			foreach (Type terms in typeof(ScriptLocalization).GetNestedTypes().Append(typeof(ScriptLocalization)))
+				foreach (PropertyInfo term in terms.GetProperties(BindingFlags.Public | BindingFlags.Static))
+					Assert.False(string.IsNullOrEmpty((string)term.GetValue(null)), header + ": " + terms.Name + "." + term.Name);
+		}
 	}
 }
