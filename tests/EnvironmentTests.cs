@@ -53,20 +53,34 @@ public class EnvironmentTests : GameTest
 		Assert.Equal(eEnvironment.ENVIRONMENT_2, Main.EnvironmentManager.GetLastUnlockedEnvironment().m_EnvironmentType);
 	}
 
+	/// <summary>Leaves the environment screen and presses Play: returns whether a run starts in that environment.</summary>
+	bool PlayIn(eEnvironment environment)
+	{
+		m_Host.Press(cButton.eButton.EXIT_ENVIRONENT_SCREEN);
+		m_Host.Wait(1f);
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		return WaitUntil(() => Main.UIManager.IsPageActive(cPage.ePage.GAMEPLAY_SCREEN), 5f) && Main.EnvironmentManager.GetCurrentEnvironmentData().m_EnvironmentType == environment;
+	}
+
 	[Fact]
-	public void BrowsingAndPickingAnEnvironmentIsKeptAcrossARestart()
+	public void BrowsingAndPickingAnEnvironmentIsKeptAcrossARestartAndPlayedIn()
 	{
 		int needed = Main.EnvironmentManager.GetEnvironmentData(eEnvironment.ENVIRONMENT_1).CrimeLordsToUnlockNext;
 		for (int i = 0; i < needed; i++) Main.EnvironmentManager.CrimeLordCaught(eEnvironment.ENVIRONMENT_1, true);
-		// The environment screen plays the queued unlock: it moves on to the new environment.
+		// The environment screen plays the queued unlock: it moves on to the new environment, where the next run goes.
 		m_Host.Press(cButton.eButton.ENTER_ENVIRONMENT_SCREEN);
 		m_Host.Wait(3f);
 		Assert.Contains("\"New York\"", m_Host.Screen());
+		Assert.True(PlayIn(eEnvironment.ENVIRONMENT_2));
 
+		Restart();
+		m_Host.Press(cButton.eButton.ENTER_ENVIRONMENT_SCREEN);
+		m_Host.Wait(1f);
 		m_Host.Swipe(Vector2.right);
 		Assert.Contains("\"London\"", m_Host.Screen());
 		m_Host.Press(cButton.eButton.PICK_ENVIRONMENT);
 		Assert.Equal(eEnvironment.ENVIRONMENT_1, Main.SaveDataPlayer.GetCurrentEnvironment());
+		Assert.True(PlayIn(eEnvironment.ENVIRONMENT_1));
 
 		Restart();
 		Assert.Equal(eEnvironment.ENVIRONMENT_1, Main.SaveDataPlayer.GetCurrentEnvironment());

@@ -151,13 +151,14 @@ namespace UnityEngine
 				if (c is T t && !c.m_Destroyed) r.Add(t);
 		}
 
-		static bool CollectInChildren<T>(Transform t, bool includeInactive, List<T> r, bool firstOnly)
+		// The object called on is searched whatever includeInactive says; only inactive children are left out.
+		static bool CollectInChildren<T>(Transform t, bool includeInactive, List<T> r, bool firstOnly, bool self = true)
 		{
-			if (!includeInactive && !t.gameObject.activeInHierarchy) return false;
+			if (!self && !includeInactive && !t.gameObject.activeInHierarchy) return false;
 			Collect(t.gameObject, r);
 			if (firstOnly && r.Count > 0) return true;
 			foreach (Transform child in t.m_Children)
-				if (CollectInChildren(child, includeInactive, r, firstOnly)) return true;
+				if (CollectInChildren(child, includeInactive, r, firstOnly, false)) return true;
 			return false;
 		}
 	}
