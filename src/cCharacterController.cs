@@ -253,7 +253,7 @@ public class cCharacterController : MonoBehaviour, IReceiveInput, ICollisionList
 				// second fall in the same run goes straight to DoDeath.
 				if (GetScore() >= 10 && m_Continue == 0) {
 					Main.ContinueScreen.SetupTimer();
-					Main.PopupManager.TryShowPopup(cPopupManager.ePopup.CONTINUE);
+					Main.PopupManager.TryShowPopup(cPopupManager.ePopup.CONTINUE, false, false, true);
 					m_ContinueOffered = true;
 				} else {
 					DoDeath();

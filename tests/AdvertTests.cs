@@ -120,6 +120,37 @@ public class AdvertTests : GameTest
 		Assert.Equal(score, Main.CharacterController.GetScore());
 	}
 
+	/// <summary>No ad for the continue: the fallback's popup comes over the offer; skipped with coins or waited out, the run goes on from its score; declined, the offer is back and, dismissed, the run ends.</summary>
+	[Theory]
+	[InlineData("skip")]
+	[InlineData("wait")]
+	[InlineData("decline")]
+	public void AContinueVideoWithNoAdIsPaidByTheFallbackOrDeclined(string answer)
+	{
+		RunToTheContinuePopup();
+		int score = Main.CharacterController.GetScore();
+		m_Host.Press(cButton.eButton.CONTINUE_POP_VIDEO);
+		m_Host.Wait(1f);
+		Assert.True(Shown(cPage.ePage.NO_ADVERTS_SCREEN));
+		Assert.True(Shown(cPage.ePage.CONTINUE_SCREEN));
+
+		if (answer == "decline")
+		{
+			m_Host.Press(cButton.eButton.NO_ADS_OK);
+			m_Host.Wait(1f);
+			Assert.True(Shown(cPage.ePage.CONTINUE_SCREEN));
+			m_Host.Press(cButton.eButton.CONTINUE_POPUP_DISMISS);
+			m_Host.Wait(1f);
+			Assert.Equal(cGameManager.eState.RESULTS_SCREEN, Main.GameManager.m_State);
+			return;
+		}
+		if (answer == "skip") m_Host.Press(cButton.eButton.NO_ADS_SKIP);
+		else m_Host.Wait(Main.AdFrameworkManager.m_FallbackTime);
+		Assert.True(WaitUntil(() => Main.CharacterController.m_State == cCharacterController.eState.RUNNING, 6f));
+		Assert.False(Shown(cPage.ePage.CONTINUE_SCREEN));
+		Assert.Equal(score, Main.CharacterController.GetScore());
+	}
+
 	[Fact]
 	public void ADoubleCoinsVideoOnTheResultsPaysTheRunsCoinsAgain()
 	{
