@@ -18,7 +18,7 @@ public class cQualityManager : MonoBehaviour
 		HIGH
 	}
 
-	private const string msc_QualityLevelKey = "QualityLevel";
+	private const string msc_QualityLevelKey = cGlobalData.PREF_KEY_QUALITY_LEVEL;
 
 	/// <summary>
 	/// The level until the player picks one.

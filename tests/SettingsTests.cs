@@ -75,6 +75,7 @@ public class SettingsTests : GameTest
 		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_SFX));
 		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_HAPTIC));
 		Assert.Equal(cQualityManager.eQuality.LOW, Main.QualityManager.GetQualityLevel());
+		Assert.Equal((int)cQualityManager.eQuality.LOW, PlayerPrefs.GetInt(cGlobalData.PREF_KEY_QUALITY_LEVEL, -1));
 		EnterSettings();
 		Assert.Equal((int)cQualityManager.eQuality.LOW, Main.UIManager.TryGetPage(cPage.ePage.SETTINGS_SCREEN).GetComponentInChildren<Slider>().value);
 		Assert.Equal(off[1], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));
