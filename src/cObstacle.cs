@@ -267,13 +267,6 @@ public class cObstacle : MonoBehaviour, IPooledObstacleListener {
 
             ProcessDeath( fDeltaTime );
         }
-
-        // A standing obstacle left behind goes back to the pool as a running one does in
-        // ProcessMoving; otherwise passed officers would hold the pool's instances for good.
-        else if ( m_State == eState.STANDING && Main.CharacterController.m_Movement.m_CurrentZPosition - m_Transform.localPosition.z > Main.LevelSpawner.m_SegmentLength && Main.CharacterController.m_State != cCharacterController.eState.END_GAME ) {
-
-            m_PooledObstacle.Kill();
-        }
     }
 
 

@@ -65,8 +65,11 @@ public abstract class GameTest : IDisposable
 		return condition();
 	}
 
-	/// <summary>Seconds until a standing or running obstacle in that lane meets the player (0 for one beside him).</summary>
-	protected static float TimeToObstacle(int lane)
+	/// <summary>
+	/// Seconds from that time on until a standing or running obstacle in that lane meets the player (0 for one there
+	/// then): their bodies, a unit deep each, touch while less than a unit apart, taken with some room.
+	/// </summary>
+	protected static float TimeToObstacle(int lane, float from = 0f)
 	{
 		cCharacterController player = Main.CharacterController;
 		float z = player.m_Movement.m_CurrentZPosition;
@@ -75,8 +78,9 @@ public abstract class GameTest : IDisposable
 		foreach (cObstacle o in UnityEngine.Object.FindObjectsOfType<cObstacle>())
 		{
 			Vector3 p = o.transform.position;
-			if (!o.GetComponent<cPooledObstacle>().m_bAlive || !o.GetComponent<Collider>().enabled || Mathf.Abs(p.x - x) >= 1f || p.z < z - 1.5f) continue;
-			time = Mathf.Min(time, Mathf.Max(0f, p.z - z) / (player.GetRunningSpeed() + (o.m_Move ? o.m_Speed : 0f)));
+			float speed = player.GetRunningSpeed() + (o.m_Move ? o.m_Speed : 0f);
+			if (!o.GetComponent<cPooledObstacle>().m_bAlive || !o.GetComponent<Collider>().enabled || Mathf.Abs(p.x - x) >= 1f || (p.z - z + 1.2f) / speed <= from) continue;
+			time = Mathf.Min(time, Mathf.Max(0f, (p.z - z - 1.2f) / speed - from));
 		}
 		return time;
 	}
@@ -84,10 +88,12 @@ public abstract class GameTest : IDisposable
 	/// <summary>
 	/// Runs frames until the condition holds (at most that many seconds), doing what the tutorial asks when it stops
 	/// the run; while the player runs and an obstacle comes up in his lane, swipes him towards the lane he can reach
-	/// whose next obstacle is furthest off. eachFrame runs before every frame.
+	/// whose next obstacle is furthest off when he gets there (a swipe's five frames a lane), through lanes clear
+	/// while he crosses them. eachFrame runs before every frame.
 	/// </summary>
 	protected bool Dodge(Func<bool> condition, float seconds, Action eachFrame = null)
 	{
+		const float swipe = 5f * cHost.FrameTime;
 		for (float t = 0f; t < seconds; t += cHost.FrameTime)
 		{
 			eachFrame?.Invoke();
@@ -96,10 +102,15 @@ public abstract class GameTest : IDisposable
 			cMovement movement = Main.CharacterController.m_Movement;
 			int lane = (int)movement.m_TargetLane;
 			int best = lane;
-			if (Main.CharacterController.m_State == cCharacterController.eState.RUNNING && TimeToObstacle(lane) < 1.6f)
+			float clear = TimeToObstacle(lane);
+			if (Main.CharacterController.m_State == cCharacterController.eState.RUNNING && clear < 1.2f)
 				foreach (int step in new[] { -1, 1 })
-					for (int to = lane + step, k = 1; to >= (int)eLane.LEFT && to <= (int)eLane.RIGHT && TimeToObstacle(to) > 0.3f * k + 0.2f; to += step, k++)
-						if (TimeToObstacle(to) > TimeToObstacle(best)) best = to;
+					for (int to = lane + step, k = 1; to >= (int)eLane.LEFT && to <= (int)eLane.RIGHT; to += step, k++)
+					{
+						float there = TimeToObstacle(to, k * swipe);
+						if (there > clear) { best = to; clear = there; }
+						if (there < swipe) break;
+					}
 			if (best != lane) m_Host.Swipe(best < lane ? Left : Right);
 			else m_Host.Step();
 		}

@@ -171,7 +171,7 @@ public class StageTests : GameTest
 		foreach (int row in rows.Keys.Where(row => rows[row] == 2))
 			Assert.True(difficulty.m_DifficultyStages[stages[stretchOf(row) % stages.Length]].m_ObstaclesPerRow > 1f);
 
-		// The officers passed go back to the pool, so officers keep coming beyond the pool's number.
+		// The officers' pool grows, so officers keep coming beyond its starting number.
 		Assert.True(officers > Main.EnvironmentManager.GetCurrentEnvironmentData().m_Officers.m_StartingCapacity);
 	}
 }
