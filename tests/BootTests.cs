@@ -34,8 +34,9 @@ public class BootTests : GameTest
 	[Fact]
 	public void AFreeGiftDeepLinkGoesToTheFreeGift()
 	{
-		Main.DeepLinkManager.OnDeepLink("game://FreeGift/");
-		m_Host.Wait(1f);
+		// The app opened with the link, as the start's --link does.
+		m_Host.Shutdown();
+		m_Host.Boot(cHost.FindDataFolder(), m_SaveDir, "game://FreeGift/");
 
 		Assert.Equal(cGameManager.eState.FREE_GIFT_ENTER, Main.GameManager.m_State);
 		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.FREE_GIFT_SCREEN));
@@ -50,7 +51,7 @@ public class BootTests : GameTest
 		Console.SetOut(log);
 		try
 		{
-			Main.DeepLinkManager.OnDeepLink("game://Nowhere");
+			m_Host.Command("link game://Nowhere");
 			m_Host.Wait(1f);
 		}
 		finally

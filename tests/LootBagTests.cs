@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using I2.Loc;
 using Xunit;
 
 public class LootBagTests : GameTest
@@ -107,6 +109,35 @@ public class LootBagTests : GameTest
 		Assert.Equal(eLootBagRarity.COMMON, Bag(slot).m_Rarity);
 		Assert.True(Bag(slot).m_Timer > 0f);
 		Assert.Equal(0, Main.SaveDataPlayer.GetLootBagRewardsReceived());
+	}
+
+	/// <summary>The title screen's texts, as the screen shows them.</summary>
+	string Title()
+	{
+		return m_Host.Screen().Split('\n').Single(l => l.StartsWith("page TITLE_SCREEN:"));
+	}
+
+	[Fact]
+	public void TheTitlesSlotsRedrawWhenABagIsOpenedOrItsTimerEndsAndAnEmptyOneTellsHowToFillIt()
+	{
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		m_Host.Press(cButton.eButton.EMPTY_LOOT_BAG);
+		Assert.Contains("feedback: " + ScriptLocalization.Get("UI/Feedback/EMPTYLOOT"), m_Host.Screen());
+
+		// The tutorial's first bag is ready at once, the second times for a minute, with the offer to finish it.
+		GiveLootBag(eLootBagRarity.COMMON);
+		GiveLootBag(eLootBagRarity.COMMON);
+		m_Host.Wait(1f);
+		Assert.Contains("m_Timer=\"READY!\"", Title());
+		Assert.Contains("m_Timer=\"00:0", Title());
+		Assert.Contains("Watch video text=\"" + ScriptLocalization.UI_TitleScreen.LootBagFinishVideo + "\"", Title());
+
+		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1);
+		Assert.DoesNotContain("READY!", Title());
+		m_Host.Wait(60f);
+		Assert.Contains("m_Timer=\"READY!\"", Title());
+		Assert.DoesNotContain("00:00:", Title());
+		Assert.DoesNotContain("Watch video text", Title());
 	}
 
 	/// <summary>A player past the gameplay and throw tutorials (privacy accepted, the tutorials saved as done as cFTUEManager saves them).</summary>

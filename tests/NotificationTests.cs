@@ -20,12 +20,12 @@ public class NotificationTests : GameTest
 		Assert.True(remaining > 0f);
 
 		// Not allowed yet: nothing is scheduled.
-		PlayerLoop.ApplicationPause(true);
+		m_Host.Command("pause");
 		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
-		PlayerLoop.ApplicationPause(false);
+		m_Host.Command("resume");
 
 		m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_OK);
-		PlayerLoop.ApplicationPause(true);
+		m_Host.Command("pause");
 		var scheduled = Main.UserNotificationManager.GetScheduledNotifications();
 		Assert.Single(scheduled);
 		Assert.Equal((int)Main.LootBagManager.GetLootBag(1).m_Timer, scheduled[0].m_DelaySeconds);

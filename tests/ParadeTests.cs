@@ -37,11 +37,20 @@ public class ParadeTests : GameTest
 		return Parade.m_SuspectPanels.Single(s => clues.All(c => Wears(s, c.item, c.colour)));
 	}
 
-	/// <summary>Scrolls the line-up to that suspect as the parade's own snapping does, then picks.</summary>
+	/// <summary>The suspect standing at the pick point, in front of the line-up's view.</summary>
+	static cSuspectPanel InFront()
+	{
+		float x = Parade.m_ScrollView.transform.position.x;
+		return Parade.m_SuspectPanels.OrderBy(s => Mathf.Abs(s.transform.position.x - x)).First();
+	}
+
+	/// <summary>Drags the line-up (suspects left to right) until that suspect stands at the pick point, then picks.</summary>
 	void Pick(cSuspectPanel suspect)
 	{
-		Parade.m_ScrollView.GetComponent<cScrollViewScroller>().ScrollToElement(suspect.gameObject);
-		m_Host.Wait(2.5f);
+		int index = System.Array.IndexOf(Parade.m_SuspectPanels, suspect);
+		for (int i = 0; i < Parade.m_SuspectPanels.Length && InFront() != suspect; i++)
+			m_Host.Command(index < System.Array.IndexOf(Parade.m_SuspectPanels, InFront()) ? "drag Suspects right" : "drag Suspects left");
+		Assert.Same(suspect, InFront());
 		m_Host.Press(cButton.eButton.PICK_IDENTITY_PARADE);
 	}
 
@@ -102,8 +111,11 @@ public class ParadeTests : GameTest
 		for (cFTUEManager.eFTUEType type = cFTUEManager.eFTUEType.MAIN_GAMEPLAY; type <= cFTUEManager.eFTUEType.ENVIRONMENTS; type++)
 			Main.SaveDataPlayer.SetFTUEStage(type, cFTUEManager.eFTUEStage.DONE);
 		int needed = Main.GameManager.m_EconomyData.m_CluesNeededForIdentityParade;
+		// The top bar counts them.
+		Assert.Contains("Clues=\"0/" + needed + "\"", m_Host.Screen());
 		for (int i = 0; i < needed - 1; i++) OpenABag();
 		Assert.Equal(needed - 1, Main.SaveDataPlayer.GetClues());
+		Assert.Contains("Clues=\"" + (needed - 1) + "/" + needed + "\"", m_Host.Screen());
 		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
 
 		OpenABag();
@@ -170,6 +182,16 @@ public class ParadeTests : GameTest
 		Assert.DoesNotContain("IDENTITY_PARADE_FAIL_SCREEN", m_Host.Screen());
 		Assert.False(wrong.gameObject.activeSelf);
 		Assert.True(Parade.m_TimerBar.sizeDelta.x > 0.9f * Parade.m_TimerBackground.sizeDelta.x);
+		// A drag that ends at the hidden suspect settles on one still standing; the crime lord can be picked.
+		Assert.Same(wrong, InFront());
+		string away = wrong == Parade.m_SuspectPanels[0] ? "left" : "right";
+		m_Host.Command("drag Suspects " + away);
+		m_Host.Command("drag Suspects " + (away == "left" ? "right" : "left"));
+		m_Host.Wait(2f);
+		Assert.True(InFront().gameObject.activeSelf);
+		Pick(CrimeLord());
+		m_Host.Wait(3f);
+		Assert.Contains("CRIME_LORD_FOUND_SCREEN", m_Host.Screen());
 	}
 
 	[Fact]

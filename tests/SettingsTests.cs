@@ -53,11 +53,9 @@ public class SettingsTests : GameTest
 		m_Host.Press(cButton.eButton.TOGGLE_MUSIC);
 		m_Host.Press(cButton.eButton.TOGGLE_SFX);
 		m_Host.Press(cButton.eButton.TOGGLE_HAPTIC);
-		Slider quality = Main.UIManager.TryGetPage(cPage.ePage.SETTINGS_SCREEN).GetComponentInChildren<Slider>();
-		Assert.Equal((int)cQualityManager.eQuality.HIGH, quality.value);
-		quality.value = (int)cQualityManager.eQuality.LOW;
-		quality.GetComponentInParent<cQualityScreen>().TryUpdateQuality();
-		m_Host.Step();
+		// The quality slider, moved to its lowest.
+		Assert.Contains("Quality=" + (int)cQualityManager.eQuality.HIGH, m_Host.Screen());
+		m_Host.Command("slide Quality 0");
 
 		Assert.True(MenuMusic().mute);
 		Assert.Equal(off[1], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));

@@ -228,6 +228,8 @@ public class TutorialTests : GameTest
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
 		RunToTheStageEndIn(eLane.MID);
 		AssertStarted(cFTUEManager.eFTUEType.FIND_THE_ROBBER, "Tap to throw your baton!");
+		Assert.Equal("Finger_TAP", Main.FTUEScreen.m_FingerAnim.clip.name);
+		Assert.True(Main.FTUEScreen.m_FingerHolder.gameObject.activeSelf);
 		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
 		m_Host.Wait(4f);
 		Assert.True(Main.FTUEManager.HasFTUEBeenDone(cFTUEManager.eFTUEType.FIND_THE_ROBBER));

@@ -47,6 +47,8 @@ namespace UnityEngine.EventSystems
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
 		public Vector2 position { get; set; }
+		/// <summary>The pointer's move since the last event.</summary>
+		public Vector2 delta { get; set; }
 	}
 
 	public struct RaycastResult
@@ -64,4 +66,7 @@ namespace UnityEngine.EventSystems
 	public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
 	public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
 	public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
+	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine UI: ScrollRect, CanvasScaler and VerticalLayoutGroup (no layout pass or drag physics here).
+// Stand-in for the Unity engine UI: ScrollRect (dragged as the finger moves, clamped, no inertia), CanvasScaler and VerticalLayoutGroup (no layout pass here).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -7,7 +7,7 @@ namespace UnityEngine.UI
 {
 	/// <summary>Keeps the normalized scroll position itself in place of the content's place; onValueChanged fires in LateUpdate after it moved, as in the engine.</summary>
 	[RequireComponent(typeof(RectTransform))]
-	public class ScrollRect : UIBehaviour
+	public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 	{
 		[Serializable]
 		public class ScrollRectEvent : UnityEvent<Vector2> { }
@@ -46,6 +46,21 @@ namespace UnityEngine.UI
 		}
 
 		public virtual void StopMovement() { m_Velocity = Vector2.zero; }
+
+		public virtual void OnBeginDrag(PointerEventData eventData) { m_Velocity = Vector2.zero; }
+
+		/// <summary>The content follows the finger, kept within the content's ends: the move over the part hidden outside the viewport changes the normalized position.</summary>
+		public virtual void OnDrag(PointerEventData eventData)
+		{
+			if (m_Content == null || m_Viewport == null) return;
+			Vector2 hidden = new Vector2(m_Content.rect.width - m_Viewport.rect.width, m_Content.rect.height - m_Viewport.rect.height);
+			if (hidden.x > 0f) m_NormalizedPosition.x = Mathf.Clamp01(m_NormalizedPosition.x - eventData.delta.x / hidden.x);
+			if (hidden.y > 0f) m_NormalizedPosition.y = Mathf.Clamp01(m_NormalizedPosition.y - eventData.delta.y / hidden.y);
+			PlaceContent();
+		}
+
+		/// <summary>The finger stopped before it lifted: the content stays where it was left.</summary>
+		public virtual void OnEndDrag(PointerEventData eventData) { }
 
 		protected override void OnEnable() { base.OnEnable(); m_HasPrevPosition = false; }
 		protected override void OnDisable() { m_HasPrevPosition = false; m_Velocity = Vector2.zero; base.OnDisable(); }
