@@ -122,7 +122,7 @@ public class LootBagTests : GameTest
 	{
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		m_Host.Press(cButton.eButton.EMPTY_LOOT_BAG);
-		Assert.Contains("feedback: " + ScriptLocalization.Get("UI/Feedback/EMPTYLOOT"), m_Host.Screen());
+		Assert.Contains("feedback: " + ScriptLocalization.UI_Feedback.EmptyLoot01, m_Host.Screen());
 
 		// The tutorial's first bag is ready at once, the second times for a minute, with the offer to finish it.
 		GiveLootBag(eLootBagRarity.COMMON);
