@@ -30,7 +30,9 @@ public class AdsTests : GameTest
 			Main.SaveDataPlayer.IncrementLootBagRarityReceived(eLootBagRarity.COMMON);
 			Main.SaveDataPlayer.IncrementLootBagsReceived();
 		}
-		m_Host.Step();
+		// The title shows them as the game starts again (past the bags' tutorial).
+		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.LOOT_BAGS, cFTUEManager.eFTUEStage.DONE);
+		Restart();
 	}
 
 	static float Timer(int slot)
@@ -133,7 +135,7 @@ public class AdsTests : GameTest
 		}
 	}
 
-	/// <summary>Paid by an ad given to the stand-in, or by the fallback's skip pressed twice: one cut, one charge, however long after.</summary>
+	/// <summary>Paid by an ad given to the stand-in, or by the fallback's skip (gone once pressed): one cut, one charge, however long after.</summary>
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
@@ -148,7 +150,7 @@ public class AdsTests : GameTest
 		if (!ad)
 		{
 			m_Host.Press(cButton.eButton.NO_ADS_SKIP);
-			m_Host.Press(cButton.eButton.NO_ADS_SKIP);
+			Assert.False(m_Host.Press(cButton.eButton.NO_ADS_SKIP));
 		}
 		m_Host.Wait(FallbackTime + 1f);
 

@@ -41,13 +41,15 @@ public class AdvertTests : GameTest
 	}
 
 	/// <summary>
-	/// A new player's first stage, played to its end: the gameplay tutorial as it asks, past it dodging the obstacles,
-	/// ending in the left lane, beyond the robber's sway. The seed fixes the obstacle rows.
+	/// A first stage, played to its end by a player past the throw's tutorial (which brings the robber into his lane):
+	/// the gameplay tutorial as it asks, past it dodging the obstacles, ending in the left lane, beyond the robber's
+	/// sway. The seed fixes the obstacle rows.
 	/// </summary>
 	void RunToTheRobber()
 	{
 		UnityEngine.Random.InitState(2);
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.FIND_THE_ROBBER, cFTUEManager.eFTUEStage.DONE);
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
 		RunToTheStageEndIn(eLane.LEFT);
 		Assert.Equal(cGameManager.eState.HIT_THE_ROBBER, Main.GameManager.m_State);
@@ -144,7 +146,7 @@ public class AdvertTests : GameTest
 	public void AFindTheRobberVideoAfterAMissGivesAnotherThrow()
 	{
 		RunToTheRobber();
-		m_Host.Wait(1f);
+		Assert.True(WaitUntil(() => m_Host.Offers(cButton.eButton.HIT_THE_ROBBER_CONTINUE), 20f));
 		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
 		m_Host.Wait(2f);
 		Assert.Equal(cCharacterController.eState.LOST_THE_ROBBER, Main.CharacterController.m_State);
@@ -159,6 +161,7 @@ public class AdvertTests : GameTest
 		Assert.False(Main.FindTheRobberScreen.m_WatchVideoObject.activeSelf);
 
 		// The retry is offered once a visit: a second miss offers no video.
+		Assert.True(WaitUntil(() => m_Host.Offers(cButton.eButton.HIT_THE_ROBBER_CONTINUE), 20f));
 		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
 		m_Host.Wait(2f);
 		Assert.Equal(cCharacterController.eState.LOST_THE_ROBBER, Main.CharacterController.m_State);

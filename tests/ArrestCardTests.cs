@@ -35,7 +35,7 @@ public class ArrestCardTests : GameTest
 		for (int i = 0; i < 10 && ResultsShown(); i++)
 		{
 			m_Host.Wait(1f);
-			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
 		}
 		m_Host.Wait(1f);
 		Assert.False(ResultsShown());

@@ -92,15 +92,16 @@ public class BootTests : GameTest
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		Main.Coins.DepositReward(50, "test");
 		Main.CharacterManager.GiveCharacterForFree(character, "test", false);
-		m_Host.Press(cButton.eButton.TOGGLE_HAPTIC);
-		m_Host.Step();
+		m_Host.Press(cButton.eButton.SETTINGS_SCREEN_ENTER);
+		m_Host.Wait(1f);
+		m_Host.Press(cButton.eButton.TOGGLE_MUSIC);
 		Assert.Equal(100f, Main.SaveDataAchievements.m_AchievementProgressData[(int)newcomer]);
 
 		Restart();
 		Assert.Equal(coins + 50, Main.Coins.BalanceToReport);
 		Assert.True(Main.CharacterManager.GetCharacterWithSoomlaID(character).m_Unlocked);
 		Assert.Equal(100f, Main.SaveDataAchievements.m_AchievementProgressData[(int)newcomer]);
-		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_HAPTIC));
+		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_AUDIO));
 		Assert.False(Main.UIManager.IsPageActive(cPage.ePage.PRIVACY_SCREEN));
 
 		m_Host.Shutdown();
@@ -109,7 +110,7 @@ public class BootTests : GameTest
 		Assert.Equal(coins, Main.Coins.BalanceToReport);
 		Assert.False(Main.CharacterManager.GetCharacterWithSoomlaID(character).m_Unlocked);
 		Assert.Equal(0f, Main.SaveDataAchievements.m_AchievementProgressData[(int)newcomer]);
-		Assert.False(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_HAPTIC));
+		Assert.False(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_AUDIO));
 		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.PRIVACY_SCREEN));
 	}
 }

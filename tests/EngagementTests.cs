@@ -144,7 +144,7 @@ public class EngagementTests : GameTest
 	}
 
 	[Fact]
-	public void MoreGamesIsDarkenedWithoutAnAdAndOpensThePublishersStorePage()
+	public void MoreGamesIsDarkenedWithoutTheAdFrameworksMessageAndCannotBePressed()
 	{
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		m_Host.Press(cButton.eButton.SETTINGS_SCREEN_ENTER);
@@ -154,8 +154,9 @@ public class EngagementTests : GameTest
 		Assert.False(button.interactable);
 		Assert.Equal(moreGames.m_DarkenTrigger, button.animationTriggers.normalTrigger);
 
-		string log = Log(() => m_Host.Press(cButton.eButton.FF_MESSAGE_SHOW));
-		Assert.Contains("OpenURL: market://search?q=pub:", log);
+		// Darkened, a touch reaches nothing.
+		string log = Log(() => Assert.False(m_Host.Press(cButton.eButton.FF_MESSAGE_SHOW)));
+		Assert.DoesNotContain("OpenURL", log);
 		Assert.False(PageShown(cPage.ePage.ELNEREX_MESSAGE_SCREEN));
 	}
 

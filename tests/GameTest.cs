@@ -45,7 +45,7 @@ public abstract class GameTest : IDisposable
 		if (!TutorialShown()) return false;
 		cFTUEStageData stage = Main.FTUEManager.GetCurrentStageData();
 		if (stage.m_InputProgressStage) m_Host.Swipe(stage.m_EnableLeftInput ? Left : Right);
-		else if (stage.m_TapToContinue) m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
+		else if (stage.m_TapToContinue && m_Host.Offers(cButton.eButton.TUTORIAL_CONTINUE)) m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
 		else return false;
 		return true;
 	}

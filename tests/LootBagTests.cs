@@ -42,7 +42,8 @@ public class LootBagTests : GameTest
 		// The first bag has the tutorial's timer of 0 (data/cFTUEData.json), so it is ready at once; an epic one is
 		// not among the tutorial's initial bags, so its reward is rolled from the economy data.
 		int slot = GiveLootBag(eLootBagRarity.EPIC);
-		m_Host.Step();
+		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.LOOT_BAGS, cFTUEManager.eFTUEStage.DONE);
+		Restart();
 		Assert.Equal(0, slot);
 		Assert.True(Main.LootBagManager.HasLootBagToOpen());
 		int coins = Main.Coins.PersistedBalance;
@@ -55,7 +56,7 @@ public class LootBagTests : GameTest
 		for (int i = 0; i < 10 && ResultsShown(); i++)
 		{
 			m_Host.Wait(1f);
-			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
 		}
 		m_Host.Wait(1f);
 		Assert.False(ResultsShown());
@@ -96,11 +97,14 @@ public class LootBagTests : GameTest
 	{
 		GiveLootBag(eLootBagRarity.COMMON);
 		int slot = GiveLootBag(eLootBagRarity.COMMON);
-		m_Host.Step();
+		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.LOOT_BAGS, cFTUEManager.eFTUEStage.DONE);
+		Restart();
 		Assert.True(Bag(slot).m_Timer > 0f);
 
-		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_2);
-		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_3);
+		// The timing bag's button offers a video (none here); the empty slot has no open button, only its hint.
+		Assert.True(m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_2));
+		Assert.False(m_Host.Offers(cButton.eButton.OPEN_LOOT_BAG_3));
+		Assert.True(m_Host.Press(cButton.eButton.EMPTY_LOOT_BAG));
 		m_Host.Wait(1f);
 
 		Assert.False(ResultsShown());

@@ -34,7 +34,8 @@ public class NotificationPermissionTests : GameTest
 		Main.SaveDataPlayer.IncrementLootBagsReceived();
 		m_Host.Step();
 		if (Main.LootBagManager.GetLootBag(slot).m_Timer > 0f) Main.LootBagManager.VideoWatched(slot);
-		m_Host.Step();
+		// Shown on the title as the game starts again.
+		Restart();
 		Assert.True(Main.LootBagManager.GetLootBag(slot).m_Timer <= 0f);
 
 		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1 + slot);
@@ -42,7 +43,7 @@ public class NotificationPermissionTests : GameTest
 		for (int i = 0; i < 10 && Shown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
 		{
 			m_Host.Wait(1f);
-			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
 		}
 		m_Host.Wait(1f);
 		Assert.False(Shown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN));
@@ -85,11 +86,23 @@ public class NotificationPermissionTests : GameTest
 		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
 	}
 
+	/// <summary>The answer comes from the request alone: pressed with no request on the screen, it runs nothing.</summary>
+	[Fact]
+	public void AnAllowPressedWithNoRequestOnTheScreenRunsNothing()
+	{
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		Assert.Equal("no such button on the screen: ALLOW_NOTIFICATIONS_OK", m_Host.Command("press allow_notifications_ok"));
+		for (int i = 0; i < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag(); i++) Main.SaveDataPlayer.IncrementRobbersCaught();
+		PlayerLoop.ApplicationPause(true);
+		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
+	}
+
 	[Fact]
 	public void AFullArrestCardIsRemindedTwiceWhenTheGameGoesToTheBackground()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
-		m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_OK);
+		ReturningPlayer();
+		Assert.True(OpenABag());
+		Assert.True(m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_OK));
 		int needed = Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag();
 		for (int i = 1; i < needed; i++) Main.SaveDataPlayer.IncrementRobbersCaught();
 		PlayerLoop.ApplicationPause(true);

@@ -8,23 +8,33 @@ public class NotificationTests : GameTest
 	public void ALootBagsReadyNotificationIsScheduledForItsRemainingTimeWhenTheGameGoesToTheBackground()
 	{
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
-		// Two bags as catching robbers gives them: the tutorial's first is ready at once, the second times.
+		for (cFTUEManager.eFTUEType type = cFTUEManager.eFTUEType.MAIN_GAMEPLAY; type <= cFTUEManager.eFTUEType.ENVIRONMENTS; type++)
+			Main.SaveDataPlayer.SetFTUEStage(type, cFTUEManager.eFTUEStage.DONE);
+		// Two bags as catching robbers gives them: the tutorial's first is ready at once, the second times; on the title
+		// as the game starts again.
 		for (int i = 0; i < 2; i++)
 		{
 			Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, eLootBagRarity.COMMON);
 			Main.SaveDataPlayer.IncrementLootBagRarityReceived(eLootBagRarity.COMMON);
 			Main.SaveDataPlayer.IncrementLootBagsReceived();
 		}
-		m_Host.Wait(1f);
-		float remaining = Main.LootBagManager.GetLootBag(1).m_Timer;
-		Assert.True(remaining > 0f);
+		Restart();
+		Assert.True(Main.LootBagManager.GetLootBag(1).m_Timer > 0f);
 
 		// Not allowed yet: nothing is scheduled.
 		PlayerLoop.ApplicationPause(true);
 		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
 		PlayerLoop.ApplicationPause(false);
 
-		m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_OK);
+		// The first bag of the day opened, the request comes: allowed.
+		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1);
+		for (int i = 0; i < 10 && Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
+		{
+			m_Host.Wait(1f);
+			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+		}
+		m_Host.Wait(1f);
+		Assert.True(m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_OK));
 		PlayerLoop.ApplicationPause(true);
 		var scheduled = Main.UserNotificationManager.GetScheduledNotifications();
 		Assert.Single(scheduled);

@@ -45,9 +45,13 @@ public class ParadeTests : GameTest
 		m_Host.Press(cButton.eButton.PICK_IDENTITY_PARADE);
 	}
 
+	/// <summary>With the clues for a parade saved, the game started again: the title enters the parade.</summary>
 	void EnterParade()
 	{
-		m_Host.Press(cButton.eButton.ENTER_IDENTITY_PARADE);
+		for (int i = 0; i < Main.GameManager.m_EconomyData.m_CluesNeededForIdentityParade; i++) Main.SaveDataPlayer.IncrementClues();
+		Main.TimeManager.MarkSaveDirty();
+		Restart();
+		Assert.Equal(cGameManager.eState.IDENTITY_PARADE, Main.GameManager.m_State);
 		m_Host.Wait(IntroTime);
 	}
 
@@ -76,12 +80,13 @@ public class ParadeTests : GameTest
 		int slot = Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, eLootBagRarity.COMMON);
 		m_Host.Step();
 		if (Main.LootBagManager.GetLootBag(slot).m_Timer > 0f) Main.LootBagManager.VideoWatched(slot);
-		m_Host.Step();
+		// Shown on the title as the game starts again.
+		Restart();
 		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1 + slot);
 		for (int i = 0; i < 10 && Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
 		{
 			m_Host.Wait(1f);
-			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
 		}
 		m_Host.Wait(1f);
 		// What may come up after, answered as a player does: a character won with the items, the request to allow

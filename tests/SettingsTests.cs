@@ -52,7 +52,8 @@ public class SettingsTests : GameTest
 
 		m_Host.Press(cButton.eButton.TOGGLE_MUSIC);
 		m_Host.Press(cButton.eButton.TOGGLE_SFX);
-		m_Host.Press(cButton.eButton.TOGGLE_HAPTIC);
+		// This machine has no haptics: their toggle is hidden.
+		Assert.False(m_Host.Offers(cButton.eButton.TOGGLE_HAPTIC));
 		Slider quality = Main.UIManager.TryGetPage(cPage.ePage.SETTINGS_SCREEN).GetComponentInChildren<Slider>();
 		Assert.Equal((int)cQualityManager.eQuality.HIGH, quality.value);
 		quality.value = (int)cQualityManager.eQuality.LOW;
@@ -62,7 +63,6 @@ public class SettingsTests : GameTest
 		Assert.True(MenuMusic().mute);
 		Assert.Equal(off[1], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));
 		Assert.Equal(off[1], Label(cPage.ePage.SETTINGS_SCREEN, "Sounds"));
-		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_HAPTIC));
 		Assert.Equal(cQualityManager.eQuality.LOW, Main.QualityManager.GetQualityLevel());
 
 		m_Host.Press(cButton.eButton.CREDITS_SCREEN_ENTER);
@@ -73,7 +73,6 @@ public class SettingsTests : GameTest
 		// The title's music starts unheard.
 		Assert.True(MenuMusic().mute);
 		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_SFX));
-		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_HAPTIC));
 		Assert.Equal(cQualityManager.eQuality.LOW, Main.QualityManager.GetQualityLevel());
 		EnterSettings();
 		Assert.Equal((int)cQualityManager.eQuality.LOW, Main.UIManager.TryGetPage(cPage.ePage.SETTINGS_SCREEN).GetComponentInChildren<Slider>().value);

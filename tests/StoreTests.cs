@@ -373,7 +373,7 @@ public class StoreTests : GameTest
 		for (int i = 0; i < 10 && PageShown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
 		{
 			m_Host.Wait(1f);
-			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
 		}
 		m_Host.Wait(2f);
 		Assert.Equal(0, Main.PickupManager.GetPickupAmount(cPickupManager.ePickupType.COINS));

@@ -251,7 +251,7 @@ public class TutorialTests : GameTest
 		for (int i = 0; i < 10 && !Main.FTUEManager.IsFTUEActive(); i++)
 		{
 			m_Host.Wait(1f);
-			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
 		}
 		AssertStarted(cFTUEManager.eFTUEType.ENVIRONMENTS, "Clues only come from bags of your newest place.");
 		m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
