@@ -102,7 +102,7 @@ public class AchievementTests : GameTest
 		int coins = Main.Coins.PersistedBalance;
 
 		cAchievementItem row = Row(eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY);
-		Part(row, "m_RewardCollectButton").GetComponent<Button>().onClick.Invoke();
+		Assert.True(m_Host.Press(Part(row, "m_RewardCollectButton").GetComponent<Button>()));
 		m_Host.Wait(1f);
 		Assert.Equal(coins + reward, Main.Coins.PersistedBalance);
 		Assert.False(Shown(row, "m_RewardCollectHolder"));

@@ -87,8 +87,7 @@ public class AdvertTests : GameTest
 		m_Host.Press(cButton.eButton.ENTER_STORE_SCREEN);
 		m_Host.Wait(1f);
 		SoomlaStore.TestPaysNextMarketPurchase = true;
-		UnityEngine.Object.FindObjectsOfType<cStoreItemIAP>().Single(i => i.m_SoomlaItemID == FatStore.REMOVE_ADVERTS_01_ITEM_ID && i.GetComponentInParent<cStoreScreen>() != null)
-			.GetComponent<Button>().OnPointerClick(null);
+		Assert.True(m_Host.Press(FatStore.REMOVE_ADVERTS_01_ITEM_ID));
 		m_Host.Wait(1f);
 		Assert.True(Main.NoAds.Owned);
 		m_Host.Press(cButton.eButton.EXIT_STORE_SCREEN);

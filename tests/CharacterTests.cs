@@ -125,7 +125,7 @@ public class CharacterTests : GameTest
 		EnterCharacters();
 
 		Soomla.Store.SoomlaStore.TestPaysNextMarketPurchase = true;
-		PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER).GetComponent<UnityEngine.UI.Button>().OnPointerClick(null);
+		Assert.True(m_Host.Press(PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER).GetComponent<UnityEngine.UI.Button>()));
 		Assert.True(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
 		m_Host.Wait(1f);
 
@@ -139,7 +139,7 @@ public class CharacterTests : GameTest
 	public void UnpaidCharacterPurchaseLeavesNothingExpected()
 	{
 		EnterCharacters();
-		PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER).GetComponent<UnityEngine.UI.Button>().OnPointerClick(null);
+		Assert.True(m_Host.Press(PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER).GetComponent<UnityEngine.UI.Button>()));
 		m_Host.Wait(1f);
 		Assert.False(Character(TheQueen).m_Unlocked);
 

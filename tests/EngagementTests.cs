@@ -241,8 +241,7 @@ public class EngagementTests : GameTest
 		{
 			m_Host.Press(cButton.eButton.NATIVE_SERVICE_LOGIN);
 			m_Host.Press(cButton.eButton.SHOW_LEADERBOARDS);
-			// The Facebook button's click, as its inspector event calls it.
-			Main.UIManager.TryGetPage(cPage.ePage.SETTINGS_SCREEN).GetComponentInChildren<cFacebookLogInOut>().ToggleFacebookLoginState();
+			m_Host.Press("Facebook");
 		});
 		Assert.Contains(cNativeSocial.Agent.GetType().Name + ": log-in failed", log);
 		Assert.Contains("leaderboard Main cannot be shown", log);

@@ -100,13 +100,9 @@ public class SettingsTests : GameTest
 		LocalizationManager.OnLocalizeEvent += count;
 		try
 		{
-			Button french = Main.UIManager.TryGetPage(cPage.ePage.LANGUAGE_SELECT_SCREEN).GetComponentsInChildren<cChangeLanguageButton>()
-				.Single(b => b.m_LanguageCode == "fr").GetComponent<Button>();
-			french.OnPointerClick(null);
-			m_Host.Step();
+			Assert.True(m_Host.Press("fr"));
 			// The chosen language again changes nothing.
-			french.OnPointerClick(null);
-			m_Host.Step();
+			Assert.True(m_Host.Press("fr"));
 		}
 		finally
 		{

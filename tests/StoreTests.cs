@@ -23,10 +23,10 @@ public class StoreTests : GameTest
 		return Main.UIManager.IsPageActive(page);
 	}
 
-	/// <summary>A click on the button as the event system gives it (no frame runs).</summary>
-	static void Click(Component item)
+	/// <summary>A touch on that item's button, which the screen shows.</summary>
+	void Click(Component item)
 	{
-		item.GetComponent<Button>().OnPointerClick(null);
+		Assert.True(m_Host.Press(item.GetComponent<Button>()));
 	}
 
 	void EnterStore()
@@ -214,7 +214,7 @@ public class StoreTests : GameTest
 		// The first purchase starts from its button; the second comes before the store's answer.
 		Click(PanelButton(RoyalGuard, cButton.eButton.PURCHASE_CHARACTER));
 		Assert.Equal(new[] { RoyalGuard }, Main.InAppPurchasing.KnownToBeInProgress);
-		Main.CharacterScreen.PurchaseCharacter(PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER));
+		Click(PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER));
 		Assert.Equal(new[] { RoyalGuard }, Main.InAppPurchasing.KnownToBeInProgress);
 
 		m_Host.Wait(1f);
@@ -253,7 +253,7 @@ public class StoreTests : GameTest
 		EnterStore();
 		cRestorePurchases restore = Object.FindObjectOfType<cRestorePurchases>();
 
-		restore.StartResorePurchases();
+		Assert.True(m_Host.Press(restore.GetComponent<Button>()));
 		Assert.True(restore.m_IsRestoring);
 		m_Host.Wait(1f);
 		Assert.False(restore.m_IsRestoring);
@@ -262,7 +262,7 @@ public class StoreTests : GameTest
 		SoomlaStore.TestRestorableProductIds.Add(FatStore.REMOVE_ADVERTS_01_PRODUCT_ID);
 		try
 		{
-			restore.StartResorePurchases();
+			m_Host.Press("Restore purchases");
 			m_Host.Wait(1f);
 		}
 		finally
@@ -282,7 +282,7 @@ public class StoreTests : GameTest
 		Click(MarketItem(FatStore.COIN_PACK_MEGA_ITEM_ID));
 		Assert.True(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
 
-		Object.FindObjectOfType<cCancelPurchases>().StartCancelPurchases();
+		Assert.True(m_Host.Press("Cancel purchases"));
 		Assert.Empty(Main.InAppPurchasing.KnownToBeInProgress);
 		m_Host.Wait(1f);
 
