@@ -102,7 +102,7 @@ public class AchievementTests : GameTest
 		int coins = Main.Coins.PersistedBalance;
 
 		cAchievementItem row = Row(eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY);
-		Assert.True(m_Host.Press(Part(row, "m_RewardCollectButton").GetComponent<Button>()));
+		Assert.True(m_Host.Press(Part(row, "Collect").GetComponent<Button>()));
 		m_Host.Wait(1f);
 		Assert.Equal(coins + reward, Main.Coins.PersistedBalance);
 		Assert.False(Shown(row, "m_RewardCollectHolder"));
