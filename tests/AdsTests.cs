@@ -150,7 +150,7 @@ public class AdsTests : GameTest
 		if (!ad)
 		{
 			m_Host.Press(cButton.eButton.NO_ADS_SKIP);
-			Assert.False(m_Host.Press(cButton.eButton.NO_ADS_SKIP));
+			Assert.False(m_Host.Offers(cButton.eButton.NO_ADS_SKIP));
 		}
 		m_Host.Wait(FallbackTime + 1f);
 

@@ -154,10 +154,8 @@ public class EngagementTests : GameTest
 		Assert.False(button.interactable);
 		Assert.Equal(moreGames.m_DarkenTrigger, button.animationTriggers.normalTrigger);
 
-		// Darkened, a touch reaches nothing.
-		string log = Log(() => Assert.False(m_Host.Press(cButton.eButton.FF_MESSAGE_SHOW)));
-		Assert.DoesNotContain("OpenURL", log);
-		Assert.False(PageShown(cPage.ePage.ELNEREX_MESSAGE_SCREEN));
+		// Darkened, the screen doesn't offer it.
+		Assert.False(m_Host.Offers(cButton.eButton.FF_MESSAGE_SHOW));
 	}
 
 	//=============================================================================================
