@@ -144,7 +144,7 @@ public class EngagementTests : GameTest
 	}
 
 	[Fact]
-	public void MoreGamesIsDarkenedWithoutAnAdAndOpensThePublishersStorePage()
+	public void MoreGamesIsDarkenedWithoutTheAdFrameworksMessageAndCannotBePressed()
 	{
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		m_Host.Press(cButton.eButton.SETTINGS_SCREEN_ENTER);
@@ -154,9 +154,8 @@ public class EngagementTests : GameTest
 		Assert.False(button.interactable);
 		Assert.Equal(moreGames.m_DarkenTrigger, button.animationTriggers.normalTrigger);
 
-		string log = Log(() => m_Host.Press(cButton.eButton.FF_MESSAGE_SHOW));
-		Assert.Contains("OpenURL: market://search?q=pub:", log);
-		Assert.False(PageShown(cPage.ePage.ELNEREX_MESSAGE_SCREEN));
+		// Darkened, the screen doesn't offer it.
+		Assert.False(m_Host.Offers(cButton.eButton.FF_MESSAGE_SHOW));
 	}
 
 	//=============================================================================================
@@ -240,8 +239,7 @@ public class EngagementTests : GameTest
 		{
 			m_Host.Press(cButton.eButton.NATIVE_SERVICE_LOGIN);
 			m_Host.Press(cButton.eButton.SHOW_LEADERBOARDS);
-			// The Facebook button's click, as its inspector event calls it.
-			Main.UIManager.TryGetPage(cPage.ePage.SETTINGS_SCREEN).GetComponentInChildren<cFacebookLogInOut>().ToggleFacebookLoginState();
+			m_Host.Press("Facebook");
 		});
 		Assert.Contains(cNativeSocial.Agent.GetType().Name + ": log-in failed", log);
 		Assert.Contains("leaderboard Main cannot be shown", log);

@@ -54,7 +54,8 @@ public class SettingsTests : GameTest
 
 		m_Host.Press(cButton.eButton.TOGGLE_MUSIC);
 		m_Host.Press(cButton.eButton.TOGGLE_SFX);
-		m_Host.Press(cButton.eButton.TOGGLE_HAPTIC);
+		// This machine has no haptics: their toggle is hidden.
+		Assert.False(m_Host.Offers(cButton.eButton.TOGGLE_HAPTIC));
 		// The quality slider, moved to its lowest.
 		Assert.Contains("Quality=" + (int)cQualityManager.eQuality.HIGH, m_Host.Screen());
 		m_Host.Command("slide Quality 0");
@@ -62,7 +63,6 @@ public class SettingsTests : GameTest
 		Assert.True(MenuMusic().mute);
 		Assert.Equal(off[1], Label(cPage.ePage.SETTINGS_SCREEN, "Music"));
 		Assert.Equal(off[1], Label(cPage.ePage.SETTINGS_SCREEN, "Sounds"));
-		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_HAPTIC));
 		Assert.Equal(cQualityManager.eQuality.LOW, Main.QualityManager.GetQualityLevel());
 
 		m_Host.Press(cButton.eButton.CREDITS_SCREEN_ENTER);
@@ -73,7 +73,6 @@ public class SettingsTests : GameTest
 		// The title's music starts unheard.
 		Assert.True(MenuMusic().mute);
 		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_SFX));
-		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_HAPTIC));
 		Assert.Equal(cQualityManager.eQuality.LOW, Main.QualityManager.GetQualityLevel());
 		Assert.Equal((int)cQualityManager.eQuality.LOW, PlayerPrefs.GetInt(cGlobalData.PREF_KEY_QUALITY_LEVEL, -1));
 		EnterSettings();
@@ -102,13 +101,9 @@ public class SettingsTests : GameTest
 		LocalizationManager.OnLocalizeEvent += count;
 		try
 		{
-			Button french = Main.UIManager.TryGetPage(cPage.ePage.LANGUAGE_SELECT_SCREEN).GetComponentsInChildren<cChangeLanguageButton>()
-				.Single(b => b.m_LanguageCode == "fr").GetComponent<Button>();
-			french.OnPointerClick(null);
-			m_Host.Step();
+			Assert.True(m_Host.Press("fr"));
 			// The chosen language again changes nothing.
-			french.OnPointerClick(null);
-			m_Host.Step();
+			Assert.True(m_Host.Press("fr"));
 		}
 		finally
 		{
