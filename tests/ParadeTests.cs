@@ -44,14 +44,30 @@ public class ParadeTests : GameTest
 		return Parade.m_SuspectPanels.OrderBy(s => Mathf.Abs(s.transform.position.x - x)).First();
 	}
 
-	/// <summary>Drags the line-up (suspects left to right) until that suspect stands at the pick point, then picks.</summary>
-	void Pick(cSuspectPanel suspect)
+	/// <summary>A line of the screen, after its key.</summary>
+	static string Line(string screen, string key)
 	{
-		int index = System.Array.IndexOf(Parade.m_SuspectPanels, suspect);
-		for (int i = 0; i < Parade.m_SuspectPanels.Length && InFront() != suspect; i++)
-			m_Host.Command(index < System.Array.IndexOf(Parade.m_SuspectPanels, InFront()) ? "drag Suspects right" : "drag Suspects left");
-		Assert.Same(suspect, InFront());
+		return screen.Split('\n').Select(l => l.TrimEnd('\r')).Single(l => l.StartsWith(key + ": ")).Substring(key.Length + 2);
+	}
+
+	/// <summary>
+	/// Reads the clues and the line-up (left to right) off the screen, drags until the suspect wearing every clue (or, for a
+	/// wrong pick, the first who doesn't) stands at the pick point, and picks; returns the suspect picked.
+	/// </summary>
+	cSuspectPanel Pick(bool crimeLord)
+	{
+		string[] clues = Line(m_Host.Screen(), "clues").Split(", ");
+		int target = System.Array.FindIndex(Line(m_Host.Screen(), "suspects").Split(" | "), s => clues.All(c => (s + ",").Contains(" " + c + ",")) == crimeLord);
+		for (int i = 0; i < Parade.m_SuspectPanels.Length; i++)
+		{
+			int at = System.Array.FindIndex(Line(m_Host.Screen(), "suspects").Split(" | "), s => s.Contains(" (at the pick point) "));
+			if (at == target) break;
+			m_Host.Command(target < at ? "drag Suspects right" : "drag Suspects left");
+		}
+		Assert.Contains(" (at the pick point) ", Line(m_Host.Screen(), "suspects").Split(" | ")[target]);
+		cSuspectPanel picked = InFront();
 		m_Host.Press(cButton.eButton.PICK_IDENTITY_PARADE);
+		return picked;
 	}
 
 	void EnterParade()
@@ -64,7 +80,7 @@ public class ParadeTests : GameTest
 	void CatchCrimeLord()
 	{
 		EnterParade();
-		Pick(CrimeLord());
+		Pick(true);
 		m_Host.Wait(3f);
 		m_Host.Press(cButton.eButton.EXIT_IDENTITY_PARADE);
 		m_Host.Wait(1f);
@@ -153,7 +169,7 @@ public class ParadeTests : GameTest
 		Transform[] parts = crimeLord.m_SuspectInstance.GetComponentsInChildren<Transform>(true);
 		Color skin = Colour(parts.Single(t => t.name == "FaceHead mesh"));
 		Color hair = Colour(parts.Single(t => (t.name == "HairShort" || t.name == "HairLong") && t.childCount > 1).GetChild(0));
-		Pick(crimeLord);
+		Assert.Same(crimeLord, Pick(true));
 		m_Host.Wait(3f);
 
 		Assert.Contains("CRIME_LORD_FOUND_SCREEN", m_Host.Screen());
@@ -169,8 +185,7 @@ public class ParadeTests : GameTest
 	{
 		CatchCrimeLord();
 		EnterParade();
-		cSuspectPanel wrong = Parade.m_SuspectPanels.First(s => s != CrimeLord());
-		Pick(wrong);
+		cSuspectPanel wrong = Pick(false);
 		m_Host.Wait(1f);
 		Assert.Contains("IDENTITY_PARADE_FAIL_SCREEN", m_Host.Screen());
 		Assert.Contains("WRONG!", m_Host.Screen());
@@ -189,7 +204,7 @@ public class ParadeTests : GameTest
 		m_Host.Command("drag Suspects " + (away == "left" ? "right" : "left"));
 		m_Host.Wait(2f);
 		Assert.True(InFront().gameObject.activeSelf);
-		Pick(CrimeLord());
+		Pick(true);
 		m_Host.Wait(3f);
 		Assert.Contains("CRIME_LORD_FOUND_SCREEN", m_Host.Screen());
 	}
