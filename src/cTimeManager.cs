@@ -10,7 +10,7 @@ using UnityEngine;
 public class cTimeManager : MonoBehaviour
 {
 	// UTC time of the last save, in DateTime.ToBinary form. The saved state is the state at that time.
-	public const string PREFS_KEY_LAST_SEEN_TIME = "prefs_key_last_seen_time";
+	private const string PREFS_KEY_LAST_SEEN_TIME = "prefs_key_last_seen_time";
 
 	private List<IUpdateComponent> m_UpdateComponents = new List<IUpdateComponent>();
 	private List<IResumeComponent> m_ResumeComponents = new List<IResumeComponent>();

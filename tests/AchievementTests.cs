@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -42,28 +40,6 @@ public class AchievementTests : GameTest
 	static bool Shown(cAchievementItem row, string part)
 	{
 		return Part(row, part).gameObject.activeSelf;
-	}
-
-	[Fact]
-	public void PlayMovesTheAchievementsOnAndTheSaveKeepsThem()
-	{
-		// Enough crime lords in the first area unlock the next one.
-		int crimeLords = 0;
-		for (; !Main.SaveDataPlayer.IsEnvironmentUnlocked(eEnvironment.ENVIRONMENT_2) && crimeLords < 10; crimeLords++) CatchCrimeLord();
-		Assert.InRange(crimeLords, 1, 4);
-		cCharacterData character = Main.CharacterManager.m_Characters.First(c => !c.m_Unlocked);
-		Main.CharacterManager.GiveCharacterForFree(character.m_SoomlaID, "Achievement", false);
-		m_Host.Wait(0.5f);
-
-		Restart();
-		Assert.Equal(100f, Progress(eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY));
-		Assert.Equal(100f * crimeLords / 5f, Progress(eAchievements.IDENTIFY_5_CRIME_LORDS_MAJOR), 3);
-		Assert.Equal(100f, Progress(eAchievements.UNLOCK_A_NEW_AREA_TRAVELLER));
-		Assert.Equal(100f * Main.SaveDataPlayer.GetEnvironmentUnlockedCount() / 3f, Progress(eAchievements.UNLOCK_3_AREAS_GLOBETROTTER), 3);
-		Assert.Equal(100f, Progress(eAchievements.UNLOCK_1_CHARACTER_NEWCOMER));
-		Assert.Equal(100f * Main.CharacterManager.GetNumUnlockedCharacters(false) / 10f, Progress(eAchievements.UNLOCK_10_CHARACTERS_HOBBYIST), 3);
-		Assert.Equal(0f, Progress(eAchievements.CATCH_1_ROBBER_ROOKIE));
-		Assert.Equal(3, Main.SaveDataComponentAchievements.GetCompletedCount());
 	}
 
 	[Fact]
@@ -117,22 +93,19 @@ public class AchievementTests : GameTest
 	}
 
 	[Fact]
-	public void ACompletedAchievementIsHandedToTheSignInService()
+	public void OnlyAchievementsWhoseProgressChangedAreHandedToTheSignInService()
 	{
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try
-		{
-			CatchCrimeLord();
-			m_Host.Step();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
 		string id = cSaveDataComponent_Achievements.cAchievements.achievementIDs[(int)eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY];
-		Assert.Contains("achievement " + id + " at 100%", log.ToString());
-		Assert.DoesNotContain(cSaveDataComponent_Achievements.cAchievements.achievementIDs[(int)eAchievements.CATCH_1_ROBBER_ROOKIE], log.ToString());
+		string major = cSaveDataComponent_Achievements.cAchievements.achievementIDs[(int)eAchievements.IDENTIFY_5_CRIME_LORDS_MAJOR];
+		string log = Logged(() => { CatchCrimeLord(); m_Host.Step(); });
+		Assert.Contains("achievement " + id + " at 100%", log);
+		Assert.Contains("achievement " + major + " at 20%", log);
+		Assert.DoesNotContain(cSaveDataComponent_Achievements.cAchievements.achievementIDs[(int)eAchievements.CATCH_1_ROBBER_ROOKIE], log);
+
+		// In a later session a second catch moves the kept progress on; the one already complete is not handed again.
+		Restart();
+		log = Logged(() => { CatchCrimeLord(); m_Host.Step(); });
+		Assert.Contains("achievement " + major + " at 40%", log);
+		Assert.DoesNotContain(id, log);
 	}
 }

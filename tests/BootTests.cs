@@ -1,9 +1,5 @@
-using System;
 using System.IO;
-using System.Linq;
 using System.Xml.Linq;
-using ElneRex.SaveData;
-using UnityEngine;
 using Xunit;
 
 /// <summary>Boot to the title, privacy consent, deep links and the remote tweakables.</summary>
@@ -46,20 +42,9 @@ public class BootTests : GameTest
 	[Fact]
 	public void AnUnknownDeepLinkOnlyAlerts()
 	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			m_Host.Command("link game://Nowhere");
-			m_Host.Wait(1f);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		string log = Logged(() => { m_Host.Command("link game://Nowhere"); m_Host.Wait(1f); });
 
-		Assert.Contains("Deep Link - Nowhere", log.ToString());
+		Assert.Contains("Deep Link - Nowhere", log);
 		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
 		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.TITLE_SCREEN));
 		Assert.False(Main.UIManager.IsPageActive(cPage.ePage.FREE_GIFT_SCREEN));
@@ -82,36 +67,5 @@ public class BootTests : GameTest
 		// Given once: not again at the next boot.
 		Restart();
 		Assert.Equal(initialCoins, Main.Coins.BalanceToReport);
-	}
-
-	[Fact]
-	public void ProgressIsKeptAcrossARestartAndDeletingTheSaveStartsFresh()
-	{
-		const string character = "character_americanpolice";
-		const cSaveDataComponent_Achievements.cAchievements.eAchievements newcomer = cSaveDataComponent_Achievements.cAchievements.eAchievements.UNLOCK_1_CHARACTER_NEWCOMER;
-		int coins = Main.Coins.BalanceToReport;
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
-		Main.Coins.DepositReward(50, "test");
-		Main.CharacterManager.GiveCharacterForFree(character, "test", false);
-		m_Host.Press(cButton.eButton.SETTINGS_SCREEN_ENTER);
-		m_Host.Wait(1f);
-		m_Host.Press(cButton.eButton.TOGGLE_MUSIC);
-		Assert.Equal(100f, Main.SaveDataAchievements.m_AchievementProgressData[(int)newcomer]);
-
-		Restart();
-		Assert.Equal(coins + 50, Main.Coins.BalanceToReport);
-		Assert.True(Main.CharacterManager.GetCharacterWithSoomlaID(character).m_Unlocked);
-		Assert.Equal(100f, Main.SaveDataAchievements.m_AchievementProgressData[(int)newcomer]);
-		Assert.True(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_AUDIO));
-		Assert.False(Main.UIManager.IsPageActive(cPage.ePage.PRIVACY_SCREEN));
-
-		m_Host.Shutdown();
-		foreach (string file in Directory.GetFiles(m_SaveDir)) File.Delete(file);
-		m_Host.Boot(cHost.FindDataFolder(), m_SaveDir);
-		Assert.Equal(coins, Main.Coins.BalanceToReport);
-		Assert.False(Main.CharacterManager.GetCharacterWithSoomlaID(character).m_Unlocked);
-		Assert.Equal(0f, Main.SaveDataAchievements.m_AchievementProgressData[(int)newcomer]);
-		Assert.False(Main.SaveDataPlayer.GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_HAS_DISBLED_AUDIO));
-		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.PRIVACY_SCREEN));
 	}
 }

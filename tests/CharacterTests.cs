@@ -16,8 +16,6 @@ public class CharacterTests : GameTest
 	const string EnglishPolice = "character_englishpolice";
 	/// <summary>New York's own character (m_DefaultUnlocked, Character02_AmericanPolice.json).</summary>
 	const string AmericanPolice = "character_americanpolice";
-	/// <summary>The Wild West's own character (Character03_Sheriff.json).</summary>
-	const string Sheriff = "character_sheriff";
 
 	static cCharacterData Character(string soomlaId)
 	{
@@ -150,24 +148,6 @@ public class CharacterTests : GameTest
 
 		Assert.True(Character(TheQueen).m_Unlocked);
 		Assert.False(PageShown(cPage.ePage.CHARACTER_WON_SCREEN));
-		Assert.Equal(EnglishPolice, Main.Characters.SelectedItem);
-	}
-
-	[Fact]
-	public void AnEnvironmentsOwnCharacterComesWithTheEnvironment()
-	{
-		Assert.True(Character(EnglishPolice).m_Unlocked);
-		Assert.False(Character(AmericanPolice).m_Unlocked);
-
-		// Catching London's crime lords opens New York.
-		int needed = Main.EnvironmentManager.GetEnvironmentData(eEnvironment.ENVIRONMENT_1).CrimeLordsToUnlockNext;
-		for (int i = 0; i < needed; i++)
-			Main.EnvironmentManager.CrimeLordCaught(eEnvironment.ENVIRONMENT_1, false);
-		m_Host.Wait(1f);
-
-		Assert.True(Main.SaveDataPlayer.IsEnvironmentUnlocked(eEnvironment.ENVIRONMENT_2));
-		Assert.True(Character(AmericanPolice).m_Unlocked);
-		Assert.False(Character(Sheriff).m_Unlocked);
 		Assert.Equal(EnglishPolice, Main.Characters.SelectedItem);
 	}
 

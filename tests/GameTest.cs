@@ -129,6 +129,17 @@ public abstract class GameTest : IDisposable
 		return WaitUntil(() => player.m_State == cCharacterController.eState.HIT_THE_ROBBER, 20f);
 	}
 
+	/// <summary>What the game logs while the action runs.</summary>
+	protected static string Logged(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
 	/// <summary>Closes the game and starts it again on the same save folder.</summary>
 	protected void Restart()
 	{

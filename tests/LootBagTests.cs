@@ -155,21 +155,20 @@ public class LootBagTests : GameTest
 	[Fact]
 	public void WithAllFourSlotsFullACaughtRobbersBagIsRefusedAndThePlayerToldTheBagsAreFull()
 	{
-		UnityEngine.Random.InitState(1);
-		ReturningPlayer();
+		UnityEngine.Random.InitState(5);
+		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
+		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.MAIN_GAMEPLAY, cFTUEManager.eFTUEStage.DONE);
 		for (int i = 0; i < 4; i++) GiveLootBag(eLootBagRarity.COMMON);
 
 		// The stage's intro already tells it.
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
 		Assert.True(Main.GameplayScreen.m_BagsFullObject.activeSelf);
 		Assert.False(Main.GameplayScreen.m_LootBagsObject.activeSelf);
-		Assert.True(WaitUntil(() => Main.CharacterController.m_State == cCharacterController.eState.RUNNING, 10f));
 
-		// The stage ends (as cCharacterController's end of stage starts the throw) and the baton fells the robber (as cRobber tells the player).
-		Main.GameManager.StartState(cGameManager.eState.HIT_THE_ROBBER);
-		Main.CharacterController.SetState(cCharacterController.eState.HIT_THE_ROBBER);
-		m_Host.Step();
-		Main.CharacterController.HitRobber(true);
+		// The stage run to its end; the first time the robber is brought into the player's lane and the baton fells him.
+		Assert.True(RunToTheStageEndIn(eLane.MID));
+		Assert.True(WaitUntil(() => Main.FindTheRobberScreen.m_FTUETapToThrowButton.activeSelf, 20f));
+		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
 
 		// Once the bag has flown, the find-the-robber screen says the bags are full; the robber still counts, on the top bar's arrest card too.
 		Assert.True(WaitUntil(() => Main.FindTheRobberScreen.m_BagsFullText.activeSelf, 10f));

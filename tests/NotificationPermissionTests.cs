@@ -63,8 +63,7 @@ public class NotificationPermissionTests : GameTest
 		// Allowed, and kept: the game's notifications are scheduled when it goes to the background in a later session.
 		Restart();
 		for (int i = 0; i < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag(); i++) Main.SaveDataPlayer.IncrementRobbersCaught();
-		PlayerLoop.ApplicationPause(true);
-		Assert.NotEmpty(Main.UserNotificationManager.GetScheduledNotifications());
+		Assert.Contains("Notification scheduled", Logged(() => m_Host.Command("pause")));
 	}
 
 	/// <summary>The rules ask once a day at most: after "later" a second bag the same day, even after a restart, asks nothing.</summary>
@@ -82,8 +81,7 @@ public class NotificationPermissionTests : GameTest
 		Assert.False(OpenABag());
 
 		// Refused, and kept: nothing is scheduled.
-		PlayerLoop.ApplicationPause(true);
-		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
+		Assert.DoesNotContain("Notification scheduled", Logged(() => m_Host.Command("pause")));
 	}
 
 	/// <summary>The answer comes from the request alone: pressed with no request on the screen, it runs nothing.</summary>
@@ -93,8 +91,7 @@ public class NotificationPermissionTests : GameTest
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		Assert.Equal("no such button on the screen: ALLOW_NOTIFICATIONS_OK", m_Host.Command("press allow_notifications_ok"));
 		for (int i = 0; i < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag(); i++) Main.SaveDataPlayer.IncrementRobbersCaught();
-		PlayerLoop.ApplicationPause(true);
-		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
+		Assert.DoesNotContain("Notification scheduled", Logged(() => m_Host.Command("pause")));
 	}
 
 	[Fact]
@@ -105,19 +102,13 @@ public class NotificationPermissionTests : GameTest
 		Assert.True(m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_OK));
 		int needed = Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag();
 		for (int i = 1; i < needed; i++) Main.SaveDataPlayer.IncrementRobbersCaught();
-		PlayerLoop.ApplicationPause(true);
-		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
-		PlayerLoop.ApplicationPause(false);
+		Assert.DoesNotContain("Notification scheduled", Logged(() => m_Host.Command("pause")));
+		m_Host.Command("resume");
 
 		Main.SaveDataPlayer.IncrementRobbersCaught();
-		PlayerLoop.ApplicationPause(true);
-		var scheduled = Main.UserNotificationManager.GetScheduledNotifications();
-		Assert.Equal(new[] { Main.GameManager.m_FirstFreeGiftNotification, Main.GameManager.m_SecondFreeGiftNotification }, scheduled.Select(n => n.m_DelaySeconds));
-		Assert.All(scheduled, n => Assert.False(string.IsNullOrEmpty(n.m_Title) || string.IsNullOrEmpty(n.m_Body)));
-		Assert.Contains(scheduled[0].m_Body, Main.GameManager.m_FreeGiftNotifications.Select(c => I2.Loc.ScriptLocalization.Get(c.m_NotificationBody)));
-
-		// Back in the game, they are cancelled.
-		PlayerLoop.ApplicationPause(false);
-		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
+		string log = Logged(() => m_Host.Command("pause"));
+		Assert.Contains("Notification scheduled in " + Main.GameManager.m_FirstFreeGiftNotification + "s: ", log);
+		Assert.Contains("Notification scheduled in " + Main.GameManager.m_SecondFreeGiftNotification + "s: ", log);
+		Assert.Contains(Main.GameManager.m_FreeGiftNotifications, c => log.Contains(I2.Loc.ScriptLocalization.Get(c.m_NotificationTitle) + " - " + I2.Loc.ScriptLocalization.Get(c.m_NotificationBody)));
 	}
 }

@@ -22,8 +22,7 @@ public class NotificationTests : GameTest
 		Assert.True(Main.LootBagManager.GetLootBag(1).m_Timer > 0f);
 
 		// Not allowed yet: nothing is scheduled.
-		m_Host.Command("pause");
-		Assert.Empty(Main.UserNotificationManager.GetScheduledNotifications());
+		Assert.DoesNotContain("Notification scheduled", Logged(() => m_Host.Command("pause")));
 		m_Host.Command("resume");
 
 		// The first bag of the day opened, the request comes: allowed.
@@ -35,12 +34,12 @@ public class NotificationTests : GameTest
 		}
 		m_Host.Wait(1f);
 		Assert.True(m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_OK));
-		m_Host.Command("pause");
-		var scheduled = Main.UserNotificationManager.GetScheduledNotifications();
+		string[] scheduled = Logged(() => m_Host.Command("pause")).Split('\n').Where(l => l.StartsWith("Notification scheduled in ")).ToArray();
 		Assert.Single(scheduled);
-		Assert.Equal((int)Main.LootBagManager.GetLootBag(1).m_Timer, scheduled[0].m_DelaySeconds);
-		Assert.Contains("Common", scheduled[0].m_Body);
-		Assert.DoesNotContain("[rarity]", scheduled[0].m_Body);
-		Assert.False(string.IsNullOrEmpty(scheduled[0].m_Title));
+		// "Notification scheduled in Ns: title - body", the body telling the bag's rarity.
+		Assert.StartsWith("Notification scheduled in " + (int)Main.LootBagManager.GetLootBag(1).m_Timer + "s: ", scheduled[0]);
+		Assert.Contains("Common", scheduled[0]);
+		Assert.DoesNotContain("[rarity]", scheduled[0]);
+		Assert.DoesNotContain("s:  - ", scheduled[0]);
 	}
 }

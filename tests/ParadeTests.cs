@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using eAchievements = ElneRex.SaveData.cSaveDataComponent_Achievements.cAchievements.eAchievements;
 
 public class ParadeTests : GameTest
 {
@@ -179,10 +180,56 @@ public class ParadeTests : GameTest
 
 		Assert.Contains("CRIME_LORD_FOUND_SCREEN", m_Host.Screen());
 		Assert.Contains("\"Lady Pinch\"", m_Host.Screen());
+		Assert.Contains("\"LONDON\"", m_Host.Screen());
+		Material found = Main.CrimeLordFoundScreen.GetComponentInChildren<cCrimeLord>().GetComponent<MeshRenderer>().sharedMaterial;
+		Assert.Equal(new[] { skin, hair }, new[] { found.GetColor(cGameManager.m_SkinColourStringHash), found.GetColor(cGameManager.m_HairColourStringHash) });
+
+		// Out to the environment screen: the first of London's three jail cells holds it.
+		m_Host.Press(cButton.eButton.EXIT_IDENTITY_PARADE);
+		m_Host.Wait(1f);
+		Assert.Equal(cGameManager.eState.ENVIRONMENT_SCREEN, Main.GameManager.m_State);
+		Assert.Contains("\"1/3\"", m_Host.Screen());
+		cJailCell[] cells = Main.EnvironmentScreen.GetComponentsInChildren<cJailCell>(true).OrderBy(c => c.name).Take(3).ToArray();
+		Assert.Equal(new[] { true, false, false }, cells.Select(c => c.m_CriminalHolder.GetComponentsInChildren<cCrimeLord>(true).Any(l => l.gameObject.activeSelf)).ToArray());
+
 		Restart();
 		Assert.Equal(1, Main.SaveDataPlayer.GetCrimeLordsCaught(eEnvironment.ENVIRONMENT_1));
 		Assert.Equal(ColourIndex(skin), Main.SaveDataPlayer.GetCrimeLordSkinColour(eEnvironment.ENVIRONMENT_1, 0));
 		Assert.Equal(ColourIndex(hair), Main.SaveDataPlayer.GetCrimeLordHairColour(eEnvironment.ENVIRONMENT_1, 0));
+	}
+
+	static float Progress(eAchievements achievement)
+	{
+		return Main.SaveDataAchievements.m_AchievementProgressData[(int)achievement];
+	}
+
+	[Fact]
+	public void CatchingAnAreasLastCrimeLordUnlocksTheNextAreaItsCharacterAndTheAchievements()
+	{
+		// London's other crime lords caught in earlier sessions.
+		int needed = Main.EnvironmentManager.GetEnvironmentData(eEnvironment.ENVIRONMENT_1).CrimeLordsToUnlockNext;
+		for (int i = 1; i < needed; i++) Main.SaveDataPlayer.IncrementCrimeLordsCaught(eEnvironment.ENVIRONMENT_1);
+		EnterParade();
+		Assert.False(Main.SaveDataPlayer.IsEnvironmentUnlocked(eEnvironment.ENVIRONMENT_2));
+		Pick(true);
+		m_Host.Wait(3f);
+		m_Host.Press(cButton.eButton.EXIT_IDENTITY_PARADE);
+		// The environment screen plays the queued unlock and moves on to the new area, where the next runs go.
+		m_Host.Wait(3f);
+		Assert.Contains("\"New York\"", m_Host.Screen());
+
+		Restart();
+		Assert.True(Main.SaveDataPlayer.IsEnvironmentUnlocked(eEnvironment.ENVIRONMENT_2));
+		Assert.False(Main.SaveDataPlayer.IsEnvironmentUnlocked(eEnvironment.ENVIRONMENT_3));
+		Assert.Equal(eEnvironment.ENVIRONMENT_2, Main.SaveDataPlayer.GetCurrentEnvironment());
+		// New York's own character comes with it, not selected; the Wild West's stays locked.
+		Assert.True(Main.CharacterManager.GetCharacterWithSoomlaID("character_americanpolice").m_Unlocked);
+		Assert.False(Main.CharacterManager.GetCharacterWithSoomlaID("character_sheriff").m_Unlocked);
+		Assert.Equal("character_englishpolice", Main.Characters.SelectedItem);
+		// Achievements in percent: three crime lords of five, two areas of three.
+		Assert.Equal(new[] { 100, 60, 100, 66.67, 100, 0 },
+			new[] { eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY, eAchievements.IDENTIFY_5_CRIME_LORDS_MAJOR, eAchievements.UNLOCK_A_NEW_AREA_TRAVELLER,
+				eAchievements.UNLOCK_3_AREAS_GLOBETROTTER, eAchievements.UNLOCK_1_CHARACTER_NEWCOMER, eAchievements.CATCH_1_ROBBER_ROOKIE }.Select(a => System.Math.Round(Progress(a), 2)));
 	}
 
 	[Fact]

@@ -46,8 +46,8 @@ public class SaveDataTests : GameTest
 		// Closed, and away for half the bag's time: the last time seen moved back by that much.
 		m_Host.Shutdown();
 		float away = before / 2f;
-		DateTime lastSeen = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString(cTimeManager.PREFS_KEY_LAST_SEEN_TIME)));
-		PlayerPrefs.SetString(cTimeManager.PREFS_KEY_LAST_SEEN_TIME, lastSeen.AddSeconds(-away).ToBinary().ToString());
+		DateTime lastSeen = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("prefs_key_last_seen_time")));
+		PlayerPrefs.SetString("prefs_key_last_seen_time", lastSeen.AddSeconds(-away).ToBinary().ToString());
 		PlayerPrefs.Save();
 		m_Host.Boot(cHost.FindDataFolder(), m_SaveDir);
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace ElneRex
@@ -27,12 +26,6 @@ namespace ElneRex
 				public string m_NotificationTitle;
 				public string m_NotificationBody;
 			}
-
-			public string m_Title;
-			public string m_Body;
-			public int m_DelaySeconds;
-			public DateTime m_FireDate;
-			public string m_DeepLink;
 		}
 
 		private enum eResponse
@@ -43,8 +36,6 @@ namespace ElneRex
 		}
 
 		private const string m_ResponseKey = "pref_notif_response";
-
-		private List<cLocalNotification> m_ScheduledNotifications = new List<cLocalNotification>();
 
 		void Awake()
 		{
@@ -135,8 +126,6 @@ namespace ElneRex
 
 		private void CancelAllNotifications()
 		{
-			m_ScheduledNotifications.Clear();
-
 			if ( IsAndroidDevice() )
 			{
 				LocalNotificationAgent.CancelAll();
@@ -150,18 +139,11 @@ namespace ElneRex
 		/// </summary>
 		public void ScheduleNotification( string title, string body, int delaySeconds, bool bSetBadge = false, string deepLink = null )
 		{
-			cLocalNotification notification = new cLocalNotification();
-			notification.m_Title = title;
-			notification.m_Body = body;
-			notification.m_DelaySeconds = delaySeconds;
-			notification.m_FireDate = DateTime.Now.AddSeconds( delaySeconds );
-			notification.m_DeepLink = deepLink;
-
 			if ( IsAndroidDevice() )
 			{
 				LocalNotification localNotification = new LocalNotification();
 				localNotification.alertBody = body;
-				localNotification.fireDate = notification.m_FireDate;
+				localNotification.fireDate = DateTime.Now.AddSeconds( delaySeconds );
 				localNotification.applicationIconBadgeNumber = bSetBadge ? 1 : 0;
 				if ( deepLink != null )
 				{
@@ -170,16 +152,7 @@ namespace ElneRex
 				LocalNotificationAgent.Schedule( localNotification );
 			}
 
-			m_ScheduledNotifications.Add( notification );
 			Debug.Log( "Notification scheduled in " + delaySeconds + "s: " + title + " - " + body );
-		}
-
-		/// <summary>
-		/// The notifications scheduled since the last cancel, in order.
-		/// </summary>
-		public List<cLocalNotification> GetScheduledNotifications()
-		{
-			return m_ScheduledNotifications;
 		}
 	}
 }
