@@ -80,7 +80,8 @@ public class NotificationPermissionTests : GameTest
 		Restart();
 		Assert.False(OpenABag());
 
-		// Refused, and kept: nothing is scheduled.
+		// Refused, and kept: nothing is scheduled, a full arrest card's reminders neither.
+		for (int i = 0; i < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag(); i++) Main.SaveDataPlayer.IncrementRobbersCaught();
 		Assert.DoesNotContain("Notification scheduled", Logged(() => m_Host.Command("pause")));
 	}
 
