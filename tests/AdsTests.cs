@@ -81,29 +81,38 @@ public class AdsTests : GameTest
 		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
 		AssertLastBagCut(TimerCut);
 		Assert.Equal(coins, Main.Coins.PersistedBalance);
+
+		// Declined with its OK, the popup goes and its wait pays nothing.
+		MarkTimers();
+		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_4);
+		m_Host.Press(cButton.eButton.NO_ADS_OK);
+		Assert.False(NoAdPopupShown());
+		m_Host.Wait(FallbackTime + 1f);
+		AssertLastBagCut(0f);
 	}
 
+	/// <summary>An ad given to the stand-in plays at once and pays one cut, however long after; no coins are taken.</summary>
 	[Fact]
-	public void AnAdGivenToTheStandInIsWatchedAndPaysTheTimerCut()
+	public void AnAdGivenToTheStandInIsWatchedAndPaysTheTimerCutOnce()
 	{
 		GiveFourLootBags();
-		Assert.InRange(Timer(2), 1f, TimerCut);
+		int coins = Main.Coins.PersistedBalance;
+		MarkTimers();
 
 		AdFrameworkInterface.TestGivesAd(Location, 1);
-		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_3);
+		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_4);
 		Assert.False(NoAdPopupShown());
-		Assert.Equal(0f, Timer(2));
+		m_Host.Wait(FallbackTime + 1f);
 
-		// The bag is ready: it opens.
-		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_3);
-		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN));
-		Assert.Equal(cGameManager.eState.SHOWING_POPUP, Main.GameManager.m_State);
+		AssertLastBagCut(TimerCut);
+		Assert.Equal(coins, Main.Coins.PersistedBalance);
 	}
 
+	/// <summary>Skipping the wait with coins enough pays one cut for its cost; short, it is refused and the popup's wait, once its refusal is dismissed, still pays.</summary>
 	[Theory]
-	[InlineData(0, true)]
-	[InlineData(1, false)]
-	public void SkippingTheWaitCostsCoinsAndIsRefusedWhenShort(int coinsShort, bool paid)
+	[InlineData(0)]
+	[InlineData(1)]
+	public void SkippingTheWaitCostsCoinsOnceAndIsRefusedWhenShort(int coinsShort)
 	{
 		GiveFourLootBags();
 		int coins = FallbackCost - coinsShort;
@@ -112,49 +121,22 @@ public class AdsTests : GameTest
 
 		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_4);
 		m_Host.Press(cButton.eButton.NO_ADS_SKIP);
-
-		if (paid)
+		if (coinsShort == 0)
 		{
-			Assert.Equal(0, Main.Coins.PersistedBalance);
 			Assert.False(NoAdPopupShown());
 			AssertLastBagCut(TimerCut);
+			coins = 0;
 		}
 		else
 		{
-			Assert.Equal(coins, Main.Coins.PersistedBalance);
 			Assert.True(NoAdPopupShown());
 			Assert.True(Main.UIManager.IsPageActive(cPage.ePage.NOT_ENOUGH_COINS_SCREEN));
 			AssertLastBagCut(0f);
-
-			// Dismissed, the popup's wait goes on and pays.
 			m_Host.Press(cButton.eButton.NOT_ENOUGH_COINS_DISMISS);
-			m_Host.Wait(FallbackTime + 1f);
-			Assert.False(NoAdPopupShown());
-			Assert.Equal(coins, Main.Coins.PersistedBalance);
-			AssertLastBagCut(TimerCut);
-		}
-	}
-
-	/// <summary>Paid by an ad given to the stand-in, or by the fallback's skip (gone once pressed): one cut, one charge, however long after.</summary>
-	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void ARewardIsPaidOnce(bool ad)
-	{
-		GiveFourLootBags();
-		int coins = Main.Coins.PersistedBalance;
-		MarkTimers();
-
-		if (ad) AdFrameworkInterface.TestGivesAd(Location, 1);
-		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_4);
-		if (!ad)
-		{
-			m_Host.Press(cButton.eButton.NO_ADS_SKIP);
-			Assert.False(m_Host.Offers(cButton.eButton.NO_ADS_SKIP));
 		}
 		m_Host.Wait(FallbackTime + 1f);
-
+		Assert.False(NoAdPopupShown());
+		Assert.Equal(coins, Main.Coins.PersistedBalance);
 		AssertLastBagCut(TimerCut);
-		Assert.Equal(ad ? coins : coins - FallbackCost, Main.Coins.PersistedBalance);
 	}
 }

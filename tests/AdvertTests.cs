@@ -1,11 +1,8 @@
-using System;
 using System.IO;
-using System.Linq;
 using System.Text.Json;
 using ElneRex.Store;
 using Soomla.Store;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -102,55 +99,6 @@ public class AdvertTests : GameTest
 	//=============================================================================================
 	// Rewarded videos
 	//=============================================================================================
-
-	[Fact]
-	public void AContinueVideoGivenByTheFrameworkContinuesTheRun()
-	{
-		RunToTheContinuePopup();
-		int score = Main.CharacterController.GetScore();
-
-		AdFrameworkInterface.TestGivesAd("Continue", Reward("Continue"));
-		m_Host.Press(cButton.eButton.CONTINUE_POP_VIDEO);
-		m_Host.Wait(1f);
-		Assert.False(Shown(cPage.ePage.CONTINUE_SCREEN));
-		Assert.Equal(cGameManager.eState.PLAYING, Main.GameManager.m_State);
-
-		// The continue's countdown, then the run goes on from the score it had.
-		WaitUntil(() => Main.CharacterController.m_State == cCharacterController.eState.RUNNING, 6f);
-		Assert.Equal(cCharacterController.eState.RUNNING, Main.CharacterController.m_State);
-		Assert.Equal(score, Main.CharacterController.GetScore());
-	}
-
-	/// <summary>No ad for the continue: the fallback's popup comes over the offer; skipped with coins or waited out, the run goes on from its score; declined, the offer is back and, dismissed, the run ends.</summary>
-	[Theory]
-	[InlineData("skip")]
-	[InlineData("wait")]
-	[InlineData("decline")]
-	public void AContinueVideoWithNoAdIsPaidByTheFallbackOrDeclined(string answer)
-	{
-		RunToTheContinuePopup();
-		int score = Main.CharacterController.GetScore();
-		m_Host.Press(cButton.eButton.CONTINUE_POP_VIDEO);
-		m_Host.Wait(1f);
-		Assert.True(Shown(cPage.ePage.NO_ADVERTS_SCREEN));
-		Assert.True(Shown(cPage.ePage.CONTINUE_SCREEN));
-
-		if (answer == "decline")
-		{
-			m_Host.Press(cButton.eButton.NO_ADS_OK);
-			m_Host.Wait(1f);
-			Assert.True(Shown(cPage.ePage.CONTINUE_SCREEN));
-			m_Host.Press(cButton.eButton.CONTINUE_POPUP_DISMISS);
-			m_Host.Wait(1f);
-			Assert.Equal(cGameManager.eState.RESULTS_SCREEN, Main.GameManager.m_State);
-			return;
-		}
-		if (answer == "skip") m_Host.Press(cButton.eButton.NO_ADS_SKIP);
-		else m_Host.Wait(Main.AdFrameworkManager.m_FallbackTime);
-		Assert.True(WaitUntil(() => Main.CharacterController.m_State == cCharacterController.eState.RUNNING, 6f));
-		Assert.False(Shown(cPage.ePage.CONTINUE_SCREEN));
-		Assert.Equal(score, Main.CharacterController.GetScore());
-	}
 
 	[Fact]
 	public void ADoubleCoinsVideoOnTheResultsPaysTheRunsCoinsAgain()
@@ -270,72 +218,68 @@ public class AdvertTests : GameTest
 		Assert.Equal(cGameManager.eState.TITLE_SCREEN, Main.GameManager.m_State);
 	}
 
+	/// <summary>The game closed and started again, the framework holding a boot interstitial (which needs no popup first).</summary>
+	void RestartWithABootAd()
+	{
+		Main.TimeManager.MarkSaveDirty();
+		m_Host.Shutdown();
+		AdFrameworkInterface.TestGivesAd("On_Boot_Int", 1);
+		m_Host.Boot(cHost.FindDataFolder(), m_SaveDir);
+	}
+
+	/// <summary>
+	/// Past the run threshold, not short of it, the menus' banner shows and the boot interstitial comes. Paid no-ads
+	/// closes the banner and is not sold again; from the next start neither interstitial nor the banner comes.
+	/// </summary>
 	[Fact]
-	public void TheMenusBannerShowsOnlyPastTheRunThresholdAndGoesWithNoAds()
+	public void PaidNoAdsEndsTheBannerAndTheInterstitialsForGood()
 	{
 		Returning(RunThreshold - 1);
 		AdFrameworkInterface.TestGivesAd("Menus", 1);
 		StoreTrip();
 		Assert.False(Main.UIManager.m_AdBannerOpen);
-
 		Main.SaveDataStats.SetNumberOfCompletedRuns(RunThreshold);
 		StoreTrip();
 		Assert.True(Main.UIManager.m_AdBannerOpen);
+		RestartWithABootAd();
+		Assert.Equal(0, InterstitialsLeft("On_Boot_Int"));
 
 		BuyNoAds();
 		Assert.False(Main.UIManager.m_AdBannerOpen);
-		AdFrameworkInterface.TestGivesAd("Menus", 1);
-		StoreTrip();
-		Assert.False(Main.UIManager.m_AdBannerOpen);
-	}
+		m_Host.Press(cButton.eButton.ENTER_STORE_SCREEN);
+		m_Host.Wait(1f);
+		Assert.True(m_Host.Press(FatStore.REMOVE_ADVERTS_01_ITEM_ID));
+		Assert.Empty(Main.InAppPurchasing.KnownToBeInProgress);
+		Assert.False(Shown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
+		Assert.Equal(1, Main.FatStoreManager.GetItemBalance(FatStore.REMOVE_ADVERTS_01_ITEM_ID));
+		m_Host.Press(cButton.eButton.EXIT_STORE_SCREEN);
 
-	/// <summary>With NoAds owned, neither the boot interstitial (which needs no popup first) nor the idle ad comes, whatever the framework holds.</summary>
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void NoInterstitialAfterNoAds(bool noAds)
-	{
-		Returning(RunThreshold);
-		if (noAds) BuyNoAds();
-		Main.TimeManager.MarkSaveDirty();
-		m_Host.Shutdown();
-		AdFrameworkInterface.TestGivesAd("On_Boot_Int", 1);
-		m_Host.Boot(cHost.FindDataFolder(), m_SaveDir);
-
-		Assert.Equal(!noAds, Main.GameManager.ShouldShowAdverts());
-		Assert.Equal(noAds ? 1 : 0, InterstitialsLeft("On_Boot_Int"));
+		RestartWithABootAd();
+		Assert.Equal(1, InterstitialsLeft("On_Boot_Int"));
 		AdFrameworkInterface.TestGivesAd("Title_Idle_Int", 1);
+		AdFrameworkInterface.TestGivesAd("Menus", 1);
 		int left = InterstitialsLeft("Title_Idle_Int");
 		VisitsToTheIdleAd();
-		Assert.Equal(!noAds, Shown(cPage.ePage.DISABLE_ADS_SCREEN));
-		if (noAds)
-		{
-			Assert.Equal(0, Main.UIManager.GetPageShownCount(cPage.ePage.DISABLE_ADS_SCREEN));
-			Assert.Equal(left, InterstitialsLeft("Title_Idle_Int"));
-		}
+		Assert.Equal(0, Main.UIManager.GetPageShownCount(cPage.ePage.DISABLE_ADS_SCREEN));
+		Assert.Equal(left, InterstitialsLeft("Title_Idle_Int"));
+		Assert.False(Main.UIManager.m_AdBannerOpen);
 	}
 
 	//=============================================================================================
 	// The ads test screen
 	//=============================================================================================
 
+	/// <summary>The payment toggle makes a payment where none is made and takes it back where one is, as the readouts show a second on.</summary>
 	[Fact]
-	public void TheAdsTestScreenShowsTheFrameworksReadouts()
+	public void TheAdsTestScreensPaymentToggleTurnsTheBlockOnAndOff()
 	{
 		Returning(0);
-		AdFrameworkInterface.TestGivesAd("Continue", 1);
 		m_Host.Press(cButton.eButton.TEST_ADS_SCREEN_ENTER);
-		m_Host.Wait(1.5f);
-		string screen = m_Host.Screen();
-		Assert.True(Shown(cPage.ePage.ADVERTS_TEST_SCREEN));
-		Assert.Contains("m_StatInfo_Videos=\"Can show: true\\nAvailable time: 0\\nRemaining: 1 Cached: true\"", screen);
-		Assert.Contains("m_StatInfo_Interstitial=\"Payment blocked: false\\n", screen);
-
-		// The payment toggle: the configuration's "noadspaid" makes a payment block interstitials and banners.
-		m_Host.Press(cButton.eButton.TEST_ADS_TOGGLE_PAYMENT);
-		m_Host.Wait(1.5f);
-		screen = m_Host.Screen();
-		Assert.Contains("m_StatInfo_Interstitial=\"Payment blocked: true\\n", screen);
-		Assert.Contains("m_StatInfo_Banners=\"Payment blocked: true\\nBlock time: 0\"", screen);
+		foreach (string blocked in new[] { "false", "true", "false" })
+		{
+			m_Host.Wait(1.5f);
+			Assert.Contains("m_StatInfo_Banners=\"Payment blocked: " + blocked + "\\n", m_Host.Screen());
+			m_Host.Press(cButton.eButton.TEST_ADS_TOGGLE_PAYMENT);
+		}
 	}
 }

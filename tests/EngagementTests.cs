@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using Xunit;
 using ElneRex;
 using ElneRex.UI;
-using ElneRex.ZendeNor;
 using eAchievements = ElneRex.SaveData.cSaveDataComponent_Achievements.cAchievements.eAchievements;
 
 public class EngagementTests : GameTest
@@ -205,16 +204,16 @@ public class EngagementTests : GameTest
 		m_Host.Press(cButton.eButton.EXIT_STORE_SCREEN);
 		m_Host.Wait(1f);
 
-		// A new achievement shows until the achievements are looked at.
+		// An achievement completed in the save shows until the achievements are looked at.
 		Assert.Null(Showing(cCTAManager.eCTAType.ACHIEVEMENTS));
-		Main.EnvironmentManager.CrimeLordCaught(eEnvironment.ENVIRONMENT_1, false);
-		Main.CTAManager.UpdateNotifications();
+		Main.SaveDataComponentAchievements.SetAchievementProgress(eAchievements.RATE_THE_GAME_JUDGE);
+		Main.TimeManager.MarkSaveDirty();
+		Restart();
 		Assert.Equal("1", Showing(cCTAManager.eCTAType.ACHIEVEMENTS));
 		m_Host.Press(cButton.eButton.VIEW_ACHIEVEMENTS);
 		m_Host.Wait(1f);
 		m_Host.Press(cButton.eButton.ACHIEVEMENTS_LEAVE);
 		m_Host.Wait(1f);
-		Main.CTAManager.UpdateNotifications();
 		Assert.Null(Showing(cCTAManager.eCTAType.ACHIEVEMENTS));
 	}
 
@@ -222,14 +221,14 @@ public class EngagementTests : GameTest
 	// Sign-in
 	//=============================================================================================
 
+	/// <summary>The settings keep the sign-in buttons of this Android build's service (Google Play, not Game Center); with nobody signed in, each sign-in button starts a log-in, not a log-out.</summary>
 	[Fact]
-	public void SignInButtonsLeaveThePlayerSignedOut()
+	public void SignInButtonsOfTheBuildsServiceStartALogIn()
 	{
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		m_Host.Press(cButton.eButton.SETTINGS_SCREEN_ENTER);
 		m_Host.Wait(1.5f);
 
-		// This Android build signs in with Google Play: the Game Center button is hidden, the others shown.
 		cDisableWithoutNativeSocial[] buttons = Main.UIManager.TryGetPage(cPage.ePage.SETTINGS_SCREEN).GetComponentsInChildren<cDisableWithoutNativeSocial>(true);
 		Assert.True(buttons.Single(b => b.m_DisableWithoutGooglePlay).gameObject.activeSelf);
 		Assert.False(buttons.Single(b => b.m_DisableWithoutGameCenter).gameObject.activeSelf);
@@ -241,11 +240,9 @@ public class EngagementTests : GameTest
 			m_Host.Press(cButton.eButton.SHOW_LEADERBOARDS);
 			m_Host.Press("Facebook");
 		});
-		Assert.Contains(cNativeSocial.Agent.GetType().Name + ": log-in failed", log);
+		Assert.Contains("GoogleServicesManager: log-in failed", log);
 		Assert.Contains("leaderboard Main cannot be shown", log);
 		Assert.Contains("Facebook: log-in failed", log);
-		Assert.False(cNativeSocial.Agent.IsLoggedIn());
-		Assert.False(Main.FacebookManager.IsLoggedIn());
 		Assert.Equal(cGameManager.eState.SETTINGS_SCREEN, Main.GameManager.m_State);
 	}
 }

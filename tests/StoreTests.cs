@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using ElneRex.Store;
 using Soomla.Store;
@@ -78,23 +79,43 @@ public class StoreTests : GameTest
 	// With coins
 	//=============================================================================================
 
-	[Fact]
-	public void BlindBagBoughtWithCoinsTakesTheCoinsAndGivesItsReward()
+	/// <summary>A common bag bought in the store, its roll fixed to coins: the coins it gives, still flying to the counter.</summary>
+	int BuyABagOfCoins()
 	{
-		int cost = Economy.m_CommonBlindBagCost;
-		Main.Coins.DepositReward(cost - Main.Coins.PersistedBalance, "Test");
-		int itemsBefore = LootItemsOwned();
+		UnityEngine.Random.InitState(2);
+		Click(Bag(cStoreItemNormal.eStoreItem.COMMON_BAG));
+		m_Host.Wait(0.5f);
+		Assert.True(PageShown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN));
+		return Main.PickupManager.GetPickupAmount(cPickupManager.ePickupType.COINS);
+	}
+
+	/// <summary>Taps through the bag's results until they close, and lets the coins land.</summary>
+	void CloseResults()
+	{
+		for (int i = 0; i < 10 && PageShown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
+		{
+			m_Host.Wait(1f);
+			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+		}
+		m_Host.Wait(2f);
+	}
+
+	/// <summary>The bag's cost is taken and its coins banked at once; the counter shows them only once they have flown to it.</summary>
+	[Fact]
+	public void BlindBagBoughtWithCoinsTakesThemAndGivesItsCoinsShownAsTheyLand()
+	{
+		cCoinsDisplay display = Object.FindObjectOfType<cCoinsDisplay>();
+		Main.Coins.DepositReward(Economy.m_CommonBlindBagCost - Main.Coins.PersistedBalance, "Test");
 		EnterStore();
 
-		Click(Bag(cStoreItemNormal.eStoreItem.COMMON_BAG));
-		m_Host.Wait(1f);
+		int won = BuyABagOfCoins();
+		Assert.True(won > 0);
+		Assert.Equal(won, Main.Coins.PersistedBalance);
+		Assert.Equal("0", display.m_Text.text);
 
-		Assert.True(PageShown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN));
-		Assert.False(PageShown(cPage.ePage.NOT_ENOUGH_COINS_SCREEN));
-		// The bag's reward is given at once: coins (held back from the display until they land) or a loot item.
-		int coinsWon = Main.PickupManager.GetPickupAmount(cPickupManager.ePickupType.COINS);
-		Assert.Equal(0, Main.Coins.PersistedBalance - coinsWon);
-		Assert.True(coinsWon > 0 || LootItemsOwned() == itemsBefore + 1);
+		CloseResults();
+		Assert.Equal(0, Main.PickupManager.GetPickupAmount(cPickupManager.ePickupType.COINS));
+		Assert.Equal(won.ToString(), display.m_Text.text);
 	}
 
 	[Fact]
@@ -150,28 +171,24 @@ public class StoreTests : GameTest
 	// With real money
 	//=============================================================================================
 
-	[Theory]
-	[InlineData(FatStore.COIN_PACK_MEGA_ITEM_ID)]
-	[InlineData(FatStore.REMOVE_ADVERTS_01_ITEM_ID)]
-	public void RealMoneyPurchaseStartsAndComesBackUnpaidGivingNothing(string soomlaId)
+	[Fact]
+	public void RealMoneyPurchaseStartsAndComesBackUnpaidGivingNothing()
 	{
 		int balance = Main.Coins.PersistedBalance;
 		EnterStore();
 
-		Click(MarketItem(soomlaId));
+		Click(MarketItem(FatStore.COIN_PACK_MEGA_ITEM_ID));
 		Assert.True(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
-		Assert.Contains(soomlaId, Main.InAppPurchasing.KnownToBeInProgress);
+		Assert.Contains(FatStore.COIN_PACK_MEGA_ITEM_ID, Main.InAppPurchasing.KnownToBeInProgress);
 		m_Host.Wait(1f);
 
 		Assert.Empty(Main.InAppPurchasing.KnownToBeInProgress);
 		Assert.False(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
 		Assert.Equal(balance, Main.Coins.PersistedBalance);
-		Assert.False(Main.NoAds.Owned);
-		Assert.Equal(0, Main.FatStoreManager.GetItemBalance(FatStore.REMOVE_ADVERTS_01_ITEM_ID));
 	}
 
 	[Fact]
-	public void PaidCoinPackAddsItsCoinsAndPaidNoAdsIsOwned()
+	public void PaidCoinPackAddsItsCoins()
 	{
 		int balance = Main.Coins.PersistedBalance;
 		EnterStore();
@@ -181,29 +198,7 @@ public class StoreTests : GameTest
 		m_Host.Wait(1f);
 		Assert.Equal(balance + FatStore.COIN_PACK_MEGA_GOOD.CurrencyAmount, Main.Coins.PersistedBalance);
 		Assert.False(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
-
-		SoomlaStore.TestPaysNextMarketPurchase = true;
-		Click(MarketItem(FatStore.REMOVE_ADVERTS_01_ITEM_ID));
-		m_Host.Wait(1f);
-		Assert.True(Main.NoAds.Owned);
-		Assert.False(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
 		Assert.Empty(Main.InAppPurchasing.KnownToBeInProgress);
-	}
-
-	[Fact]
-	public void OwnedLifetimeItemIsNotBoughtAgain()
-	{
-		EnterStore();
-		SoomlaStore.TestPaysNextMarketPurchase = true;
-		Click(MarketItem(FatStore.REMOVE_ADVERTS_01_ITEM_ID));
-		m_Host.Wait(1f);
-		Assert.True(Main.NoAds.Owned);
-
-		Click(MarketItem(FatStore.REMOVE_ADVERTS_01_ITEM_ID));
-
-		Assert.Empty(Main.InAppPurchasing.KnownToBeInProgress);
-		Assert.False(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
-		Assert.Equal(1, Main.FatStoreManager.GetItemBalance(FatStore.REMOVE_ADVERTS_01_ITEM_ID));
 	}
 
 	[Fact]
@@ -228,23 +223,33 @@ public class StoreTests : GameTest
 	// What the store shows, restore and cancel, and what the paid items do
 	//=============================================================================================
 
+	/// <summary>
+	/// The real-money items show the catalogue's names and descriptions; for a price the market's last one, kept from an
+	/// earlier start, else N/A; a sale in the remote data badges that item alone.
+	/// </summary>
 	[Fact]
-	public void StoreItemsShowTheirNamesDescriptionsAndPrices()
+	public void StoreItemsShowTheirNamesPricesAndSales()
 	{
+		string data = Path.Combine(m_SaveDir, "data");
+		foreach (string file in Directory.GetFiles(cHost.FindDataFolder(), "*", SearchOption.AllDirectories))
+		{
+			string to = Path.Combine(data, Path.GetRelativePath(cHost.FindDataFolder(), file));
+			Directory.CreateDirectory(Path.GetDirectoryName(to));
+			File.Copy(file, to);
+		}
+		string tweakables = Path.Combine(data, "server", "remotedata", "tweakables.xml");
+		File.WriteAllText(tweakables, File.ReadAllText(tweakables).Replace("<CoinDoubler>0<", "<CoinDoubler>25<"));
+		PlayerPrefs.SetString("RealMoney_" + FatStore.COIN_PACK_MEGA_ITEM_ID + System.Environment.NewLine, "$9.99");
+		PlayerPrefs.Save();
+		m_Host.Shutdown();
+		m_Host.Boot(data, m_SaveDir);
 		EnterStore();
 
-		cStoreItemIAP pack = MarketItem(FatStore.COIN_PACK_MEGA_ITEM_ID);
-		Assert.Equal(I2.Loc.LocalizationManager.GetTermTranslation(FatStore.COIN_PACK_MEGA_GOOD.Name), pack.m_ItemName.text);
-		Assert.Equal(I2.Loc.LocalizationManager.GetTermTranslation(FatStore.REMOVE_ADVERTS_01_GOOD.Description), MarketItem(FatStore.REMOVE_ADVERTS_01_ITEM_ID).m_ItemDescription.text);
-		// The market has given no price (none cached either): the fallback.
-		Assert.Equal("N/A", pack.m_ItemPrice.text);
-		foreach (cStoreItemIAP item in Object.FindObjectsOfType<cStoreItemIAP>().Where(i => i.GetComponentInParent<cStoreScreen>() != null))
-		{
-			Assert.False(string.IsNullOrEmpty(item.m_ItemName.text), item.m_SoomlaItemID);
-			Assert.False(string.IsNullOrEmpty(item.m_ItemDescription.text), item.m_SoomlaItemID);
-			Assert.Equal("N/A", item.m_ItemPrice.text);
-		}
-		Assert.Equal(Economy.m_CommonBlindBagCost.ToString(), Bag(cStoreItemNormal.eStoreItem.COMMON_BAG).m_ItemPrice.text);
+		string screen = m_Host.Screen();
+		Assert.Contains("m_ItemName=\"Mega Coin Pack\" | m_ItemDescription=\"Mega Coin Pack\" | m_ItemPrice=\"$9.99\"", screen);
+		Assert.Contains("m_ItemName=\"Remove Adverts\" | m_ItemDescription=\"Remove ads forever\" | m_ItemPrice=\"N/A\"", screen);
+		Assert.Contains("Sale text=\"25% OFF\" | m_ItemName=\"Coin Doubler\"", screen);
+		Assert.Single(screen.Split("Sale text").Skip(1));
 	}
 
 	[Fact]
@@ -291,44 +296,19 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
-	public void PaidNoAdsStopsAdverts()
-	{
-		Main.SaveDataStats.SetNumberOfCompletedRuns(Main.TweakablesManager.m_nNumberOfRunsBeforeFirstInterstitial);
-		Assert.True(Main.GameManager.ShouldShowAdverts());
-		EnterStore();
-
-		SoomlaStore.TestPaysNextMarketPurchase = true;
-		Click(MarketItem(FatStore.REMOVE_ADVERTS_01_ITEM_ID));
-		m_Host.Wait(1f);
-
-		Assert.False(Main.GameManager.ShouldShowAdverts());
-	}
-
-	/// <summary>A loot bag's coins, as the game gives a bag of coins (the same roll each time): what the balance gains.</summary>
-	int CoinsFromABag()
-	{
-		int before = Main.Coins.PersistedBalance;
-		UnityEngine.Random.InitState(1234);
-		Main.PopupManager.TryShowPopup(cPopupManager.ePopup.LOOT_BAG_RESULTS, true, false, true);
-		Main.LootBagResultsPopup.SetupLootBag(eLootBagType.BLIND_BAG, eEnvironment.NOT_SET, eLootBagRarity.COMMON, eLootBagReward.CURRENCY, false, false);
-		Main.PopupManager.HidePopup(cPopupManager.ePopup.LOOT_BAG_RESULTS);
-		m_Host.Wait(1f);
-		return Main.Coins.PersistedBalance - before;
-	}
-
-	[Fact]
 	public void PaidCoinDoublerDoublesCoinRewards()
 	{
-		int coins = CoinsFromABag();
-		Assert.True(coins > 0);
+		Main.Coins.DepositReward(2 * Economy.m_CommonBlindBagCost, "Test");
 		EnterStore();
+		int coins = BuyABagOfCoins();
+		Assert.True(coins > 0);
+		CloseResults();
 
 		SoomlaStore.TestPaysNextMarketPurchase = true;
 		Click(MarketItem(FatStore.COIN_DOUBLER_01_ITEM_ID));
 		m_Host.Wait(1f);
-		Assert.Equal(1, Main.FatStoreManager.GetItemBalance(FatStore.COIN_DOUBLER_01_ITEM_ID));
 
-		Assert.Equal(2 * coins, CoinsFromABag());
+		Assert.Equal(2 * coins, BuyABagOfCoins());
 	}
 
 	[Fact]
@@ -349,35 +329,6 @@ public class StoreTests : GameTest
 		EnterStore();
 		Assert.False(pack.gameObject.activeSelf);
 		Assert.True(MarketItem(FatStore.CHARACTER_PACK_RARE_ITEM_ID).gameObject.activeSelf);
-	}
-
-	//=============================================================================================
-	// The coins shown
-	//=============================================================================================
-
-	[Fact]
-	public void CoinsShownFollowTheBalanceLessCoinsStillFlying()
-	{
-		cCoinsDisplay display = Object.FindObjectOfType<cCoinsDisplay>();
-		int before = Main.Coins.PersistedBalance;
-		Assert.Equal(before.ToString(), display.m_Text.text);
-
-		// A bag of coins: banked at once, held back from the counter until they have flown to it.
-		Main.PopupManager.TryShowPopup(cPopupManager.ePopup.LOOT_BAG_RESULTS, true, false, true);
-		Main.LootBagResultsPopup.SetupLootBag(eLootBagType.BLIND_BAG, eEnvironment.NOT_SET, eLootBagRarity.COMMON, eLootBagReward.CURRENCY, false, false);
-		int won = Main.Coins.PersistedBalance - before;
-		Assert.True(won > 0);
-		m_Host.Wait(0.5f);
-		Assert.Equal(before.ToString(), display.m_Text.text);
-
-		for (int i = 0; i < 10 && PageShown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
-		{
-			m_Host.Wait(1f);
-			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
-		}
-		m_Host.Wait(2f);
-		Assert.Equal(0, Main.PickupManager.GetPickupAmount(cPickupManager.ePickupType.COINS));
-		Assert.Equal((before + won).ToString(), display.m_Text.text);
 	}
 
 	[Fact]
