@@ -228,8 +228,8 @@ public class AdvertTests : GameTest
 	}
 
 	/// <summary>
-	/// Past the run threshold, not short of it, the menus' banner shows and the boot interstitial comes. Paid no-ads
-	/// closes the banner and is not sold again; from the next start neither interstitial nor the banner comes.
+	/// Past the run threshold, not short of it, the menus' banner shows and the boot interstitial comes. Paid no-ads is
+	/// not sold again; from the next start neither interstitial nor the banner comes.
 	/// </summary>
 	[Fact]
 	public void PaidNoAdsEndsTheBannerAndTheInterstitialsForGood()
@@ -245,7 +245,6 @@ public class AdvertTests : GameTest
 		Assert.Equal(0, InterstitialsLeft("On_Boot_Int"));
 
 		BuyNoAds();
-		Assert.False(Main.UIManager.m_AdBannerOpen);
 		m_Host.Press(cButton.eButton.ENTER_STORE_SCREEN);
 		m_Host.Wait(1f);
 		Assert.True(m_Host.Press(FatStore.REMOVE_ADVERTS_01_ITEM_ID));

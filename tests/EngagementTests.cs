@@ -215,6 +215,8 @@ public class EngagementTests : GameTest
 		m_Host.Press(cButton.eButton.ACHIEVEMENTS_LEAVE);
 		m_Host.Wait(1f);
 		Assert.Null(Showing(cCTAManager.eCTAType.ACHIEVEMENTS));
+		Restart();
+		Assert.Null(Showing(cCTAManager.eCTAType.ACHIEVEMENTS));
 	}
 
 	//=============================================================================================
