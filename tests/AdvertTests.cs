@@ -100,6 +100,32 @@ public class AdvertTests : GameTest
 	// Rewarded videos
 	//=============================================================================================
 
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void AContinueVideoWithNoAdIsPaidByTheFallbackOrDeclined(bool skip)
+	{
+		RunToTheContinuePopup();
+		int score = Main.CharacterController.GetScore();
+		m_Host.Press(cButton.eButton.CONTINUE_POP_VIDEO);
+		m_Host.Wait(1f);
+		// The no-ad popup over the offer, which stays up beneath it.
+		Assert.True(Shown(cPage.ePage.NO_ADVERTS_SCREEN));
+		Assert.True(Shown(cPage.ePage.CONTINUE_SCREEN));
+		if (skip)
+		{
+			Assert.True(m_Host.Press(cButton.eButton.NO_ADS_SKIP));
+			Assert.True(WaitUntil(() => Main.CharacterController.m_State == cCharacterController.eState.RUNNING, 6f));
+			Assert.False(Shown(cPage.ePage.CONTINUE_SCREEN));
+			Assert.Equal(score, Main.CharacterController.GetScore());
+			return;
+		}
+		Assert.True(m_Host.Press(cButton.eButton.NO_ADS_OK));
+		m_Host.Wait(1f);
+		Assert.True(m_Host.Press(cButton.eButton.CONTINUE_POPUP_DISMISS));
+		Assert.True(WaitUntil(() => Main.GameManager.m_State == cGameManager.eState.RESULTS_SCREEN, 3f));
+	}
+
 	[Fact]
 	public void ADoubleCoinsVideoOnTheResultsPaysTheRunsCoinsAgain()
 	{
