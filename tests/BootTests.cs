@@ -28,7 +28,7 @@ public class BootTests : GameTest
 	}
 
 	[Fact]
-	public void AFreeGiftDeepLinkGoesToTheFreeGift()
+	public void AFreeGiftDeepLinkGoesToTheFreeGiftAndItsLeaveBackToTheTitle()
 	{
 		// The app opened with the link, as the start's --link does.
 		m_Host.Shutdown();
@@ -37,6 +37,10 @@ public class BootTests : GameTest
 		Assert.Equal(cGameManager.eState.FREE_GIFT_ENTER, Main.GameManager.m_State);
 		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.FREE_GIFT_SCREEN));
 		Assert.False(Main.UIManager.IsPageActive(cPage.ePage.TITLE_SCREEN));
+		// Its leave button goes back to the title.
+		Assert.True(m_Host.Press(cButton.eButton.FREE_GIFT_LEAVE));
+		m_Host.Wait(1f);
+		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.TITLE_SCREEN));
 	}
 
 	[Fact]
