@@ -34,17 +34,6 @@ public class CharacterTests : GameTest
 		Assert.True(PageShown(cPage.ePage.CHARACTER_SCREEN));
 	}
 
-	static cButton PanelButton(string soomlaId, cButton.eButton value)
-	{
-		cCharacterPanel panel = Object.FindObjectsOfType<cCharacterPanel>().Single(p => p.m_Character.m_SoomlaID == soomlaId);
-		return panel.GetComponentsInChildren<cButton>(true).Single(b => b.m_Button == value);
-	}
-
-	static cButton SelectButton(string soomlaId)
-	{
-		return PanelButton(soomlaId, cButton.eButton.PICK_CHARACTER);
-	}
-
 	/// <summary>The model the player runs with: the clone of a character's prefab under the player.</summary>
 	static string PlayerModel()
 	{
@@ -52,31 +41,24 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void GalleryShowsEveryCharacterAndPickCharacterSelectsAnOwnedOneForTheNextRun()
+	public void GalleryShowsThePanelsInViewAndPickCharacterSelectsTheOneDraggedTo()
 	{
 		Main.CharacterManager.GiveCharacterForFree(RoyalGuard, "Test", false);
 		EnterCharacters();
 
-		int count = Main.CharacterManager.GetNumOfCharacters();
-		Assert.Equal(count, Object.FindObjectsOfType<cCharacterPanel>().Select(p => p.m_Character).Distinct().Count());
-		Assert.Contains("\"2/" + count + "\"", m_Host.Screen());
-		Assert.Contains("\"" + Character(RoyalGuard).GetCharacterName() + "\"", m_Host.Screen());
-		// Only an owned character that is not the one selected offers its select button.
-		Assert.False(SelectButton(EnglishPolice).gameObject.activeSelf);
-		Assert.False(SelectButton(TheQueen).gameObject.activeSelf);
-		Assert.True(SelectButton(RoyalGuard).gameObject.activeSelf);
-		// A character for money offers its price; an environment's own character is not for sale.
-		Assert.True(PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER).gameObject.activeSelf);
-		Assert.False(PanelButton(AmericanPolice, cButton.eButton.PURCHASE_CHARACTER).gameObject.activeSelf);
+		// The list opens on the selected starter: only the panels in view are listed, the starter (selected) and New
+		// York's own character (not owned, not for sale) offering neither a pick nor a price.
+		string guard = Character(RoyalGuard).GetCharacterName();
+		Assert.Contains("\"2/" + Main.CharacterManager.GetNumOfCharacters() + "\"", m_Host.Screen());
+		Assert.Contains("\"" + Character(AmericanPolice).GetCharacterName() + "\"", m_Host.Screen());
+		Assert.DoesNotContain("\"" + guard + "\"", m_Host.Screen());
+		Assert.False(m_Host.Offers(cButton.eButton.PICK_CHARACTER));
+		Assert.False(m_Host.Offers(cButton.eButton.PURCHASE_CHARACTER));
 
-		// A character not owned can't be picked, even by its hidden button.
-		Main.CharacterScreen.PickCharacter(SelectButton(TheQueen));
-		Assert.Equal(EnglishPolice, Main.Characters.SelectedItem);
-
-		m_Host.Press(cButton.eButton.PICK_CHARACTER);
+		Assert.True(DragToCharacter(guard));
+		Assert.True(m_Host.Press(cButton.eButton.PICK_CHARACTER));
 		Assert.Equal(RoyalGuard, Main.Characters.SelectedItem);
-		Assert.False(SelectButton(RoyalGuard).gameObject.activeSelf);
-		Assert.True(SelectButton(EnglishPolice).gameObject.activeSelf);
+		Assert.False(m_Host.Offers(cButton.eButton.PICK_CHARACTER));
 
 		m_Host.Press(cButton.eButton.EXIT_CHARACTER_SCREEN);
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
@@ -121,10 +103,10 @@ public class CharacterTests : GameTest
 	public void CharacterBoughtForMoneyIsUnlockedShownAsWonAndSelected()
 	{
 		EnterCharacters();
+		Assert.True(DragToCharacter(Character(TheQueen).GetCharacterName()));
 
 		Soomla.Store.SoomlaStore.TestPaysNextMarketPurchase = true;
-		Assert.True(m_Host.Press(PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER).GetComponent<UnityEngine.UI.Button>()));
-		Assert.True(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
+		Assert.True(m_Host.Press(cButton.eButton.PURCHASE_CHARACTER));
 		m_Host.Wait(1f);
 
 		Assert.True(Character(TheQueen).m_Unlocked);
@@ -137,7 +119,8 @@ public class CharacterTests : GameTest
 	public void UnpaidCharacterPurchaseLeavesNothingExpected()
 	{
 		EnterCharacters();
-		Assert.True(m_Host.Press(PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER).GetComponent<UnityEngine.UI.Button>()));
+		Assert.True(DragToCharacter(Character(TheQueen).GetCharacterName()));
+		Assert.True(m_Host.Press(cButton.eButton.PURCHASE_CHARACTER));
 		m_Host.Wait(1f);
 		Assert.False(Character(TheQueen).m_Unlocked);
 

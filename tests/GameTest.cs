@@ -34,6 +34,20 @@ public abstract class GameTest : IDisposable
 		return condition();
 	}
 
+	/// <summary>
+	/// On the character screen, drags the list up until that character's name is the first the screen lists (the panel
+	/// whose buttons press reaches first); returns whether it came.
+	/// </summary>
+	protected bool DragToCharacter(string name)
+	{
+		for (int i = 0; i < 25; i++)
+		{
+			if (System.Text.RegularExpressions.Regex.Match(m_Host.Screen(), "page CHARACTER_SCREEN:.*?m_NameText=\"([^\"]*)\"").Groups[1].Value == name) return true;
+			m_Host.Command("drag Scroll View up");
+		}
+		return false;
+	}
+
 	protected static bool TutorialShown()
 	{
 		return Main.UIManager.IsPageActive(cPage.ePage.TUTORIAL_SCREEN);

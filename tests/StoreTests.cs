@@ -14,8 +14,8 @@ public class StoreTests : GameTest
 {
 	/// <summary>A common character bought for money, with three loot items (data/cCharacterData/Character06_QueensGuard.json).</summary>
 	const string RoyalGuard = "character_queensguard";
-	/// <summary>An epic character bought for money (Character16_Queen.json).</summary>
-	const string TheQueen = "character_thequeen";
+	/// <summary>A common character bought for money, next to the Royal Guard in the list (Character07_BigApe.json).</summary>
+	const string BigApe = "character_bigape";
 
 	static cEconomyData Economy { get { return Main.GameManager.m_EconomyData; } }
 
@@ -66,6 +66,7 @@ public class StoreTests : GameTest
 		Main.SaveDataPlayer.SetCharacterLootItemUnlocked(guard.m_Index, 0, true);
 		Main.SaveDataPlayer.SetCharacterLootItemUnlocked(guard.m_Index, 1, true);
 		EnterCharacters();
+		Assert.True(DragToCharacter(guard.GetCharacterName()));
 		return guard;
 	}
 
@@ -205,18 +206,19 @@ public class StoreTests : GameTest
 	public void PurchaseIsRefusedWhileAnotherIsInProgress()
 	{
 		EnterCharacters();
+		Assert.True(DragToCharacter(Main.CharacterManager.GetCharacterWithSoomlaID(RoyalGuard).GetCharacterName()));
 
-		// The first purchase starts from its button; the second comes before the store's answer.
+		// The first purchase starts from its button; the second, on the panel below, comes before the store's answer.
 		Click(PanelButton(RoyalGuard, cButton.eButton.PURCHASE_CHARACTER));
 		Assert.Equal(new[] { RoyalGuard }, Main.InAppPurchasing.KnownToBeInProgress);
-		Click(PanelButton(TheQueen, cButton.eButton.PURCHASE_CHARACTER));
+		Click(PanelButton(BigApe, cButton.eButton.PURCHASE_CHARACTER));
 		Assert.Equal(new[] { RoyalGuard }, Main.InAppPurchasing.KnownToBeInProgress);
 
 		m_Host.Wait(1f);
 		Assert.Empty(Main.InAppPurchasing.KnownToBeInProgress);
 		Assert.False(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
 		Assert.Equal(0, Main.FatStoreManager.GetItemBalance(RoyalGuard));
-		Assert.Equal(0, Main.FatStoreManager.GetItemBalance(TheQueen));
+		Assert.Equal(0, Main.FatStoreManager.GetItemBalance(BigApe));
 	}
 
 	//=============================================================================================

@@ -60,7 +60,7 @@ namespace UnityEngine
 			if (from is RectTransform r)
 			{
 				RectTransform cr = (RectTransform)copy.transform;
-				cr.anchoredPosition = r.anchoredPosition;
+				cr.pivot = r.pivot;
 				cr.anchorMax = r.anchorMax;
 				cr.sizeDelta = r.sizeDelta;
 			}

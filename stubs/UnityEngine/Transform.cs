@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Transform (hierarchy, local and world placement) and RectTransform (kept values).
+// Stand-in for the Unity engine: Transform (hierarchy, local and world placement) and RectTransform (size around a pivot, anchored position from the parent's rectangle).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -87,14 +87,27 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 anchoredPosition { get; set; }
 		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
-		/// <summary>The rectangle in local space: the size kept in sizeDelta around a centred pivot.</summary>
+		/// <summary>The pivot's place from its anchor point in the parent's rectangle (the anchors taken as the one point anchorMax).</summary>
+		public Vector2 anchoredPosition
+		{
+			get { return (Vector2)localPosition - AnchorPoint(); }
+			set { Vector2 p = value + AnchorPoint(); localPosition = new Vector3(p.x, p.y, localPosition.z); }
+		}
+
+		Vector2 AnchorPoint()
+		{
+			Rect r = m_Parent is RectTransform parent ? parent.rect : new Rect(0f, 0f, 0f, 0f);
+			return new Vector2(r.xMin + anchorMax.x * r.width, r.yMin + anchorMax.y * r.height);
+		}
+
+		/// <summary>The rectangle in local space: the size kept in sizeDelta around the pivot.</summary>
 		public Rect rect
 		{
-			get { return new Rect(-0.5f * sizeDelta.x, -0.5f * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
+			get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
 		}
 	}
 }

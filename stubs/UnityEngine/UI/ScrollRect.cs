@@ -40,8 +40,8 @@ namespace UnityEngine.UI
 			if (m_Content == null || m_Viewport == null) return;
 			Vector2 hidden = new Vector2(m_Content.rect.width - m_Viewport.rect.width, m_Content.rect.height - m_Viewport.rect.height);
 			Vector3 p = m_Content.localPosition;
-			p.x = hidden.x * (0.5f - m_NormalizedPosition.x);
-			p.y = hidden.y * (0.5f - m_NormalizedPosition.y);
+			p.x = m_Viewport.rect.xMin - m_Content.rect.xMin - hidden.x * m_NormalizedPosition.x;
+			p.y = m_Viewport.rect.yMin - m_Content.rect.yMin - hidden.y * m_NormalizedPosition.y;
 			m_Content.localPosition = p;
 		}
 
