@@ -155,6 +155,7 @@ public class AdvertTests : GameTest
 		m_Host.Wait(2f);
 		Assert.Equal(cCharacterController.eState.LOST_THE_ROBBER, Main.CharacterController.m_State);
 		Assert.True(Main.FindTheRobberScreen.m_WatchVideoObject.activeSelf);
+		Assert.Contains("m_FailureText=\"" + I2.Loc.ScriptLocalization.UI_FindTheRobber.FailureCommon + "\"", m_Host.Screen());
 
 		AdFrameworkInterface.TestGivesAd("FindTheRobber", Reward("FindTheRobber"));
 		m_Host.Press(cButton.eButton.FIND_THE_ROBBER_WATCH_VIDEO);
