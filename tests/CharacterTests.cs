@@ -126,7 +126,9 @@ public class CharacterTests : GameTest
 
 		// A pack bought later gives the Queen among its characters, selecting none and showing no won screen.
 		Soomla.Store.SoomlaStore.TestPaysNextMarketPurchase = true;
-		Main.FatStoreManager.StartPurchaseAttempt(ElneRex.Store.FatStore.CHARACTER_PACK_EPIC_ITEM_ID);
+		m_Host.Press(cButton.eButton.ENTER_STORE_SCREEN);
+		m_Host.Wait(1f);
+		Assert.True(m_Host.Press(ElneRex.Store.FatStore.CHARACTER_PACK_EPIC_ITEM_ID));
 		m_Host.Wait(1f);
 
 		Assert.True(Character(TheQueen).m_Unlocked);
