@@ -7,8 +7,8 @@ namespace ElneRex
 	/// Local notifications. The game's rules (Main.UserNotificationRules) say when to ask the
 	/// player to allow them; the answer is kept in PlayerPrefs. While the app is paused the game's
 	/// notifications are scheduled, if allowed, through LocalNotificationAgent, and they are
-	/// cancelled again when it resumes. The OS is reached only on an Android device; the
-	/// notifications scheduled are listed here either way.
+	/// cancelled again when it resumes. The OS is reached only on an Android device; each
+	/// notification scheduled is logged either way.
 	/// </summary>
 	public class cUserNotificationManager : MonoBehaviour
 	{
