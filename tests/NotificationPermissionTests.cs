@@ -62,8 +62,14 @@ public class NotificationPermissionTests : GameTest
 
 		// Allowed, and kept: the game's notifications are scheduled when it goes to the background in a later session.
 		Restart();
-		for (int i = 0; i < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag(); i++) Main.SaveDataPlayer.IncrementRobbersCaught();
+		FillTheArrestCard();
 		Assert.Contains("Notification scheduled", Logged(() => m_Host.Command("pause")));
+	}
+
+	/// <summary>The robbers caught that a full arrest card needs, added to the save.</summary>
+	static void FillTheArrestCard()
+	{
+		for (int i = 0; i < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag(); i++) Main.SaveDataPlayer.IncrementRobbersCaught();
 	}
 
 	/// <summary>The rules ask once a day at most: after "later" a second bag the same day, even after a restart, asks nothing.</summary>
@@ -81,7 +87,7 @@ public class NotificationPermissionTests : GameTest
 		Assert.False(OpenABag());
 
 		// Refused, and kept: nothing is scheduled, a full arrest card's reminders neither.
-		for (int i = 0; i < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag(); i++) Main.SaveDataPlayer.IncrementRobbersCaught();
+		FillTheArrestCard();
 		Assert.DoesNotContain("Notification scheduled", Logged(() => m_Host.Command("pause")));
 	}
 
@@ -91,7 +97,7 @@ public class NotificationPermissionTests : GameTest
 	{
 		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		Assert.Equal("no such button on the screen: ALLOW_NOTIFICATIONS_OK", m_Host.Command("press allow_notifications_ok"));
-		for (int i = 0; i < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag(); i++) Main.SaveDataPlayer.IncrementRobbersCaught();
+		FillTheArrestCard();
 		Assert.DoesNotContain("Notification scheduled", Logged(() => m_Host.Command("pause")));
 	}
 
