@@ -23,13 +23,7 @@ public class AdsTests : GameTest
 	/// </summary>
 	void GiveFourLootBags()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
-		for (int i = 0; i < 4; i++)
-		{
-			Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, eLootBagRarity.COMMON);
-			Main.SaveDataPlayer.IncrementLootBagRarityReceived(eLootBagRarity.COMMON);
-			Main.SaveDataPlayer.IncrementLootBagsReceived();
-		}
+		for (int i = 0; i < 4; i++) GiveLootBag();
 		// The title shows them as the game starts again (past the bags' tutorial).
 		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.LOOT_BAGS, cFTUEManager.eFTUEStage.DONE);
 		Restart();
@@ -84,8 +78,8 @@ public class AdsTests : GameTest
 
 		// Declined with its OK, the popup goes and its wait pays nothing.
 		MarkTimers();
-		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_4);
-		m_Host.Press(cButton.eButton.NO_ADS_OK);
+		Assert.True(m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_4));
+		Assert.True(m_Host.Press(cButton.eButton.NO_ADS_OK));
 		Assert.False(NoAdPopupShown());
 		m_Host.Wait(FallbackTime + 1f);
 		AssertLastBagCut(0f);

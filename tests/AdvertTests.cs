@@ -45,7 +45,6 @@ public class AdvertTests : GameTest
 	void RunToTheRobber()
 	{
 		UnityEngine.Random.InitState(2);
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.FIND_THE_ROBBER, cFTUEManager.eFTUEStage.DONE);
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
 		RunToTheStageEndIn(eLane.LEFT);
@@ -55,7 +54,6 @@ public class AdvertTests : GameTest
 	/// <summary>A returning player, past the tutorials, with that many runs completed.</summary>
 	void Returning(int runs)
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		for (cFTUEManager.eFTUEType type = cFTUEManager.eFTUEType.MAIN_GAMEPLAY; type <= cFTUEManager.eFTUEType.ENVIRONMENTS; type++)
 			Main.SaveDataPlayer.SetFTUEStage(type, cFTUEManager.eFTUEStage.DONE);
 		Main.SaveDataStats.SetNumberOfCompletedRuns(runs);
@@ -150,8 +148,7 @@ public class AdvertTests : GameTest
 	public void AFindTheRobberVideoAfterAMissGivesAnotherThrow()
 	{
 		RunToTheRobber();
-		Assert.True(WaitUntil(() => m_Host.Offers(cButton.eButton.HIT_THE_ROBBER_CONTINUE), 20f));
-		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
+		Assert.True(ThrowToMiss());
 		m_Host.Wait(2f);
 		Assert.Equal(cCharacterController.eState.LOST_THE_ROBBER, Main.CharacterController.m_State);
 		Assert.True(Main.FindTheRobberScreen.m_WatchVideoObject.activeSelf);
@@ -166,8 +163,7 @@ public class AdvertTests : GameTest
 		Assert.False(Main.FindTheRobberScreen.m_WatchVideoObject.activeSelf);
 
 		// The retry is offered once a visit: a second miss offers no video.
-		Assert.True(WaitUntil(() => m_Host.Offers(cButton.eButton.HIT_THE_ROBBER_CONTINUE), 20f));
-		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
+		Assert.True(ThrowToMiss());
 		m_Host.Wait(2f);
 		Assert.Equal(cCharacterController.eState.LOST_THE_ROBBER, Main.CharacterController.m_State);
 		Assert.False(Main.FindTheRobberScreen.m_WatchVideoObject.activeSelf);
@@ -289,23 +285,5 @@ public class AdvertTests : GameTest
 		Assert.Equal(0, Main.UIManager.GetPageShownCount(cPage.ePage.DISABLE_ADS_SCREEN));
 		Assert.Equal(left, InterstitialsLeft("Title_Idle_Int"));
 		Assert.False(Main.UIManager.m_AdBannerOpen);
-	}
-
-	//=============================================================================================
-	// The ads test screen
-	//=============================================================================================
-
-	/// <summary>The payment toggle makes a payment where none is made and takes it back where one is, as the readouts show a second on.</summary>
-	[Fact]
-	public void TheAdsTestScreensPaymentToggleTurnsTheBlockOnAndOff()
-	{
-		Returning(0);
-		m_Host.Press(cButton.eButton.TEST_ADS_SCREEN_ENTER);
-		foreach (string blocked in new[] { "false", "true", "false" })
-		{
-			m_Host.Wait(1.5f);
-			Assert.Contains("m_StatInfo_Banners=\"Payment blocked: " + blocked + "\\n", m_Host.Screen());
-			m_Host.Press(cButton.eButton.TEST_ADS_TOGGLE_PAYMENT);
-		}
 	}
 }

@@ -29,18 +29,6 @@ public class ArrestCardTests : GameTest
 		return Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN);
 	}
 
-	/// <summary>Taps through the results popup (each step waits for the one before) until it closes.</summary>
-	void TapThroughResults()
-	{
-		for (int i = 0; i < 10 && ResultsShown(); i++)
-		{
-			m_Host.Wait(1f);
-			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
-		}
-		m_Host.Wait(1f);
-		Assert.False(ResultsShown());
-	}
-
 	/// <summary>The character loot items unlocked in the save, as (character, item).</summary>
 	static System.Collections.Generic.List<(int, int)> UnlockedItems()
 	{
@@ -54,7 +42,6 @@ public class ArrestCardTests : GameTest
 	[Fact]
 	public void CaughtRobbersFillTheCardAndAFullCardOpensTheFreeGiftAndSpendsThem()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		int needed = Economy.GetCaughtRobbersForLootBag();
 		Assert.Equal("0/" + needed, TitleCard());
 
@@ -67,7 +54,7 @@ public class ArrestCardTests : GameTest
 		Assert.True(ResultsShown());
 		Assert.Equal(0, Main.SaveDataPlayer.GetRobbersCaught());
 		Assert.Equal(1, Main.SaveDataPlayer.GetFreeGiftsReceived());
-		TapThroughResults();
+		Assert.True(TapThroughResults());
 		// The next card needs the next threshold.
 		Assert.Equal("0/" + Economy.GetCaughtRobbersForLootBag(), TitleCard());
 		Assert.True(Economy.GetCaughtRobbersForLootBag() > needed);
@@ -86,7 +73,6 @@ public class ArrestCardTests : GameTest
 	[Fact]
 	public void TheFreeGiftOpensOnlyWhenTheCardIsFull()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		int needed = Economy.GetCaughtRobbersForLootBag();
 		CatchRobbers(needed - 1);
 
@@ -107,7 +93,6 @@ public class ArrestCardTests : GameTest
 	[Fact]
 	public void ADuplicateItemIsPaidInCoins()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		for (int c = 0; c < Main.CharacterManager.m_Characters.Count; c++)
 			for (int item = 0; item < Main.CharacterManager.m_Characters[c].m_CharacterLootItems.Length; item++)
 				Main.SaveDataPlayer.SetCharacterLootItemUnlocked(c, item, true);
@@ -117,7 +102,7 @@ public class ArrestCardTests : GameTest
 
 		m_Host.Press(cButton.eButton.ARREST_CARD_BUTTON);
 		Assert.True(ResultsShown());
-		TapThroughResults();
+		Assert.True(TapThroughResults());
 
 		Restart();
 		Assert.Equal(eCurrencyType.COINS, Economy.m_DuplicateCurrencyType);

@@ -5,6 +5,11 @@ using Xunit;
 /// <summary>Boot to the title, privacy consent, deep links and the remote tweakables.</summary>
 public class BootTests : GameTest
 {
+	/// <summary>A new player's first boot, the privacy page not yet answered.</summary>
+	public BootTests() : base(false)
+	{
+	}
+
 	[Theory]
 	[InlineData(cButton.eButton.ACCEPT_PRIVACY)]
 	[InlineData(cButton.eButton.DENY_PRIVACY)]
@@ -37,7 +42,9 @@ public class BootTests : GameTest
 		Assert.Equal(cGameManager.eState.FREE_GIFT_ENTER, Main.GameManager.m_State);
 		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.FREE_GIFT_SCREEN));
 		Assert.False(Main.UIManager.IsPageActive(cPage.ePage.TITLE_SCREEN));
-		// Its leave button goes back to the title.
+		// The privacy page, opened over it for a new player, covers its leave button until answered; then the leave goes back to the title.
+		Assert.False(m_Host.Offers(cButton.eButton.FREE_GIFT_LEAVE));
+		Assert.True(m_Host.Press(cButton.eButton.ACCEPT_PRIVACY));
 		Assert.True(m_Host.Press(cButton.eButton.FREE_GIFT_LEAVE));
 		m_Host.Wait(1f);
 		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.TITLE_SCREEN));

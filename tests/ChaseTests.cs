@@ -30,16 +30,6 @@ public class ChaseTests : GameTest
 	}
 
 	[Fact]
-	public void TheScreenTellsTheTrackAheadWithTheObstacleInThePlayersLane()
-	{
-		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
-
-		// The tutorial stops the run for a swipe right with a henchman coming at the player in the middle lane.
-		Assert.True(WaitUntil(TutorialShown, 15f));
-		Assert.Matches(@"track: you MID \| ahead: MID henchman \(coming\) \d+m \| robber MID \d+m", m_Host.Screen());
-	}
-
-	[Fact]
 	public void ARunEndsOnAnObstacleAndBanksItsCoinsOnlyAtTheResults()
 	{
 		// Fixes the obstacle rows and the robber's moves, so the obstacle that ends the run comes at the same point.

@@ -13,7 +13,6 @@ public class EngagementTests : GameTest
 	/// <summary>A returning player: privacy answered and the gameplay tutorial done, then the game started again.</summary>
 	void ReturningPlayer()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.MAIN_GAMEPLAY, cFTUEManager.eFTUEStage.DONE);
 		Main.TimeManager.MarkSaveDirty();
 		Restart();
@@ -145,7 +144,6 @@ public class EngagementTests : GameTest
 	[Fact]
 	public void MoreGamesIsDarkenedWithoutTheAdFrameworksMessageAndCannotBePressed()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		m_Host.Press(cButton.eButton.SETTINGS_SCREEN_ENTER);
 		m_Host.Wait(1.5f);
 		cFFMessageButton moreGames = UnityEngine.Object.FindObjectsOfType<cFFMessageButton>().Single();
@@ -177,7 +175,6 @@ public class EngagementTests : GameTest
 	[Fact]
 	public void TheBadgesCallToAffordableBagsNewAchievementsAndTheShop()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		cEconomyData economy = Main.GameManager.m_EconomyData;
 		int common = economy.GetBlindBagCost(eLootBagRarity.COMMON);
 		int rare = economy.GetBlindBagCost(eLootBagRarity.RARE);
@@ -227,7 +224,6 @@ public class EngagementTests : GameTest
 	[Fact]
 	public void SignInButtonsOfTheBuildsServiceStartALogIn()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		m_Host.Press(cButton.eButton.SETTINGS_SCREEN_ENTER);
 		m_Host.Wait(1.5f);
 

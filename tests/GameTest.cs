@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -14,9 +15,11 @@ public abstract class GameTest : IDisposable
 	protected readonly cHost m_Host = new cHost();
 	protected readonly string m_SaveDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
-	protected GameTest()
+	/// <summary>Boots a new player's game; unless asked not to, the privacy page it opens on is accepted, as the player must first.</summary>
+	protected GameTest(bool acceptPrivacy = true)
 	{
 		m_Host.Boot(cHost.FindDataFolder(), m_SaveDir);
+		if (acceptPrivacy) Assert.True(m_Host.Press(cButton.eButton.ACCEPT_PRIVACY));
 	}
 
 	protected static readonly Vector2 Left = new Vector2(-1f, 0f);
@@ -141,6 +144,73 @@ public abstract class GameTest : IDisposable
 		if (!Dodge(() => player.m_Movement.m_CurrentZPosition > player.m_MaxDistance - 4f, 60f)) return false;
 		while (player.m_Movement.m_TargetLane != lane) m_Host.Swipe(player.m_Movement.m_TargetLane < lane ? Right : Left);
 		return WaitUntil(() => player.m_State == cCharacterController.eState.HIT_THE_ROBBER, 20f);
+	}
+
+	/// <summary>
+	/// Throws the baton to miss, as a player who watched the robber sway would: once the throw is offered, the robber is
+	/// watched for a whole sway (three crossings of the throw's line, the middle lane's), then the baton goes when he will be
+	/// furthest aside by the time it reaches him (his distance at its speed; a sway earlier, he was where he will be then).
+	/// Returns whether it was thrown.
+	/// </summary>
+	protected bool ThrowToMiss()
+	{
+		cRobber robber = Main.LevelManager.GetRobber();
+		cCharacterController player = Main.CharacterController;
+		List<float> seen = new List<float>();
+		List<int> crossings = new List<int>();
+		for (int frame = 0; frame < 600; frame++, m_Host.Step())
+		{
+			if (!m_Host.Offers(cButton.eButton.HIT_THE_ROBBER_CONTINUE)) continue;
+			float x = robber.m_PositionHolder.position.x;
+			if (seen.Count > 0 && (x < 0f) != (seen[seen.Count - 1] < 0f)) crossings.Add(seen.Count);
+			seen.Add(x);
+			if (crossings.Count < 3) continue;
+			int sway = crossings[2] - crossings[0];
+			// The baton reaches him a unit short of his middle (half his body's depth and half its own).
+			float distance = robber.m_PositionHolder.position.z - player.GetComponentInChildren<cCharacter>().m_Baton.position.z - 1f;
+			int flight = Mathf.RoundToInt(distance / (player.m_fBatonSpeed * cHost.FrameTime));
+			if (Mathf.Abs(seen[seen.Count - 1 - sway + flight % sway]) > 2.5f) return m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
+		}
+		return false;
+	}
+
+	/// <summary>A bag won from finding the robber, as cFindTheRobberScreen.GiveLootBag gives it, the save marked dirty: the slot it went to, -1 for none.</summary>
+	protected static int GiveLootBag(eLootBagRarity rarity = eLootBagRarity.COMMON)
+	{
+		int slot = Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, rarity);
+		if (slot != -1)
+		{
+			Main.SaveDataPlayer.IncrementLootBagRarityReceived(rarity);
+			Main.SaveDataPlayer.IncrementLootBagsReceived();
+		}
+		Main.TimeManager.MarkSaveDirty();
+		return slot;
+	}
+
+	/// <summary>Taps through the loot bag's results popup (each tap waits for the step before) until it closes; returns whether it closed.</summary>
+	protected bool TapThroughResults()
+	{
+		for (int i = 0; i < 10 && Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
+		{
+			m_Host.Wait(1f);
+			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
+		}
+		m_Host.Wait(1f);
+		return !Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN);
+	}
+
+	/// <summary>
+	/// A bag won from finding the robber, made ready as a watched video makes it and shown on the title as the game starts
+	/// again, then opened and its results tapped through.
+	/// </summary>
+	protected void OpenAReadyBag()
+	{
+		int slot = GiveLootBag();
+		m_Host.Step();
+		if (Main.LootBagManager.GetLootBag(slot).m_Timer > 0f) Main.LootBagManager.VideoWatched(slot);
+		Restart();
+		Assert.True(m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1 + slot));
+		Assert.True(TapThroughResults());
 	}
 
 	/// <summary>What the game logs while the action runs.</summary>

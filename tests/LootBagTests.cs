@@ -5,19 +5,6 @@ using Xunit;
 
 public class LootBagTests : GameTest
 {
-	/// <summary>A bag won from finding the robber, as cFindTheRobberScreen.GiveLootBag gives it.</summary>
-	static int GiveLootBag(eLootBagRarity rarity)
-	{
-		int slot = Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, rarity);
-		if (slot != -1)
-		{
-			Main.SaveDataPlayer.IncrementLootBagRarityReceived(rarity);
-			Main.SaveDataPlayer.IncrementLootBagsReceived();
-		}
-		Main.TimeManager.MarkSaveDirty();
-		return slot;
-	}
-
 	static cLootBagManager.cLootBag Bag(int slot)
 	{
 		return Main.LootBagManager.GetLootBag(slot);
@@ -44,6 +31,7 @@ public class LootBagTests : GameTest
 		// The first bag has the tutorial's timer of 0 (data/cFTUEData.json), so it is ready at once; an epic one is
 		// not among the tutorial's initial bags, so its reward is rolled from the economy data.
 		int slot = GiveLootBag(eLootBagRarity.EPIC);
+		GiveLootBag();
 		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.LOOT_BAGS, cFTUEManager.eFTUEStage.DONE);
 		Restart();
 		Assert.Equal(0, slot);
@@ -51,17 +39,14 @@ public class LootBagTests : GameTest
 		int coins = Main.Coins.PersistedBalance;
 		int items = UnlockedItems();
 
+		Assert.True(m_Host.Offers(cButton.eButton.OPEN_LOOT_BAG_2));
 		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1);
 		Assert.True(ResultsShown());
 		Assert.Equal(eLootBagRarity.NOT_SET, Bag(slot).m_Rarity);
+		// The popup covers the title: the other bag's button is not offered under it.
+		Assert.False(m_Host.Offers(cButton.eButton.OPEN_LOOT_BAG_2));
 		// Each tap waits for the step before to finish: the bag, the clue, the reward, then the popup closes.
-		for (int i = 0; i < 10 && ResultsShown(); i++)
-		{
-			m_Host.Wait(1f);
-			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
-		}
-		m_Host.Wait(1f);
-		Assert.False(ResultsShown());
+		Assert.True(TapThroughResults());
 
 		Restart();
 		// Coins (a currency roll, or a duplicate item paid in coins) or a new character item, never both.
@@ -103,8 +88,10 @@ public class LootBagTests : GameTest
 		Restart();
 		Assert.True(Bag(slot).m_Timer > 0f);
 
-		// The timing bag's button offers a video (none here); the empty slot has no open button, only its hint.
+		// The timing bag's button offers a video: none here, so the no-ad popup, declined. The empty slot has no open button, only its hint.
 		Assert.True(m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_2));
+		Assert.True(m_Host.Press(cButton.eButton.NO_ADS_OK));
+		m_Host.Wait(1f);
 		Assert.False(m_Host.Offers(cButton.eButton.OPEN_LOOT_BAG_3));
 		Assert.True(m_Host.Press(cButton.eButton.EMPTY_LOOT_BAG));
 		m_Host.Wait(1f);
@@ -124,7 +111,6 @@ public class LootBagTests : GameTest
 	[Fact]
 	public void TheTitlesSlotsRedrawWhenABagIsOpenedOrItsTimerEndsAndAnEmptyOneTellsHowToFillIt()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		m_Host.Press(cButton.eButton.EMPTY_LOOT_BAG);
 		Assert.Contains("feedback: " + ScriptLocalization.UI_Feedback.EmptyLoot01, m_Host.Screen());
 
@@ -147,7 +133,6 @@ public class LootBagTests : GameTest
 	/// <summary>A player past the gameplay and throw tutorials (privacy accepted, the tutorials saved as done as cFTUEManager saves them).</summary>
 	void ReturningPlayer()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.MAIN_GAMEPLAY, cFTUEManager.eFTUEStage.DONE);
 		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.FIND_THE_ROBBER, cFTUEManager.eFTUEStage.DONE);
 	}
@@ -156,13 +141,12 @@ public class LootBagTests : GameTest
 	public void WithAllFourSlotsFullACaughtRobbersBagIsRefusedAndThePlayerToldTheBagsAreFull()
 	{
 		UnityEngine.Random.InitState(5);
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.MAIN_GAMEPLAY, cFTUEManager.eFTUEStage.DONE);
 		for (int i = 0; i < 4; i++) GiveLootBag(eLootBagRarity.COMMON);
 
 		// The stage's intro already tells it.
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
-		Assert.True(Main.GameplayScreen.m_BagsFullObject.activeSelf);
+		Assert.Contains("m_BagsFullObject=\"" + ScriptLocalization.UI_Gameplay.BagsFull + "\"", m_Host.Screen());
 		Assert.False(Main.GameplayScreen.m_LootBagsObject.activeSelf);
 
 		// The stage run to its end; the first time the robber is brought into the player's lane and the baton fells him.
@@ -171,7 +155,7 @@ public class LootBagTests : GameTest
 		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
 
 		// Once the bag has flown, the find-the-robber screen says the bags are full; the robber still counts, on the top bar's arrest card too.
-		Assert.True(WaitUntil(() => Main.FindTheRobberScreen.m_BagsFullText.activeSelf, 10f));
+		Assert.True(WaitUntil(() => m_Host.Screen().Contains("m_BagsFullText=\"" + ScriptLocalization.UI_FindTheRobber.BagsFull + "\""), 10f));
 		Assert.Equal(1, Main.SaveDataPlayer.GetRobbersCaught());
 		Assert.Equal("1/" + Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag(), Main.TopBarScreen.m_ArrestCardPanel.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
 		Assert.Equal(4, Main.SaveDataPlayer.GetLootBagsReceived());

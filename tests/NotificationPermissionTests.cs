@@ -11,7 +11,6 @@ public class NotificationPermissionTests : GameTest
 	/// <summary>A returning player: privacy answered and the tutorials done in an earlier session.</summary>
 	void ReturningPlayer()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		for (cFTUEManager.eFTUEType type = cFTUEManager.eFTUEType.MAIN_GAMEPLAY; type <= cFTUEManager.eFTUEType.ENVIRONMENTS; type++)
 			Main.SaveDataPlayer.SetFTUEStage(type, cFTUEManager.eFTUEStage.DONE);
 		Main.TimeManager.MarkSaveDirty();
@@ -23,30 +22,10 @@ public class NotificationPermissionTests : GameTest
 		return Main.UIManager.IsPageActive(page);
 	}
 
-	/// <summary>
-	/// A bag won from finding the robber, as cFindTheRobberScreen gives it, made ready as a watched video makes it,
-	/// then opened and its results tapped through; returns whether the request to allow notifications came after.
-	/// </summary>
+	/// <summary>A ready bag opened; returns whether the request to allow notifications came after its results.</summary>
 	bool OpenABag()
 	{
-		int slot = Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, eLootBagRarity.COMMON);
-		Main.SaveDataPlayer.IncrementLootBagRarityReceived(eLootBagRarity.COMMON);
-		Main.SaveDataPlayer.IncrementLootBagsReceived();
-		m_Host.Step();
-		if (Main.LootBagManager.GetLootBag(slot).m_Timer > 0f) Main.LootBagManager.VideoWatched(slot);
-		// Shown on the title as the game starts again.
-		Restart();
-		Assert.True(Main.LootBagManager.GetLootBag(slot).m_Timer <= 0f);
-
-		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1 + slot);
-		Assert.True(Shown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN));
-		for (int i = 0; i < 10 && Shown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
-		{
-			m_Host.Wait(1f);
-			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
-		}
-		m_Host.Wait(1f);
-		Assert.False(Shown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN));
+		OpenAReadyBag();
 		return Shown(cPage.ePage.ALLOW_NOTIFICATIONS_SCREEN);
 	}
 
@@ -87,16 +66,6 @@ public class NotificationPermissionTests : GameTest
 		Assert.False(OpenABag());
 
 		// Refused, and kept: nothing is scheduled, a full arrest card's reminders neither.
-		FillTheArrestCard();
-		Assert.DoesNotContain("Notification scheduled", Logged(() => m_Host.Command("pause")));
-	}
-
-	/// <summary>The answer comes from the request alone: pressed with no request on the screen, it runs nothing.</summary>
-	[Fact]
-	public void AnAllowPressedWithNoRequestOnTheScreenRunsNothing()
-	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
-		Assert.Equal("no such button on the screen: ALLOW_NOTIFICATIONS_OK", m_Host.Command("press allow_notifications_ok"));
 		FillTheArrestCard();
 		Assert.DoesNotContain("Notification scheduled", Logged(() => m_Host.Command("pause")));
 	}

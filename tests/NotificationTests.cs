@@ -7,16 +7,13 @@ public class NotificationTests : GameTest
 	[Fact]
 	public void ALootBagsReadyNotificationIsScheduledForItsRemainingTimeWhenTheGameGoesToTheBackground()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		for (cFTUEManager.eFTUEType type = cFTUEManager.eFTUEType.MAIN_GAMEPLAY; type <= cFTUEManager.eFTUEType.ENVIRONMENTS; type++)
 			Main.SaveDataPlayer.SetFTUEStage(type, cFTUEManager.eFTUEStage.DONE);
 		// Two bags as catching robbers gives them: the tutorial's first is ready at once, the second times; on the title
 		// as the game starts again.
 		for (int i = 0; i < 2; i++)
 		{
-			Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, eLootBagRarity.COMMON);
-			Main.SaveDataPlayer.IncrementLootBagRarityReceived(eLootBagRarity.COMMON);
-			Main.SaveDataPlayer.IncrementLootBagsReceived();
+			GiveLootBag();
 		}
 		Restart();
 		Assert.True(Main.LootBagManager.GetLootBag(1).m_Timer > 0f);
@@ -27,12 +24,7 @@ public class NotificationTests : GameTest
 
 		// The first bag of the day opened, the request comes: allowed.
 		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1);
-		for (int i = 0; i < 10 && Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
-		{
-			m_Host.Wait(1f);
-			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
-		}
-		m_Host.Wait(1f);
+		Assert.True(TapThroughResults());
 		Assert.True(m_Host.Press(cButton.eButton.ALLOW_NOTIFICATIONS_OK));
 		string[] scheduled = Logged(() => m_Host.Command("pause")).Split('\n').Where(l => l.StartsWith("Notification scheduled in ")).ToArray();
 		Assert.Single(scheduled);

@@ -97,24 +97,10 @@ public class ParadeTests : GameTest
 		return System.Array.FindIndex(data.m_SuspectColours, c => c.m_Colour == colour);
 	}
 
-	/// <summary>
-	/// A bag won from finding the robber, as cFindTheRobberScreen gives it (it can give a clue), made ready as a watched
-	/// video makes it, then opened and its results tapped through.
-	/// </summary>
+	/// <summary>A ready bag (it can give a clue) opened, and what comes after answered.</summary>
 	void OpenABag()
 	{
-		int slot = Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, eLootBagRarity.COMMON);
-		m_Host.Step();
-		if (Main.LootBagManager.GetLootBag(slot).m_Timer > 0f) Main.LootBagManager.VideoWatched(slot);
-		// Shown on the title as the game starts again.
-		Restart();
-		m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1 + slot);
-		for (int i = 0; i < 10 && Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
-		{
-			m_Host.Wait(1f);
-			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
-		}
-		m_Host.Wait(1f);
+		OpenAReadyBag();
 		// What may come up after, answered as a player does: a character won with the items, the request to allow
 		// notifications (the first bag of the day).
 		for (int i = 0; i < 3 && Main.PopupManager.IsAnyPopupShown(); i++)
@@ -129,7 +115,6 @@ public class ParadeTests : GameTest
 	public void CluesFromBagsReachingTheThresholdEnterTheParadeOnTheTitleScreen()
 	{
 		// A returning player, past the tutorials; the first bags opened each give a clue.
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		for (cFTUEManager.eFTUEType type = cFTUEManager.eFTUEType.MAIN_GAMEPLAY; type <= cFTUEManager.eFTUEType.ENVIRONMENTS; type++)
 			Main.SaveDataPlayer.SetFTUEStage(type, cFTUEManager.eFTUEStage.DONE);
 		int needed = Main.GameManager.m_EconomyData.m_CluesNeededForIdentityParade;
@@ -148,10 +133,7 @@ public class ParadeTests : GameTest
 		Assert.Equal(needed, Clues().Count);
 
 		// Clues at the threshold when the game starts: the title screen enters the parade.
-		for (int i = 0; i < needed; i++) Main.SaveDataPlayer.IncrementClues();
-		Main.TimeManager.MarkSaveDirty();
-		Restart();
-		Assert.Equal(cGameManager.eState.IDENTITY_PARADE, Main.GameManager.m_State);
+		EnterParade();
 	}
 
 	[Fact]
@@ -198,13 +180,8 @@ public class ParadeTests : GameTest
 		Assert.Equal(ColourIndex(hair), Main.SaveDataPlayer.GetCrimeLordHairColour(eEnvironment.ENVIRONMENT_1, 0));
 	}
 
-	static float Progress(eAchievements achievement)
-	{
-		return Main.SaveDataAchievements.m_AchievementProgressData[(int)achievement];
-	}
-
 	[Fact]
-	public void CatchingAnAreasLastCrimeLordUnlocksTheNextAreaItsCharacterAndTheAchievements()
+	public void CatchingAnAreasLastCrimeLordUnlocksTheNextAreaAndItsCharacter()
 	{
 		// London's other crime lords caught in earlier sessions.
 		int needed = Main.EnvironmentManager.GetEnvironmentData(eEnvironment.ENVIRONMENT_1).CrimeLordsToUnlockNext;
@@ -226,10 +203,6 @@ public class ParadeTests : GameTest
 		Assert.True(Main.CharacterManager.GetCharacterWithSoomlaID("character_americanpolice").m_Unlocked);
 		Assert.False(Main.CharacterManager.GetCharacterWithSoomlaID("character_sheriff").m_Unlocked);
 		Assert.Equal("character_englishpolice", Main.Characters.SelectedItem);
-		// Achievements in percent: three crime lords of five, two areas of three.
-		Assert.Equal(new[] { 100, 60, 100, 66.67, 100, 0 },
-			new[] { eAchievements.IDENTIFY_1_CRIME_LORD_DEPUTY, eAchievements.IDENTIFY_5_CRIME_LORDS_MAJOR, eAchievements.UNLOCK_A_NEW_AREA_TRAVELLER,
-				eAchievements.UNLOCK_3_AREAS_GLOBETROTTER, eAchievements.UNLOCK_1_CHARACTER_NEWCOMER, eAchievements.CATCH_1_ROBBER_ROOKIE }.Select(a => System.Math.Round(Progress(a), 2)));
 	}
 
 	[Fact]

@@ -5,21 +5,17 @@ using Xunit;
 
 public class SaveDataTests : GameTest
 {
-	/// <summary>A bag won from finding the robber, as cFindTheRobberScreen.GiveLootBag gives it, with the save marked dirty as its GiveReward does.</summary>
-	static int GiveLootBag(eLootBagRarity rarity)
+	/// <summary>A bag won from finding the robber, the robber counted as cFindTheRobberScreen.GiveLootBag counts him.</summary>
+	static int CatchARobber(eLootBagRarity rarity)
 	{
-		int slot = Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, rarity);
-		Main.SaveDataPlayer.IncrementLootBagRarityReceived(rarity);
-		Main.SaveDataPlayer.IncrementLootBagsReceived();
 		Main.SaveDataPlayer.IncrementRobbersCaught();
-		Main.TimeManager.MarkSaveDirty();
-		return slot;
+		return GiveLootBag(rarity);
 	}
 
 	[Fact]
 	public void ProgressIsSavedAndReadBackAfterARestart()
 	{
-		int slot = GiveLootBag(eLootBagRarity.RARE);
+		int slot = CatchARobber(eLootBagRarity.RARE);
 		Main.SaveDataStats.IncreaseSaveStat(cSaveDataComponent_Stats.eStats.DEATHS_DIED);
 		Main.TimeManager.MarkSaveDirty();
 		m_Host.Step();
@@ -37,8 +33,8 @@ public class SaveDataTests : GameTest
 	public void ALootBagTimerRunsDownByTheTimeTheGameWasAway()
 	{
 		// The first bags have the tutorial's short timers (data/cFTUEData.json): the second one is still timing.
-		GiveLootBag(eLootBagRarity.COMMON);
-		int slot = GiveLootBag(eLootBagRarity.COMMON);
+		CatchARobber(eLootBagRarity.COMMON);
+		int slot = CatchARobber(eLootBagRarity.COMMON);
 		m_Host.Step();
 		float before = Main.LootBagManager.GetLootBag(slot).m_Timer;
 		Assert.True(before > 10f);
@@ -61,7 +57,7 @@ public class SaveDataTests : GameTest
 	[InlineData(true)]
 	public void AMissingOrCorruptSaveFileStartsFreshAndIsSavedAgain(bool corrupt)
 	{
-		GiveLootBag(eLootBagRarity.RARE);
+		CatchARobber(eLootBagRarity.RARE);
 		Main.SaveDataStats.IncreaseSaveStat(cSaveDataComponent_Stats.eStats.DEATHS_DIED);
 		m_Host.Step();
 		m_Host.Shutdown();
@@ -79,7 +75,7 @@ public class SaveDataTests : GameTest
 		Assert.Equal(1, Main.SaveDataStats.GetStatAsInt(cSaveDataComponent_Stats.eStats.DEATHS_DIED));
 
 		// New progress is saved over it.
-		GiveLootBag(eLootBagRarity.COMMON);
+		CatchARobber(eLootBagRarity.COMMON);
 		m_Host.Step();
 		Restart();
 		Assert.Equal(1, Main.SaveDataPlayer.GetRobbersCaught());

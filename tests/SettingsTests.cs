@@ -14,7 +14,6 @@ public class SettingsTests : GameTest
 {
 	public SettingsTests()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		m_Host.Wait(1f);
 	}
 

@@ -13,7 +13,6 @@ public class StageTests : GameTest
 	/// <summary>A player past the gameplay tutorial (privacy accepted, the tutorial saved as done as cFTUEManager saves it).</summary>
 	void PastTheGameplayTutorial()
 	{
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		Main.SaveDataPlayer.SetFTUEStage(cFTUEManager.eFTUEType.MAIN_GAMEPLAY, cFTUEManager.eFTUEStage.DONE);
 	}
 
@@ -29,14 +28,14 @@ public class StageTests : GameTest
 		float speed = player.GetRunningSpeed();
 		float distance = player.m_MaxDistance;
 
-		// Past the level end the chase goes on to the baton throw, the score at least the distance's.
-		Assert.True(RunToTheStageEndIn(eLane.MID));
+		// Past the level end, reached in an outer lane, the chase goes on to the baton throw, the score at least the distance's.
+		Assert.True(RunToTheStageEndIn(eLane.LEFT));
 		Assert.Equal(cGameManager.eState.HIT_THE_ROBBER, Main.GameManager.m_State);
 		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.FIND_THE_ROBBER_SCREEN));
 		int score = player.GetScore();
 		Assert.True(score >= distance * Main.GameManager.m_GameData.m_PointsPerYard / Main.GameManager.m_GameData.m_DistancePerYard);
 
-		// The first time, the robber is brought into the player's lane and the throw offered; the baton fells him.
+		// The first time, the robber is brought into the throw's lane, the middle one, and the throw offered; the baton fells him.
 		Assert.True(WaitUntil(() => Main.FindTheRobberScreen.m_FTUETapToThrowButton.activeSelf, 20f));
 		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
 		Assert.True(WaitUntil(() => Main.FindTheRobberScreen.m_TapToContinueObject.activeSelf, 10f));
@@ -52,10 +51,21 @@ public class StageTests : GameTest
 		Assert.Equal(2 * distance, player.m_MaxDistance);
 		Assert.True(player.GetRunningSpeed() > speed);
 		Assert.Equal(score + perRobber, player.GetScore());
+
+		// Felled in it, the continue declined, back to the title, its bag opened as the tutorial asks: a new run's intro is the first stage's alone.
+		Assert.True(WaitUntil(() => m_Host.Offers(cButton.eButton.CONTINUE_POPUP_DISMISS), 30f));
+		m_Host.Press(cButton.eButton.CONTINUE_POPUP_DISMISS);
+		Assert.True(WaitUntil(() => m_Host.Press(cButton.eButton.RESULTS_TITLESCREEN), 10f));
+		Assert.True(WaitUntil(() => m_Host.Press(cButton.eButton.OPEN_LOOT_BAG_1), 5f));
+		Assert.True(TapThroughResults());
+		Assert.True(m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY));
+		m_Host.Wait(1f);
+		Assert.Contains("\"STAGE 1\"", m_Host.Screen());
+		Assert.DoesNotContain("STAGE 2", m_Host.Screen());
 	}
 
 	[Fact]
-	public void ABatonThrownFromAnOuterLaneMissesAndTheRobberEscapesThenTheNextStageComes()
+	public void ABatonThrownWithTheRobberAsideMissesAndTheRobberEscapesThenTheNextStageComes()
 	{
 		UnityEngine.Random.InitState(5);
 		PastTheGameplayTutorial();
@@ -63,14 +73,11 @@ public class StageTests : GameTest
 		cCharacterController player = Main.CharacterController;
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
 
-		// The player ends the stage in the left lane, beyond the robber's sway over the middle lanes.
-		Assert.True(RunToTheStageEndIn(eLane.LEFT));
-		Assert.Equal(eLane.LEFT, player.m_Movement.m_CurrentLane);
+		Assert.True(RunToTheStageEndIn(eLane.MID));
 		int score = player.GetScore();
 
-		// The throw, offered once the camera has come round, misses: the robber gets away with nothing caught.
-		Assert.True(WaitUntil(() => Main.FindTheRobberScreen.m_BatonThrowButton.activeSelf, 20f));
-		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
+		// The throw, offered once the camera has come round, made while the robber sways aside, misses: he gets away with nothing caught.
+		Assert.True(ThrowToMiss());
 		Assert.True(WaitUntil(() => player.m_State == cCharacterController.eState.LOST_THE_ROBBER, 10f));
 		Assert.True(Main.LevelManager.GetRobber().RobberEscaped());
 		Assert.Equal(0, Main.SaveDataPlayer.GetRobbersCaught());

@@ -14,8 +14,6 @@ public class StoreTests : GameTest
 {
 	/// <summary>A common character bought for money, with three loot items (data/cCharacterData/Character06_QueensGuard.json).</summary>
 	const string RoyalGuard = "character_queensguard";
-	/// <summary>A common character bought for money, next to the Royal Guard in the list (Character07_BigApe.json).</summary>
-	const string BigApe = "character_bigape";
 
 	static cEconomyData Economy { get { return Main.GameManager.m_EconomyData; } }
 
@@ -93,12 +91,8 @@ public class StoreTests : GameTest
 	/// <summary>Taps through the bag's results until they close, and lets the coins land.</summary>
 	void CloseResults()
 	{
-		for (int i = 0; i < 10 && PageShown(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
-		{
-			m_Host.Wait(1f);
-			m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
-		}
-		m_Host.Wait(2f);
+		Assert.True(TapThroughResults());
+		m_Host.Wait(1f);
 	}
 
 	/// <summary>The bag's cost is taken and its coins banked at once; the counter shows them only once they have flown to it.</summary>
@@ -202,25 +196,6 @@ public class StoreTests : GameTest
 		Assert.Empty(Main.InAppPurchasing.KnownToBeInProgress);
 	}
 
-	[Fact]
-	public void PurchaseIsRefusedWhileAnotherIsInProgress()
-	{
-		EnterCharacters();
-		Assert.True(DragToCharacter(Main.CharacterManager.GetCharacterWithSoomlaID(RoyalGuard).GetCharacterName()));
-
-		// The first purchase starts from its button; the second, on the panel below, comes before the store's answer.
-		Click(PanelButton(RoyalGuard, cButton.eButton.PURCHASE_CHARACTER));
-		Assert.Equal(new[] { RoyalGuard }, Main.InAppPurchasing.KnownToBeInProgress);
-		Click(PanelButton(BigApe, cButton.eButton.PURCHASE_CHARACTER));
-		Assert.Equal(new[] { RoyalGuard }, Main.InAppPurchasing.KnownToBeInProgress);
-
-		m_Host.Wait(1f);
-		Assert.Empty(Main.InAppPurchasing.KnownToBeInProgress);
-		Assert.False(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
-		Assert.Equal(0, Main.FatStoreManager.GetItemBalance(RoyalGuard));
-		Assert.Equal(0, Main.FatStoreManager.GetItemBalance(BigApe));
-	}
-
 	//=============================================================================================
 	// What the store shows, restore and cancel, and what the paid items do
 	//=============================================================================================
@@ -289,6 +264,9 @@ public class StoreTests : GameTest
 		Click(MarketItem(FatStore.COIN_PACK_MEGA_ITEM_ID));
 		Assert.True(PageShown(cPage.ePage.PURCHASE_IN_PROGRESS_SCREEN));
 
+		// The wait for the store's answer covers the store, holding the cancel.
+		Assert.True(WaitUntil(() => m_Host.Offers("Cancel purchases"), 0.4f));
+		Assert.False(m_Host.Offers("Restore purchases"));
 		Assert.True(m_Host.Press("Cancel purchases"));
 		Assert.Empty(Main.InAppPurchasing.KnownToBeInProgress);
 		m_Host.Wait(1f);

@@ -224,7 +224,6 @@ public class TutorialTests : GameTest
 		// The first run, played to the robber: the find-the-robber tutorial waits for the throw, which gives the
 		// first bag, forced COMMON by the tutorial's data.
 		UnityEngine.Random.InitState(5);
-		m_Host.Press(cButton.eButton.ACCEPT_PRIVACY);
 		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
 		RunToTheStageEndIn(eLane.MID);
 		AssertStarted(cFTUEManager.eFTUEType.FIND_THE_ROBBER, "Tap to throw your baton!");
@@ -250,11 +249,7 @@ public class TutorialTests : GameTest
 		Assert.False(bags.overrideSorting);
 		AssertStarted(cFTUEManager.eFTUEType.CLUES, "Collect clues to find the crime lord!");
 		m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
-		for (int i = 0; i < 10 && !Main.FTUEManager.IsFTUEActive(); i++)
-		{
-			m_Host.Wait(1f);
-			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
-		}
+		Assert.True(TapThroughResults());
 		AssertStarted(cFTUEManager.eFTUEType.ENVIRONMENTS, "Clues only come from bags of your newest place.");
 		m_Host.Press(cButton.eButton.TUTORIAL_CONTINUE);
 		Main.SaveDataPlayer.SetEnvironmentUnlocked(eEnvironment.ENVIRONMENT_2, false);
@@ -275,7 +270,7 @@ public class TutorialTests : GameTest
 		AssertStarted(cFTUEManager.eFTUEType.IDENTITY_PARADE, "Match the clues and pick the crime lord!");
 
 		// Met again, the done ones start no more: a bag to open and a full arrest card on the title.
-		Main.LootBagManager.AttemptToGiveLootBag(eEnvironment.ENVIRONMENT_1, eLootBagRarity.COMMON);
+		GiveLootBag();
 		m_Host.Wait(Main.LootBagManager.GetLootBag(0).m_Timer + 1f);
 		while (Main.SaveDataPlayer.GetRobbersCaught() < Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag()) Main.SaveDataPlayer.IncrementRobbersCaught();
 		Main.TimeManager.MarkSaveDirty();

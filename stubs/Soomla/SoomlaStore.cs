@@ -92,6 +92,9 @@ namespace Soomla.Store
 			TestPaysNextMarketPurchase = false;
 		}
 
+		/// <summary>Whether anything asked of the store waits for its answer.</summary>
+		internal static bool Asked { get { return s_PendingPurchases.Count > 0 || s_RefreshPending || s_RestorePending; } }
+
 		/// <summary>
 		/// The store's answers to everything asked of it since it last answered.
 		/// </summary>

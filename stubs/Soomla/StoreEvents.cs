@@ -30,8 +30,15 @@ namespace Soomla.Store
 		/// <summary>(success)</summary>
 		public static Action<bool> OnRestoreTransactionsFinished = delegate { };
 
+		/// <summary>Seconds the app store takes to answer what it is asked (its purchase dialog's round trip).</summary>
+		const float AnswerTime = 0.5f;
+		float m_Waited;
+
 		void Update()
 		{
+			m_Waited = SoomlaStore.Asked ? m_Waited + Time.unscaledDeltaTime : 0f;
+			if (m_Waited < AnswerTime) return;
+			m_Waited = 0f;
 			SoomlaStore.Answer();
 		}
 	}
