@@ -24,11 +24,6 @@ public class ArrestCardTests : GameTest
 		return card.GetComponentInChildren<TextMeshProUGUI>().text;
 	}
 
-	static bool ResultsShown()
-	{
-		return Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN);
-	}
-
 	/// <summary>The character loot items unlocked in the save, as (character, item).</summary>
 	static System.Collections.Generic.List<(int, int)> UnlockedItems()
 	{

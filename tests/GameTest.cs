@@ -187,16 +187,21 @@ public abstract class GameTest : IDisposable
 		return slot;
 	}
 
+	protected static bool ResultsShown()
+	{
+		return Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN);
+	}
+
 	/// <summary>Taps through the loot bag's results popup (each tap waits for the step before) until it closes; returns whether it closed.</summary>
 	protected bool TapThroughResults()
 	{
-		for (int i = 0; i < 10 && Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN); i++)
+		for (int i = 0; i < 10 && ResultsShown(); i++)
 		{
 			m_Host.Wait(1f);
 			if (m_Host.Offers(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS)) m_Host.Press(cButton.eButton.CONTINUE_LOOT_BAG_RESULTS);
 		}
 		m_Host.Wait(1f);
-		return !Main.UIManager.IsPageActive(cPage.ePage.LOOT_BAG_RESULTS_SCREEN);
+		return !ResultsShown();
 	}
 
 	/// <summary>

@@ -10,12 +10,6 @@ public class LootBagTests : GameTest
 		return Main.LootBagManager.GetLootBag(slot);
 	}
 
-	static bool ResultsShown()
-	{
-		cPage page = Main.UIManager.TryGetPage(cPage.ePage.LOOT_BAG_RESULTS_SCREEN);
-		return page != null && page.IsPageActive();
-	}
-
 	static int UnlockedItems()
 	{
 		int count = 0;
