@@ -231,7 +231,7 @@ namespace ElneRex
 
             try {
                 var packageInfo = pm.Call<AndroidJavaObject>("getPackageInfo", packageName, getProvidersFlagAndroid);
-                foreach (var provider in packageInfo.Get<AndroidJavaObject[]>("providers"))
+                foreach (var provider in packageInfo.Get<AndroidJavaObject[]>("providers") ?? new AndroidJavaObject[0])
                     if (provider.Get<string>("name") == "android.support.v4.content.FileProvider")
                     {
                         authority = provider.Get<string>("authority");
