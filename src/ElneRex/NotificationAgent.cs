@@ -340,7 +340,7 @@ namespace ElneRex {
 			// Only the delay from now is kept, so the result follows the device clock. For
 			// example, a fireDate 90 s ahead gives currentTimeMillis + 90000. A fireDate in the
 			// past gives a time already gone.
-			TimeSpan fireDelay = fireDate - DateTime.Now.ToLocalTime ( );
+			TimeSpan fireDelay = fireDate.ToUniversalTime ( ) - DateTime.UtcNow;
 			
 			long now = systemClass.CallStatic<long> ( "currentTimeMillis" );
 			long fireDelayMillis = (long)fireDelay.TotalMilliseconds;
