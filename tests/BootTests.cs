@@ -32,6 +32,17 @@ public class BootTests : GameTest
 		Assert.False(Main.UIManager.IsPageActive(cPage.ePage.PRIVACY_SCREEN));
 	}
 
+	/// <summary>An object of the scene ticked to turn off on Android stays on where it loads off Android, as here.</summary>
+	[Fact]
+	public void AnObjectTurnedOffOnAndroidStaysOnElsewhere()
+	{
+		UnityEngine.GameObject shown = new UnityEngine.GameObject("Android only off");
+		shown.SetActive(false);
+		shown.AddComponent<ElneRex.UI.cDisableOnDevice>().m_DisableOnAndroid = true;
+		shown.SetActive(true);
+		Assert.True(shown.activeSelf);
+	}
+
 	[Fact]
 	public void AFreeGiftDeepLinkGoesToTheFreeGiftAndItsLeaveBackToTheTitle()
 	{

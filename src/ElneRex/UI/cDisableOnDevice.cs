@@ -20,12 +20,12 @@ namespace ElneRex.UI
 		//-----------------------------------------------------------------
 		private void Awake()
 		{
-			if (m_DisableOnAndroid)
+			if (m_DisableOnAndroid && Application.platform == RuntimePlatform.Android)
 			{
 				gameObject.SetActive(false);
 			}
 
-			if (m_DisableOnStoreBuild)
+			if (m_DisableOnStoreBuild && !Debug.isDebugBuild)
 			{
 				gameObject.SetActive(false);
 			}
