@@ -183,7 +183,7 @@ namespace ElneRex.SaveData
             for ( int i = 0; i < cAchievements.achievementIDs.Length; ++i )
             {
                 // if local data shows we've completed this achievement
-                if(saveData.m_AchievementProgressData[i] >= 1.0f)
+                if(saveData.m_AchievementProgressData[i] >= 100.0f)
                 {
                     submitAchievementData.Add(cAchievements.achievementIDs[i], (double)saveData.m_AchievementProgressData[i]);
                 }
