@@ -75,29 +75,23 @@ namespace ElneRex
                 // monitor connects to the store.
                 Main.InAppPurchasing.Subscribe(onInAppPurchaseEvent);
 
-                // Maps each name to its index in m_CurrencyIcons. The index only matches the list
-                // position while no duplicates come before it: with names A, A, B, B maps to 1
-                // though it sits at 2.
+                // Maps each name to its index in m_CurrencyIcons, the first entry of a repeated
+                // name: with names A, A, B, A maps to 0 and B to 2.
                 int count = 0;
                 foreach (cCurrencyIcons entry in m_CurrencyIcons)
                 {
-                    if (m_CurrencyIconLookup.ContainsKey(entry.GetCurrencyName()))
-                        continue;
-
-                    m_CurrencyIconLookup.Add(entry.GetCurrencyName(), count);
+                    if (!m_CurrencyIconLookup.ContainsKey(entry.GetCurrencyName()))
+                        m_CurrencyIconLookup.Add(entry.GetCurrencyName(), count);
 
                     ++count;
                 }
 
                 count = 0;
-                // Same index scheme as the currency lookup, so duplicate ids in m_IAPIcons shift
-                // the indices of later entries the same way.
+                // Same index scheme as the currency lookup: a repeated id keeps its first entry.
                 foreach (cIAPIcons entry in m_IAPIcons)
                 {
-                    if (m_IAPIconLookup.ContainsKey(entry.GetSoomlaID()))
-                        continue;
-
-                    m_IAPIconLookup.Add(entry.GetSoomlaID(), count);
+                    if (!m_IAPIconLookup.ContainsKey(entry.GetSoomlaID()))
+                        m_IAPIconLookup.Add(entry.GetSoomlaID(), count);
 
                     ++count;
                 }
@@ -223,9 +217,9 @@ namespace ElneRex
                 if (translate)
                 {
                     string tr = string.Empty;
-                    // Returns whatever TryGetTermTranslation leaves in tr, so a missing term gives
-                    // the value it sets on failure rather than the untranslated name.
-                    I2.Loc.LocalizationManager.TryGetTermTranslation(virItem.Name, out tr);
+                    // A missing term gives the untranslated name.
+                    if (!I2.Loc.LocalizationManager.TryGetTermTranslation(virItem.Name, out tr))
+                        tr = virItem.Name;
 
                     return tr;
                 }
@@ -246,7 +240,8 @@ namespace ElneRex
                 if (translate)
                 {
                     string tr = string.Empty;
-                    I2.Loc.LocalizationManager.TryGetTermTranslation(virItem.Description, out tr);
+                    if (!I2.Loc.LocalizationManager.TryGetTermTranslation(virItem.Description, out tr))
+                        tr = virItem.Description;
 
                     return tr;
                 }
