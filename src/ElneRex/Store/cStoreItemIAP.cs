@@ -105,7 +105,11 @@ public class cStoreItemIAP : MonoBehaviour
         // An empty item ID means every item refreshes.
         if (string.IsNullOrEmpty(good.ItemId) || string.Compare(m_SoomlaItemID, good.ItemId) == 0)
         {
-            StartCoroutine(DelayedRefresh());
+            // An inactive object runs no coroutine, so it refreshes at once.
+            if (gameObject.activeInHierarchy)
+                StartCoroutine(DelayedRefresh());
+            else
+                Refresh();
         }
     }
 
