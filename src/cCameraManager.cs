@@ -62,7 +62,8 @@ public class cCameraManager : MonoBehaviour
 
 #region MonoBehaviour Functions
     /// <summary>
-    /// Each state's m_State must be unique; a repeated value makes Dictionary.Add throw.
+    /// Each state is keyed by its place in the inspector array, which follows the enum's order (as
+    /// SetCameraStatePosition also assumes); the hidden m_State is set from it.
     /// </summary>
     private void Awake()
     {
@@ -70,6 +71,7 @@ public class cCameraManager : MonoBehaviour
         m_CameraStates = new Dictionary<int, cCameraState>( num );
         for( int i = 0; i < num; ++i )
         {
+            m_AllCameraStates[ i ].m_State = (eState)i;
             m_CameraStates.Add( (int)m_AllCameraStates[ i ].m_State, m_AllCameraStates[ i ] );
         }
 

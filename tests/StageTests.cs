@@ -35,11 +35,13 @@ public class StageTests : GameTest
 		int score = player.GetScore();
 		Assert.True(score >= distance * Main.GameManager.m_GameData.m_PointsPerYard / Main.GameManager.m_GameData.m_DistancePerYard);
 
-		// The first time, the robber is brought into the throw's lane, the middle one, and the throw offered; the baton fells him.
+		// The first time, the robber is brought into the throw's lane, the middle one, and the throw offered; the baton fells
+		// him, and the camera turns to him.
 		Assert.True(WaitUntil(() => Main.FindTheRobberScreen.m_FTUETapToThrowButton.activeSelf, 20f));
 		m_Host.Press(cButton.eButton.HIT_THE_ROBBER_CONTINUE);
 		Assert.True(WaitUntil(() => Main.FindTheRobberScreen.m_TapToContinueObject.activeSelf, 10f));
 		Assert.Equal(cCharacterController.eState.CELEBRATING, player.m_State);
+		Assert.Equal(cCameraManager.eState.HIT_THE_ROBBER_CAUGHT, Main.CameraManager.GetState());
 		Assert.Equal(caught + 1, Main.SaveDataPlayer.GetRobbersCaught());
 		Assert.NotEqual(eLootBagRarity.NOT_SET, Main.LootBagManager.GetLootBag(0).m_Rarity);
 		Assert.Equal(score + perRobber, player.GetScore());
