@@ -139,16 +139,17 @@ public class cSuspectData : ScriptableObject, IRemoteAsset
     }
 
     /// <summary>
-    /// Picks nClues clue items from the current main suspect's items, skipping banned items and
-    /// items not allowed as clues. It must run after GetRandomMainSuspectItems.
+    /// Picks nClues clue items (fewer if fewer are eligible) from the current main suspect's items,
+    /// skipping banned items and items not allowed as clues. It must run after
+    /// GetRandomMainSuspectItems.
     /// </summary>
     public List<cSuspectItemData> GetClues(int nClues)
     {
         //Check that we dont go out of bounds.
         if(nClues >= m_MainItems.Count)
         {
-            // Keeps at least one main item out of the clues. There is no cap on the filtered bag
-            // size, so the request can still exceed the eligible items.
+            // Keeps at least one main item out of the clues. The eligible items cap the request
+            // again below, once the bag is filled.
             nClues = m_MainItems.Count - 1;
         }
 
@@ -162,6 +163,11 @@ public class cSuspectData : ScriptableObject, IRemoteAsset
             {
                 m_ItemsBag.Add(itemData);
             }
+        }
+
+        if(nClues > m_ItemsBag.GetNumberOfElements())
+        {
+            nClues = m_ItemsBag.GetNumberOfElements();
         }
 
         //Pick from the bag of cool suspect items.

@@ -71,12 +71,16 @@ public class ParadeTests : GameTest
 		return picked;
 	}
 
-	/// <summary>With the clues for a parade saved, the game started again: the title enters the parade.</summary>
-	void EnterParade()
+	/// <summary>
+	/// With the clues for a parade saved, the game started again (or, in this session, the environment screen entered and
+	/// left): the title enters the parade.
+	/// </summary>
+	void EnterParade(bool restart = true)
 	{
 		for (int i = 0; i < Main.GameManager.m_EconomyData.m_CluesNeededForIdentityParade; i++) Main.SaveDataPlayer.IncrementClues();
 		Main.TimeManager.MarkSaveDirty();
-		Restart();
+		if (restart) Restart();
+		else foreach (cButton.eButton button in new[] { cButton.eButton.ENTER_ENVIRONMENT_SCREEN, cButton.eButton.TITLE_SCREEN_ENTER }) { m_Host.Press(button); m_Host.Wait(1f); }
 		Assert.Equal(cGameManager.eState.IDENTITY_PARADE, Main.GameManager.m_State);
 		m_Host.Wait(IntroTime);
 	}
@@ -146,6 +150,19 @@ public class ParadeTests : GameTest
 		// Each decoy shares as many clues as the suspect data gives it (never all of them).
 		int[] shared = Parade.m_SuspectPanels.Where(s => s != crimeLord).Select(s => clues.Count(c => Wears(s, c.item, c.colour))).OrderBy(n => n).ToArray();
 		Assert.Equal(itemsInCommon.Select(n => System.Math.Min(n, clues.Count - 1)).OrderBy(n => n).ToArray(), shared);
+	}
+
+	[Fact]
+	public void FewerItemsFitForCluesThanCluePanelsShowEachClueOnce()
+	{
+		// Suspect data whose heads, legs and glasses never make clues: a crime lord has two items fit for clues (hair and top,
+		// or top and hat, which bars the hair), one fewer than the clue panels.
+		foreach (string item in new[] { "FaceHead", "LegsJeans", "LegsShorts", "GlassesSunglasses" })
+			Main.GameManager.m_SuspectData.m_SuspectCategories.SelectMany(c => c.m_SuspectItems).Single(i => i.name == item).m_CanBeUsedForClue = false;
+		EnterParade(false);
+		string[] clues = Line(m_Host.Screen(), "clues").Split(", ");
+		Assert.Equal(2, clues.Distinct().Count());
+		Assert.Equal(2, clues.Length);
 	}
 
 	[Fact]
