@@ -291,11 +291,11 @@ public class cIdentikitObject : MonoBehaviour
                     data = item.m_ClueParentColour;
                 }
 
-                // A swapped material still receives the colour below, so the tint applies to the
-                // new material.
+                // A swapped material is copied for this renderer, so the colour below tints the
+                // copy and never the material asset that other suspects share.
                 if( data.m_Material != null )
                 {
-                    materials[ i ] = data.m_Material;
+                    materials[ i ] = new Material( data.m_Material );
                 }
 
                 materials[ i ].SetColor( Main.GameManager.m_SuspectData.m_ColourStringHash, data.m_Colour );

@@ -166,6 +166,23 @@ public class ParadeTests : GameTest
 	}
 
 	[Fact]
+	public void SuspectsKeepTheirOwnColoursWhenTheColoursShareOneMaterial()
+	{
+		// The suspect colours swap in one material of the art, which they all share.
+		Material shared = new Material((Shader)null);
+		foreach (cSuspectColourData colour in Main.GameManager.m_SuspectData.m_SuspectColours) colour.m_Material = shared;
+		EnterParade(false);
+		// Each suspect's head shows a skin colour, its top a clothes colour.
+		cSuspectData data = Main.GameManager.m_SuspectData;
+		foreach (cSuspectPanel suspect in Parade.m_SuspectPanels)
+		{
+			Transform[] parts = suspect.m_SuspectInstance.GetComponentsInChildren<Transform>(true);
+			Assert.Contains(Colour(parts.Single(t => t.name == "FaceHead mesh")), data.m_SkinColours.Select(c => c.m_Colour));
+			Assert.DoesNotContain(Colour(parts.Single(t => t.name.StartsWith("Top") && t.childCount > 1).GetChild(0)), data.m_SkinColours.Select(c => c.m_Colour));
+		}
+	}
+
+	[Fact]
 	public void PickingTheCrimeLordCatchesItWithItsNameAndColours()
 	{
 		EnterParade();
