@@ -114,7 +114,7 @@ public class cIdentikitObject : MonoBehaviour
 
     public void ProcessItemForBuildingInChildren( cSuspectItemData item, cIdentikitObject root, bool clue )
     {
-        ProcessBuildingItem( item, root, clue );
+        ProcessItemForBuilding( item, root, clue );
         ProcessItemForBuildingInChildrenRecursive( item, root, clue, m_Transform );
     }
 
@@ -230,7 +230,7 @@ public class cIdentikitObject : MonoBehaviour
 
     public void ProcessItemForColoursInChildren( cSuspectItemData item, bool clue )
     {
-        ProcessColourItem( item, clue );
+        ProcessItemForColours( item, clue );
         ProcessItemForColoursInChildrenRecursive( item, clue, m_Transform );
     }
 

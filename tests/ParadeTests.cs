@@ -150,6 +150,8 @@ public class ParadeTests : GameTest
 		// Each decoy shares as many clues as the suspect data gives it (never all of them).
 		int[] shared = Parade.m_SuspectPanels.Where(s => s != crimeLord).Select(s => clues.Count(c => Wears(s, c.item, c.colour))).OrderBy(n => n).ToArray();
 		Assert.Equal(itemsInCommon.Select(n => System.Math.Min(n, clues.Count - 1)).OrderBy(n => n).ToArray(), shared);
+		// Each clue panel's mannequin is built once, by its own part.
+		Assert.All(Parade.m_ClueParents, p => Assert.Single(p.m_SuspectInstance.GetComponentsInChildren<Transform>(true), t => t.name == "Mannequin"));
 	}
 
 	[Fact]
