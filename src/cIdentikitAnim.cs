@@ -67,9 +67,12 @@ public class cIdentikitAnim : MonoBehaviour
         m_Animator.SetInteger( m_AnimIndexStringHash, nAnimIndex );
         m_Animator.speed = UnityEngine.Random.Range( 0.9f, 1.1f );
 
-        // Disable and re-enable this object, resetting the animator completely.
+        // Disable and re-enable this object, resetting the animator completely; OnEnable zeroes
+        // the timer, so the one drawn above is put back.
+        float fTimer = m_fTimer;
         gameObject.SetActive( false );
         gameObject.SetActive( true );
+        m_fTimer = fTimer;
 
         m_nLastAnim = nAnimIndex;
     }

@@ -155,6 +155,22 @@ public class ParadeTests : GameTest
 	}
 
 	[Fact]
+	public void EachSuspectChangesItsIdleAnimationAtMostOnceASecond()
+	{
+		EnterParade();
+		// Each change draws a new speed for the suspect's animator; over three seconds, at most four draws.
+		Animator[] animators = Parade.m_SuspectPanels.Select(s => s.m_SuspectInstance.GetComponent<cIdentikitAnim>().m_Animator).ToArray();
+		float[] speeds = animators.Select(a => a.speed).ToArray();
+		int[] changes = new int[animators.Length];
+		WaitUntil(() => false, 3f, () =>
+		{
+			for (int i = 0; i < animators.Length; i++)
+				if (animators[i].speed != speeds[i]) { changes[i]++; speeds[i] = animators[i].speed; }
+		});
+		Assert.All(changes, n => Assert.InRange(n, 0, 4));
+	}
+
+	[Fact]
 	public void FewerItemsFitForCluesThanCluePanelsShowEachClueOnce()
 	{
 		// Suspect data whose heads, legs and glasses never make clues: a crime lord has two items fit for clues (hair and top,
