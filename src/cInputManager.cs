@@ -62,8 +62,8 @@ public class cInputManager : MonoBehaviour
 	/// </summary>
 	private const int msc_TouchInputMask = 0xFFFF;
 	/// <summary>
-	/// Bits 8 to 15 plus bit 16: the gameplay blockers and GameEventSystem switch off the event
-	/// system; AdFramework, Tutorial and Purchasing leave it on.
+	/// Bits 0 to 7 and 16 to 23: AdFramework, Tutorial, Purchasing and GameEventSystem switch off
+	/// the event system; the gameplay blockers (bits 8 to 15) stop only the touch processing.
 	/// </summary>
 	private const int msc_EventSystemMask = 0xFF00FF;
 
