@@ -18,6 +18,11 @@ public class cCharacter : MonoBehaviour {
         Init();
     }
 
+    // The material cloned in Init belongs to this character alone, so it goes with it.
+    private void OnDestroy() {
+        Destroy( m_Material );
+    }
+
     /// <summary>
     /// This may run several times, from Awake and from every setter, but it does its work only
     /// once. It assumes at least one MeshRenderer exists among the children, including inactive
