@@ -114,7 +114,7 @@ public class cIdentikitObject : MonoBehaviour
 
     public void ProcessItemForBuildingInChildren( cSuspectItemData item, cIdentikitObject root, bool clue )
     {
-        ProcessBuildingItem( item, root, clue );
+        ProcessItemForBuilding( item, root, clue );
         ProcessItemForBuildingInChildrenRecursive( item, root, clue, m_Transform );
     }
 
@@ -230,7 +230,7 @@ public class cIdentikitObject : MonoBehaviour
 
     public void ProcessItemForColoursInChildren( cSuspectItemData item, bool clue )
     {
-        ProcessColourItem( item, clue );
+        ProcessItemForColours( item, clue );
         ProcessItemForColoursInChildrenRecursive( item, clue, m_Transform );
     }
 
@@ -291,11 +291,11 @@ public class cIdentikitObject : MonoBehaviour
                     data = item.m_ClueParentColour;
                 }
 
-                // A swapped material still receives the colour below, so the tint applies to the
-                // new material.
+                // A swapped material is copied for this renderer, so the colour below tints the
+                // copy and never the material asset that other suspects share.
                 if( data.m_Material != null )
                 {
-                    materials[ i ] = data.m_Material;
+                    materials[ i ] = new Material( data.m_Material );
                 }
 
                 materials[ i ].SetColor( Main.GameManager.m_SuspectData.m_ColourStringHash, data.m_Colour );

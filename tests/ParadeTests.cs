@@ -71,12 +71,16 @@ public class ParadeTests : GameTest
 		return picked;
 	}
 
-	/// <summary>With the clues for a parade saved, the game started again: the title enters the parade.</summary>
-	void EnterParade()
+	/// <summary>
+	/// With the clues for a parade saved, the game started again (or, in this session, the environment screen entered and
+	/// left): the title enters the parade.
+	/// </summary>
+	void EnterParade(bool restart = true)
 	{
 		for (int i = 0; i < Main.GameManager.m_EconomyData.m_CluesNeededForIdentityParade; i++) Main.SaveDataPlayer.IncrementClues();
 		Main.TimeManager.MarkSaveDirty();
-		Restart();
+		if (restart) Restart();
+		else foreach (cButton.eButton button in new[] { cButton.eButton.ENTER_ENVIRONMENT_SCREEN, cButton.eButton.TITLE_SCREEN_ENTER }) { m_Host.Press(button); m_Host.Wait(1f); }
 		Assert.Equal(cGameManager.eState.IDENTITY_PARADE, Main.GameManager.m_State);
 		m_Host.Wait(IntroTime);
 	}
@@ -146,6 +150,54 @@ public class ParadeTests : GameTest
 		// Each decoy shares as many clues as the suspect data gives it (never all of them).
 		int[] shared = Parade.m_SuspectPanels.Where(s => s != crimeLord).Select(s => clues.Count(c => Wears(s, c.item, c.colour))).OrderBy(n => n).ToArray();
 		Assert.Equal(itemsInCommon.Select(n => System.Math.Min(n, clues.Count - 1)).OrderBy(n => n).ToArray(), shared);
+		// Each clue panel's mannequin is built once, by its own part.
+		Assert.All(Parade.m_ClueParents, p => Assert.Single(p.m_SuspectInstance.GetComponentsInChildren<Transform>(true), t => t.name == "Mannequin"));
+	}
+
+	[Fact]
+	public void EachSuspectChangesItsIdleAnimationAtMostOnceASecond()
+	{
+		EnterParade();
+		// Each change draws a new speed for the suspect's animator; over three seconds, at most four draws.
+		Animator[] animators = Parade.m_SuspectPanels.Select(s => s.m_SuspectInstance.GetComponent<cIdentikitAnim>().m_Animator).ToArray();
+		float[] speeds = animators.Select(a => a.speed).ToArray();
+		int[] changes = new int[animators.Length];
+		WaitUntil(() => false, 3f, () =>
+		{
+			for (int i = 0; i < animators.Length; i++)
+				if (animators[i].speed != speeds[i]) { changes[i]++; speeds[i] = animators[i].speed; }
+		});
+		Assert.All(changes, n => Assert.InRange(n, 0, 4));
+	}
+
+	[Fact]
+	public void FewerItemsFitForCluesThanCluePanelsShowEachClueOnce()
+	{
+		// Suspect data whose heads, legs and glasses never make clues: a crime lord has two items fit for clues (hair and top,
+		// or top and hat, which bars the hair), one fewer than the clue panels.
+		foreach (string item in new[] { "FaceHead", "LegsJeans", "LegsShorts", "GlassesSunglasses" })
+			Main.GameManager.m_SuspectData.m_SuspectCategories.SelectMany(c => c.m_SuspectItems).Single(i => i.name == item).m_CanBeUsedForClue = false;
+		EnterParade(false);
+		string[] clues = Line(m_Host.Screen(), "clues").Split(", ");
+		Assert.Equal(2, clues.Distinct().Count());
+		Assert.Equal(2, clues.Length);
+	}
+
+	[Fact]
+	public void SuspectsKeepTheirOwnColoursWhenTheColoursShareOneMaterial()
+	{
+		// The suspect colours swap in one material of the art, which they all share.
+		Material shared = new Material((Shader)null);
+		foreach (cSuspectColourData colour in Main.GameManager.m_SuspectData.m_SuspectColours) colour.m_Material = shared;
+		EnterParade(false);
+		// Each suspect's head shows a skin colour, its top a clothes colour.
+		cSuspectData data = Main.GameManager.m_SuspectData;
+		foreach (cSuspectPanel suspect in Parade.m_SuspectPanels)
+		{
+			Transform[] parts = suspect.m_SuspectInstance.GetComponentsInChildren<Transform>(true);
+			Assert.Contains(Colour(parts.Single(t => t.name == "FaceHead mesh")), data.m_SkinColours.Select(c => c.m_Colour));
+			Assert.DoesNotContain(Colour(parts.Single(t => t.name.StartsWith("Top") && t.childCount > 1).GetChild(0)), data.m_SkinColours.Select(c => c.m_Colour));
+		}
 	}
 
 	[Fact]
