@@ -447,6 +447,30 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 					m_FTUELogged[i]								= 0;
 				}
 			}
+
+			// The name table is repaired row by row, as the loot items are, so rows that
+			// match keep the names already used.
+			if (m_RobberNamesUsed == null || 
+				m_RobberNamesUsed.Length != 10)
+			{
+				m_RobberNamesUsed								= new bool[10][][];
+			}
+			for (int iEnv = 0; iEnv < 10; iEnv++)
+			{
+				if (m_RobberNamesUsed[iEnv] 			== null || 
+					m_RobberNamesUsed[iEnv].Length 		!= 2)
+				{
+					m_RobberNamesUsed[iEnv]						= new bool[2][];
+				}
+				for (int iRobberNameType = 0; iRobberNameType < 2; iRobberNameType++)
+				{
+					if (m_RobberNamesUsed[iEnv][iRobberNameType] 			== null || 
+						m_RobberNamesUsed[iEnv][iRobberNameType].Length 	!= 50)
+					{
+						m_RobberNamesUsed[iEnv][iRobberNameType]	= new bool[50];
+					}
+				}
+			}
 		}
 
 		/// <summary>

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -80,5 +82,28 @@ public class SaveDataTests : GameTest
 		Restart();
 		Assert.Equal(1, Main.SaveDataPlayer.GetRobbersCaught());
 		Assert.Equal(eLootBagRarity.COMMON, Main.LootBagManager.GetLootBag(0).m_Rarity);
+	}
+
+	/// <summary>An older save: its robber name table empty (null), or holding fewer names; the game repairs it as it loads and names robbers.</summary>
+	[Theory]
+	[InlineData(0)]
+	[InlineData(3)]
+	public void AnOlderSavesRobberNameTableIsRepairedAsItLoads(int names)
+	{
+		CatchARobber(eLootBagRarity.RARE);
+		m_Host.Step();
+		m_Host.Shutdown();
+
+		string file = Path.Combine(m_SaveDir, "ffsvg01_Player.ffg");
+		XDocument save = XDocument.Load(file);
+		XElement table = save.Root.Elements().Single(e => e.Name.LocalName == "m_RobberNamesUsed");
+		if (names == 0) table.ReplaceWith(new XElement(table.Name, new XAttribute(XName.Get("nil", "http://www.w3.org/2001/XMLSchema-instance"), true)));
+		else foreach (XElement row in table.Descendants().Where(e => e.Name.LocalName == "ArrayOfboolean")) row.Elements().Skip(names).Remove();
+		save.Save(file);
+		m_Host.Boot(cHost.FindDataFolder(), m_SaveDir);
+
+		Assert.Equal(1, Main.SaveDataPlayer.GetRobbersCaught());
+		cEnvironmentData london = Main.EnvironmentManager.GetEnvironmentData(eEnvironment.ENVIRONMENT_1);
+		for (int i = 0; i < london.GetRobberNamesCount(eRobberNameType.FIRST); i++) Assert.Matches("^\\S+ \\S+$", Main.RobberNameGenerator.GetRandomRobberName());
 	}
 }
