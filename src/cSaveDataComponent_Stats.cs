@@ -161,8 +161,8 @@ public class cSaveDataComponent_Stats : cSaveDataComponent
 				}
 				// Two clues give 2 / 3.0, about 0.67.
 				saveDataAchievements.SetAchievementProgress( cSaveDataComponent_Achievements.cAchievements.eAchievements.COLLECT_3_CLUES_AGENT, totalCluesFound / 3.0f, false );
+				saveDataAchievements.ResubmitCompletedAchievements();
 			}
-			Main.SaveDataComponentAchievements.ResubmitCompletedAchievements();
 		}
 
 		public void CommitStatsToSaveDataWithAchievements()

@@ -106,4 +106,20 @@ public class SaveDataTests : GameTest
 		cEnvironmentData london = Main.EnvironmentManager.GetEnvironmentData(eEnvironment.ENVIRONMENT_1);
 		for (int i = 0; i < london.GetRobberNamesCount(eRobberNameType.FIRST); i++) Assert.Matches("^\\S+ \\S+$", Main.RobberNameGenerator.GetRandomRobberName());
 	}
+
+	/// <summary>
+	/// The commit at a run's end (cCharacterController's) moves the run's stats into the totals and saves them, though the
+	/// scene has no achievements component.
+	/// </summary>
+	[Fact]
+	public void ARunsStatsAreCommittedAndSavedWithoutTheAchievementsComponent()
+	{
+		Main.SaveDataStats.SetTempStat(cSaveDataComponent_Stats.eStats.PLAYER_SCORE, 30);
+		Main.SaveDataComponentAchievements = null;
+		Main.SaveDataComponentStats.CommitStatsToSaveDataWithAchievements();
+		Assert.Equal(0, Main.SaveDataStats.GetStatAsInt(cSaveDataComponent_Stats.eStats.PLAYER_SCORE, cSaveDataComponent_Stats.eStatType.TEMP_STAT));
+
+		Restart();
+		Assert.Equal(30, Main.SaveDataStats.GetStatAsInt(cSaveDataComponent_Stats.eStats.PLAYER_SCORE));
+	}
 }
