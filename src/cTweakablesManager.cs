@@ -69,6 +69,7 @@ public class cTweakablesManager : MonoBehaviour
         = new Dictionary<string, string>() 
         { 
             { "RemovedAds", "remove_adverts_01" },
+            { "VIP_Pass", "vip_pass_01" },
             { "CoinDoubler", "coin_doubler_01" },
         };
 

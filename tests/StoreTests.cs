@@ -202,7 +202,7 @@ public class StoreTests : GameTest
 
 	/// <summary>
 	/// The real-money items show the catalogue's names and descriptions; for a price the market's last one, kept from an
-	/// earlier start, else N/A; a sale in the remote data badges that item alone.
+	/// earlier start, else N/A; a sale in the remote data badges that item alone, one for the VIP pass (not sold here) none.
 	/// </summary>
 	[Fact]
 	public void StoreItemsShowTheirNamesPricesAndSales()
@@ -215,7 +215,7 @@ public class StoreTests : GameTest
 			File.Copy(file, to);
 		}
 		string tweakables = Path.Combine(data, "server", "remotedata", "tweakables.xml");
-		File.WriteAllText(tweakables, File.ReadAllText(tweakables).Replace("<CoinDoubler>0<", "<CoinDoubler>25<"));
+		File.WriteAllText(tweakables, File.ReadAllText(tweakables).Replace("<CoinDoubler>0<", "<CoinDoubler>25<").Replace("<VIP_Pass>0<", "<VIP_Pass>10<"));
 		PlayerPrefs.SetString("RealMoney_" + FatStore.COIN_PACK_MEGA_ITEM_ID + System.Environment.NewLine, "$9.99");
 		PlayerPrefs.Save();
 		m_Host.Shutdown();
