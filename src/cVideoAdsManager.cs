@@ -119,6 +119,11 @@ public class cVideoAdsManager : MonoBehaviour
                 }
                 else
                 {
+                    if ( m_ControllingPage != cPage.ePage.NOT_SET )
+                    {
+                        Main.UIManager.ShowPage( m_ControllingPage );
+                    }
+
                     ShowNoAdAvailable();
                     m_ViewAttempted = false;
                 }

@@ -144,6 +144,27 @@ public class AdvertTests : GameTest
 		Assert.True(Shown(cPage.ePage.RESULTS_SCREEN));
 	}
 
+	/// <summary>
+	/// A video whose page is hidden for the view (a call the game's pages can make) but which the network serves nothing
+	/// for, at a place with no fallback: the page comes back under the no-ad popup.
+	/// </summary>
+	[Fact]
+	public void AVideoServedNoAdShowsItsHiddenPageAgainUnderTheNoAdPopup()
+	{
+		RunToTheContinuePopup();
+		m_Host.Press(cButton.eButton.CONTINUE_POPUP_DISMISS);
+		m_Host.Wait(1f);
+		AdFrameworkInterface.TestGivesAd("ResultsDoubleReward", 0, 1);
+		Main.VideoAdsManager.AttemptToWatchVideo(cVideoAdsManager.eAdType.RESULTS_DOUBLE_REWARD, cGameManager.eState.NONE, cPage.ePage.RESULTS_SCREEN);
+		m_Host.Wait(1f);
+
+		Assert.True(Shown(cPage.ePage.NO_ADVERTS_SCREEN));
+		Assert.True(Shown(cPage.ePage.RESULTS_SCREEN));
+		Assert.True(m_Host.Press(cButton.eButton.NO_ADS_OK));
+		m_Host.Wait(1f);
+		Assert.True(m_Host.Offers(cButton.eButton.RESULTS_TITLESCREEN));
+	}
+
 	[Fact]
 	public void AFindTheRobberVideoAfterAMissGivesAnotherThrow()
 	{

@@ -32,6 +32,8 @@ public class AdFrameworkInterface : MonoBehaviour
 
 	// Ads given by a test: location -> reward
 	private static Dictionary<string, int> s_TestAds = new Dictionary<string, int>();
+	// Of those, the errors their rewarded videos answer with: location -> error (0 for none)
+	private static Dictionary<string, int> s_TestAdErrors = new Dictionary<string, int>();
 
 	private Dictionary<string, cLocation> m_Locations = new Dictionary<string, cLocation>();
 	private Dictionary<string, int> m_InterstitialsShown = new Dictionary<string, int>();
@@ -45,21 +47,25 @@ public class AdFrameworkInterface : MonoBehaviour
 	private bool m_bShowing;
 	private string m_ShowingCurrency;
 	private int m_ShowingReward;
+	private int m_ShowingError;
 	private bool m_bBannerShowing;
 
 	/// <summary>
 	/// A test's own call: the next request for an ad at location (a rewarded video, an
-	/// interstitial, a banner or the offer wall) gets one, and a rewarded video pays reward.
+	/// interstitial, a banner or the offer wall) gets one, and a rewarded video pays reward; a
+	/// rewarded video given an error answers it with the reward (0 when the network served nothing).
 	/// </summary>
-	public static void TestGivesAd( string location, int reward )
+	public static void TestGivesAd( string location, int reward, int error = 0 )
 	{
 		s_TestAds[location] = reward;
+		s_TestAdErrors[location] = error;
 	}
 
 	// The game closes: ads given and not yet requested go with it.
 	void OnDestroy()
 	{
 		s_TestAds.Clear();
+		s_TestAdErrors.Clear();
 	}
 
 	void Update()
@@ -70,7 +76,12 @@ public class AdFrameworkInterface : MonoBehaviour
 			m_bShowing = false;
 			if ( m_ShowingCurrency != null )
 			{
-				string message = JsonSerializer.Serialize( new Dictionary<string, int> { { m_ShowingCurrency, m_ShowingReward } } );
+				Dictionary<string, int> answer = new Dictionary<string, int> { { m_ShowingCurrency, m_ShowingReward } };
+				if ( m_ShowingError != 0 )
+				{
+					answer["error"] = m_ShowingError;
+				}
+				string message = JsonSerializer.Serialize( answer );
 				GameObject.Find( CallbackObject ).SendMessage( "RewardGivenCallBack", message );
 			}
 		}
@@ -93,7 +104,9 @@ public class AdFrameworkInterface : MonoBehaviour
 		}
 
 		m_ShowingReward = s_TestAds[location];
+		m_ShowingError = s_TestAdErrors[location];
 		s_TestAds.Remove( location );
+		s_TestAdErrors.Remove( location );
 		m_ShowingCurrency = currency;
 		m_bShowing = true;
 		Debug.Log( "Ad framework: showing the ad given for " + location );
