@@ -176,13 +176,13 @@ public class cSafeRegionHelper : MonoBehaviour
                         positionAdjustmentY = -safeBottom;
                     break;
                     case eHelperType.LEFT:
-                        positionAdjustmentX = safeLeft;
+                        positionAdjustmentX = -safeLeft;
                     break;
                     case eHelperType.RIGHT:
-                        positionAdjustmentX = -safeRight;
+                        positionAdjustmentX = safeRight;
                     break;
                     case eHelperType.LEFT_AND_RIGHT:
-                        positionAdjustmentX = (m_fRightBorder - m_fLeftBorder) * 0.5f;
+                        positionAdjustmentX = (m_fLeftBorder - m_fRightBorder) * 0.5f;
                     break;
                     case eHelperType.TOP_AND_BOTTOM:
                         positionAdjustmentY = (m_fBottomBorder - m_fTopBorder) * 0.5f;
@@ -194,7 +194,7 @@ public class cSafeRegionHelper : MonoBehaviour
                     default:
                     {
                         positionAdjustmentY = (m_fBottomBorder - m_fTopBorder) * 0.5f;
-                        positionAdjustmentX = (m_fRightBorder - m_fLeftBorder) * 0.5f;
+                        positionAdjustmentX = (m_fLeftBorder - m_fRightBorder) * 0.5f;
                     }
                     break;
                 }

@@ -166,7 +166,8 @@ public class cUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Stored even without a manager, and recalculated at once when one exists.
+    /// Stored even without a manager, and recalculated at once when one has started; else its
+    /// Start applies them.
     /// </summary>
     public static void SetSafeAreas(float fTop, float fBottom, float fLeft, float fRight)
     {
@@ -174,7 +175,7 @@ public class cUIManager : MonoBehaviour
         m_SafeBorderBottom = fBottom;
         m_SafeBorderLeft = fLeft;
         m_SafeBorderRight = fRight;
-        if (Main.UIManager)
+        if (Main.UIManager && Main.UIManager.m_UIHolder)
         {
             Main.UIManager.RecalculateUIBorders();
         }
