@@ -167,8 +167,8 @@ public class cScrollViewScroller : MonoBehaviour
 			float clampedValue = Mathf.Clamp( targetValue, minValue, maxValue );
 
 			m_fAutoScrollFromValue = GetCurrentNormalizedScrollValue();
-			// Divides by zero when content and viewport are the same size along the axis.
-			m_fAutoScrollToValue = Mathf.Clamp01( ( clampedValue - minValue ) / ( maxValue - minValue ) );
+			// Content and viewport of the same size along the axis give 0.
+			m_fAutoScrollToValue = Mathf.InverseLerp( minValue, maxValue, clampedValue );
 		}
 		else
 		{
@@ -181,7 +181,7 @@ public class cScrollViewScroller : MonoBehaviour
 			float clampedValue = Mathf.Clamp( targetValue, minValue, maxValue );
 
 			m_fAutoScrollFromValue = GetCurrentNormalizedScrollValue();
-			m_fAutoScrollToValue = Mathf.Clamp01( ( clampedValue - minValue ) / ( maxValue - minValue ) );
+			m_fAutoScrollToValue = Mathf.InverseLerp( minValue, maxValue, clampedValue );
 		}
 
 		m_fAutoScrollDuration = CalculateTimeBetweenValues( m_fAutoScrollFromValue, m_fAutoScrollToValue );

@@ -67,6 +67,16 @@ public class CharacterTests : GameTest
 		Assert.Equal(Character(RoyalGuard).m_CharacterPrefab.name + "(Clone)", PlayerModel());
 	}
 
+	/// <summary>On a screen tall enough for the whole list (its viewport as high as its content), the list opens in place.</summary>
+	[Fact]
+	public void AListNoHigherThanItsViewOpensInPlace()
+	{
+		cScrollViewScroller scroller = Main.CharacterScreen.m_ContentHandler.m_ScrollView;
+		scroller.m_ViewportRectTrans.sizeDelta = scroller.m_ContentRectTrans.sizeDelta;
+		EnterCharacters();
+		Assert.False(float.IsNaN(scroller.m_ContentRectTrans.localPosition.y));
+	}
+
 	[Fact]
 	public void CollectingAllOfACharactersItemsUnlocksItWithTheUnlockScreen()
 	{
