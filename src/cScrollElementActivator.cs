@@ -57,9 +57,9 @@ public class cScrollElementActivator : MonoBehaviour
 
         // Get scroll position in pixels
         float posInPixels;
-        // A normalized value of 1 is the start of the content and 0 is the end; with 2000 content
-        // and 800 viewport, 0.5 gives 600 pixels.
-        posInPixels = (1 - normscroll) * maxScrollValue;
+        // A vertical normalized value of 1 is the start of the content and 0 is the end, a horizontal
+        // one the other way round; with 2000 content and 800 viewport, 0.5 gives 600 pixels.
+        posInPixels = (m_ScrollView.m_bHorizontalScrollStyle ? normscroll : 1 - normscroll) * maxScrollValue;
 
         // Offset the calculations by the height of the element plus a small buffer 
         float scrollMinimum = posInPixels - m_fHolderSizeBuffer - m_fElementSize;

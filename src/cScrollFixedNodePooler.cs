@@ -57,8 +57,9 @@ public class cScrollFixedNodePooler : MonoBehaviour
 			m_ScrollView.m_ContentRectTrans.sizeDelta = new Vector2( 0.0f, m_fTotalContentSize );
 		}
 		
-		// Starts at normalized 1, which for a vertical scroll rect is the top of the content.
-		m_ScrollView.SetNormalizedScrollValue( 1.0f );
+		// Starts at the first slot: normalized 1 for a vertical scroll rect (the top of the content),
+		// 0 for a horizontal one (its left end).
+		m_ScrollView.SetNormalizedScrollValue( m_ScrollView.m_bVerticalScrollStyle ? 1.0f : 0.0f );
 		
 		PopulatePools();
 		
@@ -199,12 +200,12 @@ public class cScrollFixedNodePooler : MonoBehaviour
 	public void ScrollToIndex( int index, bool bInstantly = false )
 	{
 		int iLastIndex = m_iNodeMaxTotal - 1;
-		// Inverted because normalized 1 is the first index in the vertical layout; e.g. 500 slots,
-		// index 0 gives 499/499 = 1.
-		int iCalculatedIndex = iLastIndex - index; 
+		// Inverted in the vertical layout because normalized 1 is its first index; e.g. 500 slots,
+		// index 0 gives 499/499 = 1. Horizontally normalized 0 is the first index.
+		int iCalculatedIndex = m_ScrollView.m_bVerticalScrollStyle ? iLastIndex - index : index;
 
-		// Divides by zero when m_iNodeMaxTotal is 1.
-		float fScrollToValue = ( (float)iCalculatedIndex / (float)iLastIndex );
+		// A single slot has nowhere to scroll and gives 0.
+		float fScrollToValue = iLastIndex > 0 ? ( (float)iCalculatedIndex / (float)iLastIndex ) : 0.0f;
 		
 		m_ScrollView.ScrollToValue( fScrollToValue );
 	}

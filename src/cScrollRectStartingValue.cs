@@ -21,6 +21,12 @@ public class cScrollRectStartingValue : MonoBehaviour
 		ResetScrollViewLater();
 	}
 
+	private void OnDisable()
+	{
+		// Disabling the object stops the pending reset, so the next enable must start it again.
+		m_WillResetScrollView = false;
+	}
+
 	public void ResetScrollViewLater()
 	{
 		// The flag stops several enables or calls from starting more than one pending reset;
