@@ -177,7 +177,8 @@ public class cPopupManager : MonoBehaviour
             Main.GameManager.m_State = m_PreviousState;
         }
 
-        if (bProcessQueue)
+        // While another popup still shows, the stacked and queued ones wait for it to be hidden.
+        if (bProcessQueue && m_CurrentPopup == ePopup.NOT_SHOWN)
         {
             if (m_PopupStack.Count > 0)
             {

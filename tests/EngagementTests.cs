@@ -115,6 +115,19 @@ public class EngagementTests : GameTest
 		}
 	}
 
+	/// <summary>A popup queued behind rate-me (as the bag results queue theirs) comes after its answer, though a popup not shown was closed meanwhile.</summary>
+	[Fact]
+	public void APopupQueuedBehindRateMeOutlivesTheCloseOfOneNotShown()
+	{
+		Main.PopupManager.TryShowPopup(cPopupManager.ePopup.RATE_ME_SCREEN_TITLE);
+		Main.PopupManager.TryShowPopup(cPopupManager.ePopup.ALLOW_NOTIFICATIONS_SCREEN, true);
+		Main.PopupManager.HidePopup(cPopupManager.ePopup.CONTINUE);
+		m_Host.Wait(1f);
+		Assert.True(m_Host.Press(cButton.eButton.RATE_ME_SCREEN_LATER));
+		m_Host.Wait(1f);
+		Assert.True(PageShown(cPage.ePage.ALLOW_NOTIFICATIONS_SCREEN));
+	}
+
 	//=============================================================================================
 	// The publisher message and more games
 	//=============================================================================================
