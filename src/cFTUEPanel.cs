@@ -21,6 +21,8 @@ public class cFTUEPanel : MonoBehaviour, IAwake {
 	private bool m_SavedOverrideSorting;
 	private int m_SavedSortingLayerID;
 	private int m_SavedSortingOrder;
+	private int m_SavedCanvasSortingLayerID;
+	private int m_SavedCanvasSortingOrder;
 	private float m_SavedZPosition;
 
 	private bool m_SavedActive;
@@ -86,10 +88,8 @@ public class cFTUEPanel : MonoBehaviour, IAwake {
 
 			if (m_Canvas != null) {
 				m_SavedOverrideSorting = m_Canvas.overrideSorting;
-				// When both a SortingGroup and a Canvas are present, these fields overwrite the
-				// group's saved values, so the group is restored with the canvas values.
-				m_SavedSortingLayerID = m_Canvas.sortingLayerID;
-				m_SavedSortingOrder = m_Canvas.sortingOrder;
+				m_SavedCanvasSortingLayerID = m_Canvas.sortingLayerID;
+				m_SavedCanvasSortingOrder = m_Canvas.sortingOrder;
 				m_Canvas.overrideSorting = true;
 				m_Canvas.sortingLayerID = m_SortingLayer.id;
 				m_Canvas.sortingOrder = m_SortingOrder;
@@ -118,8 +118,8 @@ public class cFTUEPanel : MonoBehaviour, IAwake {
 
 			if (m_Canvas != null) {
 				m_Canvas.overrideSorting = m_SavedOverrideSorting;
-				m_Canvas.sortingLayerID = m_SavedSortingLayerID;
-				m_Canvas.sortingOrder = m_SavedSortingOrder;
+				m_Canvas.sortingLayerID = m_SavedCanvasSortingLayerID;
+				m_Canvas.sortingOrder = m_SavedCanvasSortingOrder;
 			}
 		}
 	}

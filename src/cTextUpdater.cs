@@ -58,6 +58,11 @@ public class cTextUpdater : MonoBehaviour
         LocalizationManager.OnLocalizeEvent += ForceUpdate;
     }
 
+    void OnDestroy()
+    {
+        LocalizationManager.OnLocalizeEvent -= ForceUpdate;
+    }
+
     private void Start()
     {
         // When updates are disabled, the call below still draws the label once. Later refreshes
