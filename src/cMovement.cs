@@ -247,8 +247,8 @@ public class cMovement : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Turns a direction into the neighbouring lane; nothing happens at the outer lanes ONE and
-	/// FIVE or for NONE.
+	/// Turns a direction into the neighbouring lane; nothing happens for NONE, or past the outer
+	/// lanes ONE and FIVE for a runner that stands in one, not changing lanes.
 	/// </summary>
 	public void ChangeLane(eLaneDirection direction, bool instant = false)
 	{
@@ -256,7 +256,7 @@ public class cMovement : MonoBehaviour
 		{
 			if (direction == eLaneDirection.RIGHT)
 			{
-				if (m_CurrentLane < eLane.FIVE)
+				if (m_CurrentLane < eLane.FIVE || m_TargetLane < eLane.FIVE)
 				{
 					ChangeLane(m_CurrentLane + 1, instant);
 					m_LastDirection = eLaneDirection.RIGHT;
@@ -264,7 +264,7 @@ public class cMovement : MonoBehaviour
 			}
 			else
 			{
-				if (m_CurrentLane > eLane.ONE)
+				if (m_CurrentLane > eLane.ONE || m_TargetLane > eLane.ONE)
 				{
 					ChangeLane(m_CurrentLane - 1, instant);
 					m_LastDirection = eLaneDirection.LEFT;

@@ -24,9 +24,25 @@ public class ChaseTests : GameTest
 		// Past the right edge, then past the left edge (the tutorial's next stop asks for a swipe left).
 		for (int i = 0; i < 3; i++) { m_Host.Swipe(Right); m_Host.Wait(0.2f); }
 		Assert.Equal(eLane.RIGHT, movement.m_CurrentLane);
+		// Two quick flicks, left then back right while leaving the edge lane, turn the change round as from any other lane.
+		Flick(Left);
+		Flick(Right);
+		Assert.Equal(eLane.MID_RIGHT, movement.m_TargetLane);
+		m_Host.Wait(0.2f);
+		Assert.Equal(eLane.RIGHT, movement.m_CurrentLane);
 		for (int i = 0; i < 6; i++) { m_Host.Swipe(Left); m_Host.Wait(0.2f); }
 		Assert.Equal(eLane.LEFT, movement.m_CurrentLane);
 		Assert.Equal(eLane.LEFT, movement.m_TargetLane);
+	}
+
+	/// <summary>A finger flicked a short way that way within a frame, quicker than the start's swipe.</summary>
+	void Flick(Vector2 direction)
+	{
+		Vector2 middle = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+		Input.SetTouches(new Touch { fingerId = 0, position = middle, phase = TouchPhase.Began });
+		m_Host.Step();
+		Input.SetTouches(new Touch { fingerId = 0, position = middle + direction * 100f, phase = TouchPhase.Ended });
+		m_Host.Step();
 	}
 
 	[Fact]
