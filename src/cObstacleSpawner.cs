@@ -130,6 +130,7 @@ public class cObstacleSpawner : MonoBehaviour {
 
                     PlaceObstacle( obstacle, lane );
                     Main.FTUEManager.ProgressCurrentStage();
+                    m_SpawnData.Clear();
                 }
 
                 m_CurrentDistance += 3;

@@ -97,6 +97,20 @@ public class TutorialTests : GameTest
 		Assert.False(Main.FTUEManager.IsFTUEActive());
 	}
 
+	[Fact]
+	public void TwoTutorialObstaclesInTheSameLaneAreBothPutOut()
+	{
+		// The tutorial's officer put in its henchman's lane, the middle one.
+		Main.ObstacleSpawner.m_FTUEStages.Single(s => s.m_Obstacle == eObstacle.OFFICER).m_Lane = eLane.MID;
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		Assert.True(WaitUntil(TutorialShown, 20f, Watch));
+		m_Host.Swipe(Right);
+		m_Host.Wait(0.5f);
+		Assert.True(WaitUntil(TutorialShown, 20f, Watch));
+		Assert.Equal("Gameplay5_SwipeLeft", StageName());
+		Assert.Equal("HENCHMAN MID, OFFICER MID", SeenObstacles());
+	}
+
 	/// <summary>Runs the current tutorial's stages to their end, as its screens and buttons move it on; returns how many.</summary>
 	static int FinishTutorial()
 	{
