@@ -214,7 +214,8 @@ public class cLevelManager : MonoBehaviour, IUpdateComponent
 			//ensure that the components are enabled
 			DoUpdate(0.0f);
 			
-			// Preparing a fresh game discards any continue that was still pending.
+			// Preparing a fresh game discards any continue that was still prepared or pending.
+			m_AwaitingContinue = false;
 			m_DoContinue = false;
 		}
 	}
