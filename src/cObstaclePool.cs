@@ -24,6 +24,7 @@ public class cObstaclePool {
     public void Init( Transform dummyParent = null ) {
 
         m_Pool = new List<cPooledObstacle>( m_StartingCapacity );
+        m_NextIndex = 0;
 
         for ( int i = 0 ; i < m_StartingCapacity ; i++ ) {
 
@@ -47,6 +48,7 @@ public class cObstaclePool {
         }
 
         m_Pool.Clear();
+        m_NextIndex = 0;
     }
 
 
