@@ -118,17 +118,8 @@ public class cRobber : MonoBehaviour, ICollisionListener
 
     private void Awake()
     {
-        // Must run before the component lookups below so the collider list includes the freshly
-        // spawned model's colliders.
+        // Spawns the model and looks up the collision listeners and the collider list with it.
         UpdateRobberPrefab();
-
-        cCollision[] l_NearCollisionArray = GetComponentsInChildren<cCollision>();
-        for (int l_Index = 0, l_Count = l_NearCollisionArray.Length; l_Index < l_Count; ++l_Index)
-        {
-            l_NearCollisionArray[l_Index].m_Listener = this;
-        }
-
-        m_Colliders = GetComponentsInChildren<Collider>();
 
         m_Movement = GetComponent<cMovement>();
 
@@ -148,15 +139,24 @@ public class cRobber : MonoBehaviour, ICollisionListener
 
         if(m_RobberObj != null)
 		{
-            // The previous model is destroyed so only one model lives under the scale holder;
-            // m_Animation and m_CharacterScript are re-fetched from the new one.
-            Destroy(m_RobberObj);
+            // The previous model is destroyed at once so only one model lives under the scale
+            // holder; m_Animation, m_CharacterScript, the collision listeners and the collider list
+            // are re-fetched with the new one.
+            DestroyImmediate(m_RobberObj);
 		}
 
         m_RobberObj = (GameObject)Instantiate(l_Robber, m_ScaleHolder);
 
 		m_Animation = m_RobberObj.GetComponentInChildren<Animation>();
         m_CharacterScript = m_RobberObj.GetComponentInChildren<cCharacter>();
+
+        cCollision[] l_NearCollisionArray = GetComponentsInChildren<cCollision>();
+        for (int l_Index = 0, l_Count = l_NearCollisionArray.Length; l_Index < l_Count; ++l_Index)
+        {
+            l_NearCollisionArray[l_Index].m_Listener = this;
+        }
+
+        m_Colliders = GetComponentsInChildren<Collider>();
     }
 
     public void DoUpdate(float fDeltaTime)
