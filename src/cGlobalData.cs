@@ -58,8 +58,8 @@ public static class cGlobalData
         //Append Commas
         int stringLength = speedString.string_builder.Length;
         // Commas are inserted from the right every three digits, e.g. 1234567 becomes 1,234,567. A
-        // leading minus sign counts as a digit, so -123 becomes -,123.
-        for (int i = stringLength - 3; i > 0; i -= 3)
+        // leading minus sign is not a digit, so -123 stays -123.
+        for (int i = stringLength - 3; i > (number < 0 ? 1 : 0); i -= 3)
         {
             speedString.string_builder.Insert(i, ",");
         }
