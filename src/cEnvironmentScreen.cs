@@ -165,8 +165,9 @@ public class cEnvironmentScreen : MonoBehaviour, IAwake
 
     public void SetEnvironment(eEnvironment environment)
     {
-        // Selecting the location already shown does nothing, so the padlock cannot be replayed.
-        if (m_CurrentlySelectedEnvironment == environment)
+        // Selecting the location already shown does nothing, so the padlock cannot be replayed,
+        // unless its unlock is the one queued: then it refreshes to play the padlock.
+        if (m_CurrentlySelectedEnvironment == environment && m_QueuedEnvironment != environment)
             return;
 
         m_CurrentlySelectedEnvironment = environment;

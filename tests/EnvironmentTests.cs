@@ -39,6 +39,26 @@ public class EnvironmentTests : GameTest
 	}
 
 	[Fact]
+	public void AnUnlockQueuedForTheAreaInViewPlaysAndLetsThePlayerLeave()
+	{
+		// The player looked at New York, still locked, and left; then New York is unlocked with its unlock queued for the screen.
+		m_Host.Press(cButton.eButton.ENTER_ENVIRONMENT_SCREEN);
+		m_Host.Wait(1f);
+		m_Host.Swipe(Left);
+		Assert.Contains("\"New York\"", m_Host.Screen());
+		m_Host.Press(cButton.eButton.EXIT_ENVIRONENT_SCREEN);
+		m_Host.Wait(1f);
+		Main.EnvironmentManager.UnlockEnvironment(eEnvironment.ENVIRONMENT_2, true);
+
+		// Back on the screen the unlock plays once its wait is over, and the screen answers again.
+		m_Host.Press(cButton.eButton.ENTER_ENVIRONMENT_SCREEN);
+		m_Host.Wait(3f);
+		Assert.False(Main.EnvironmentScreen.IsBlockingInput());
+		m_Host.Press(cButton.eButton.EXIT_ENVIRONENT_SCREEN);
+		Assert.True(WaitUntil(() => Main.GameManager.m_State == cGameManager.eState.TITLE_SCREEN, 2f));
+	}
+
+	[Fact]
 	public void RobberNamesDoNotRepeatWhileUnusedNamesRemain()
 	{
 		cEnvironmentData london = Main.EnvironmentManager.GetEnvironmentData(eEnvironment.ENVIRONMENT_1);
