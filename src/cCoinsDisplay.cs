@@ -34,6 +34,12 @@ public class cCoinsDisplay : MonoBehaviour
     void OnEnable()
     {
 		Main.Coins.Subscribe(onBalanceChanged);
+		// A refresh queued before the display was disabled stopped with it: it is queued again.
+		if (m_bWillRefresh)
+		{
+			m_bWillRefresh = false;
+			RefreshLater();
+		}
     }
 
     void OnDisable()

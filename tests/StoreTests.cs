@@ -113,6 +113,22 @@ public class StoreTests : GameTest
 		Assert.Equal(won.ToString(), display.m_Text.text);
 	}
 
+	/// <summary>Coins that come in the frame the coins panel is hidden show once it is back, and so do later ones.</summary>
+	[Fact]
+	public void CoinsThatComeAsTheCoinsPanelHidesShowWhenItIsBack()
+	{
+		cCoinsDisplay display = Object.FindObjectOfType<cCoinsDisplay>();
+		Main.Coins.DepositReward(50, "Test");
+		Main.TopBarScreen.SetPanelsVisible(false, false, false);
+		m_Host.Wait(1f);
+		Main.TopBarScreen.SetPanelsVisible(false, false, true);
+		m_Host.Wait(1f);
+		Assert.Equal(Main.Coins.PersistedBalance.ToString(), display.m_Text.text);
+		Main.Coins.DepositReward(50, "Test");
+		m_Host.Wait(1f);
+		Assert.Equal(Main.Coins.PersistedBalance.ToString(), display.m_Text.text);
+	}
+
 	[Fact]
 	public void BlindBagShortOfCoinsShowsNotEnoughCoinsAndTakesNothing()
 	{
