@@ -40,9 +40,10 @@ public class cSuspectPanel : MonoBehaviour
 		// Moves the whole instance onto the parent's layer so the camera that renders the parent
 		// also renders it.
 		cGlobalData.SetLayerRecursively( m_SuspectInstance.m_Transform, m_IdentikitParent.gameObject.layer );
-		// Re-collects identikit objects, including inactive ones, for the highlighting loops; the
-		// list is cleared by Clear first.
-		GetComponentsInChildren( true, m_Objects );
+		// Re-collects the new instance's identikit objects, including inactive ones, for the
+		// highlighting loops; the list is cleared by Clear first, and the old instance, destroyed
+		// only at the end of the frame, is left out.
+		m_SuspectInstance.GetComponentsInChildren( true, m_Objects );
 	}
 
 	public void GetClues( ref System.Collections.Generic.List<cSuspectItemData> items, ref System.Collections.Generic.Dictionary <cSuspectItemData, cIdentikitObject > clues )
@@ -78,7 +79,7 @@ public class cSuspectPanel : MonoBehaviour
 		}
 
 		cGlobalData.SetLayerRecursively( m_SuspectInstance.m_Transform, m_IdentikitParent.gameObject.layer );
-		GetComponentsInChildren( true, m_Objects );
+		m_SuspectInstance.GetComponentsInChildren( true, m_Objects );
 	}
 
 	public void UpdateHighlighting( cIdentityParadeScreen.cHighlightData offHightlight, cIdentityParadeScreen.cHighlightData onHighlight )
