@@ -42,8 +42,13 @@ public class cAchievementItem : MonoBehaviour
 
     void Awake()
     {
-        // The handler is subscribed on Awake, and nothing shown ever unsubscribes it.
+        // The handler is subscribed on Awake, and unsubscribed when the row is destroyed.
         LocalizationManager.OnLocalizeEvent += UpdateText;
+    }
+
+    void OnDestroy()
+    {
+        LocalizationManager.OnLocalizeEvent -= UpdateText;
     }
 
     void OnEnable()

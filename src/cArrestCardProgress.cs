@@ -39,6 +39,11 @@ public class cArrestCardProgress : MonoBehaviour
 		}
 	}
 
+	void OnDestroy()
+	{
+		cSaveDataComponent_Player.cSaveDataPlayer.OnRobbersCaughtChanged -= UpdateProgress;
+	}
+
 	void OnEnable()
 	{
 		// Snaps straight to the saved count on enable, so reopening the screen never replays the

@@ -64,6 +64,15 @@ public class ArrestCardTests : GameTest
 		Assert.Equal(1, Main.SaveDataPlayer.GetFreeGiftsReceived());
 	}
 
+	/// <summary>A card gone with the game that closed is no longer called when the robbers caught change.</summary>
+	[Fact]
+	public void ACardGoneWithTheGameIsNoLongerCalled()
+	{
+		Restart();
+		foreach (System.Delegate handler in cSaveDataComponent_Player.cSaveDataPlayer.OnRobbersCaughtChanged.GetInvocationList())
+			if (handler.Target is UnityEngine.Object card) Assert.True(card != null);
+	}
+
 	/// <summary>Short of the card, the button opens nothing and spends nothing; over it, only the card's robbers are spent.</summary>
 	[Fact]
 	public void TheFreeGiftOpensOnlyWhenTheCardIsFull()
