@@ -18,8 +18,8 @@ public class cArrestCardDisplay : cArrestCardProgress
         // call the base implementation
         base.UpdateProgress(robbersCaught, instant);
 
-        // play card animation if complete
-        if ((robbersCaught > 0) && (m_fTargetProgress >= 1.0f))
+        // play card animation if complete (the count the base resolved: -1 reads it from save data)
+        if ((m_LastRobbersCaught > 0) && (m_fTargetProgress >= 1.0f))
         {
             m_FreeGiftAnimation.Play();
             m_ArrestCardAnimation.Play();

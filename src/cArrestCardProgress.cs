@@ -26,7 +26,7 @@ public class cArrestCardProgress : MonoBehaviour
 	private float m_fLerpTime = 0.5f;
 
 	private int m_LastRobbersNeeded = -1;
-	private int m_LastRobbersCaught = -1;
+	protected int m_LastRobbersCaught = -1;
 
 	// Use this for initialization
 	void Start ()

@@ -1,5 +1,7 @@
+using System.Linq;
 using I2.Loc;
 using TMPro;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -62,6 +64,19 @@ public class ArrestCardTests : GameTest
 		Assert.Equal(1, Main.SaveDataPlayer.GetClues());
 		Assert.Equal(0, Main.SaveDataPlayer.GetRobbersCaught());
 		Assert.Equal(1, Main.SaveDataPlayer.GetFreeGiftsReceived());
+	}
+
+	/// <summary>A full card plays its free gift effects, and a pickup landing on it keeps them playing.</summary>
+	[Fact]
+	public void AFullCardKeepsItsFreeGiftEffectsWhenAPickupLands()
+	{
+		cArrestCardDisplay card = Main.UIManager.TryGetPage(cPage.ePage.TITLE_SCREEN).GetComponentInChildren<cArrestCardDisplay>();
+		GameObject effects = card.GetComponentsInChildren<Transform>(true).Single(t => t.name == "m_FreeGiftPFX").gameObject;
+		CatchRobbers(Economy.GetCaughtRobbersForLootBag());
+		Assert.True(effects.activeSelf);
+
+		card.GetComponentInChildren<cPickupDestination>().PickupKilled(1);
+		Assert.True(effects.activeSelf);
 	}
 
 	/// <summary>A card gone with the game that closed is no longer called when the robbers caught change.</summary>
