@@ -1058,7 +1058,7 @@ public class cButton : MonoBehaviour, IUIBackButtonListener
 			}
 			case eButton.HIT_THE_ROBBER_VIDEO:
 			{
-				Main.GameManager.StartState( cGameManager.eState.TRANSITION_TO_GAME );
+				Main.VideoAdsManager.AttemptToWatchVideo( cVideoAdsManager.eAdType.FIND_THE_ROBBER, cGameManager.eState.HIT_THE_ROBBER );
 				break;
 			}
 		}

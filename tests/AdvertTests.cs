@@ -144,9 +144,14 @@ public class AdvertTests : GameTest
 		Assert.True(Shown(cPage.ePage.RESULTS_SCREEN));
 	}
 
-	[Fact]
-	public void AFindTheRobberVideoAfterAMissGivesAnotherThrow()
+	/// <summary>The video button after a miss, of either value the scene may give it (the find-the-robber or the hit-the-robber screen's).</summary>
+	[Theory]
+	[InlineData(cButton.eButton.FIND_THE_ROBBER_WATCH_VIDEO)]
+	[InlineData(cButton.eButton.HIT_THE_ROBBER_VIDEO)]
+	public void AFindTheRobberVideoAfterAMissGivesAnotherThrow(cButton.eButton video)
 	{
+		foreach (cButton button in Main.FindTheRobberScreen.m_WatchVideoObject.GetComponentsInChildren<cButton>(true))
+			if (button.m_Button == cButton.eButton.FIND_THE_ROBBER_WATCH_VIDEO) button.m_Button = video;
 		RunToTheRobber();
 		Assert.True(ThrowToMiss());
 		m_Host.Wait(2f);
@@ -155,7 +160,7 @@ public class AdvertTests : GameTest
 		Assert.Contains("m_FailureText=\"" + I2.Loc.ScriptLocalization.UI_FindTheRobber.FailureCommon + "\"", m_Host.Screen());
 
 		AdFrameworkInterface.TestGivesAd("FindTheRobber", Reward("FindTheRobber"));
-		m_Host.Press(cButton.eButton.FIND_THE_ROBBER_WATCH_VIDEO);
+		Assert.True(m_Host.Press(video));
 		m_Host.Wait(1f);
 
 		Assert.Equal(cGameManager.eState.HIT_THE_ROBBER, Main.GameManager.m_State);
