@@ -95,9 +95,12 @@ public class cFindTheRobberScreen : MonoBehaviour, IAwake {
 	
 	public void OnAwake () {
 		int iEnvironmentCount = Main.EnvironmentManager.m_iEnvironmentCount;
-		// The capacity is only a hint. Nothing here adds entries, so backgrounds are toggled only
-		// for indices that something else inserts.
+		// One background per environment, from its data, under the environment parent; OnEnable
+		// shows the current environment's.
 		m_EnvironmentBackgrounds = new Dictionary<int, GameObject>( iEnvironmentCount );
+		for (int i = 0; i < iEnvironmentCount; i++) {
+			m_EnvironmentBackgrounds.Add( i, Instantiate( Main.EnvironmentManager.GetEnvironmentData( (eEnvironment)i ).m_FTRBackgroundPrefab, m_EnvironmentParent, false ) );
+		}
 		
 		Main.FindTheRobberScreen = this;
 	}

@@ -32,6 +32,10 @@ public class StageTests : GameTest
 		Assert.True(RunToTheStageEndIn(eLane.LEFT));
 		Assert.Equal(cGameManager.eState.HIT_THE_ROBBER, Main.GameManager.m_State);
 		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.FIND_THE_ROBBER_SCREEN));
+		// Its background, one per area, is the current area's alone.
+		Transform backgrounds = Main.FindTheRobberScreen.m_EnvironmentParent;
+		Assert.Equal(Main.EnvironmentManager.m_iEnvironmentCount, backgrounds.childCount);
+		Assert.Equal(new[] { (int)Main.SaveDataPlayer.GetCurrentEnvironment() }, Enumerable.Range(0, backgrounds.childCount).Where(i => backgrounds.GetChild(i).gameObject.activeSelf));
 		int score = player.GetScore();
 		Assert.True(score >= distance * Main.GameManager.m_GameData.m_PointsPerYard / Main.GameManager.m_GameData.m_DistancePerYard);
 
