@@ -30,6 +30,8 @@ public class cResultsScreen : MonoBehaviour, IAwake
     public void OnAwake()
     {
         Main.ResultsScreen = this;
+        // The first results of a session count up from the best score saved before it.
+        m_nLastHighscore = Main.SaveDataPlayer.GetHighScore();
     }
 
     void OnEnable()
@@ -101,8 +103,8 @@ public class cResultsScreen : MonoBehaviour, IAwake
             m_Confetti.SetActive(true);
             m_GameOverText.SetText(ScriptLocalization.UI_Results.NewHighscore);
 
-            // m_nLastHighscore still holds the best score saved when the screen last closed, so
-            // the best text starts from the previous record.
+            // m_nLastHighscore still holds the best score saved when the screen last closed (or
+            // when the game started), so the best text starts from the previous record.
             m_HighScoreText.SetText(ScriptLocalization.UI_TitleScreen.Best_, (float)m_nLastHighscore);
         }
         else

@@ -143,6 +143,27 @@ public class StageTests : GameTest
 		Assert.False(offered());
 	}
 
+	/// <summary>In the first results of a session, a new best counts up from the best saved before: its effect comes as the tally passes it.</summary>
+	[Fact]
+	public void ANewBestInASessionsFirstResultsCountsUpFromTheSavedBest()
+	{
+		PastTheGameplayTutorial();
+		Main.SaveDataPlayer.TrySetHighScore(3);
+		Main.TimeManager.MarkSaveDirty();
+		Restart();
+		UnityEngine.Random.InitState(5);
+		cCharacterController player = Main.CharacterController;
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		Assert.True(Dodge(() => player.GetScore() > 3, 30f));
+		Assert.True(WaitUntil(() => Main.GameManager.m_State == cGameManager.eState.RESULTS_SCREEN || m_Host.Press(cButton.eButton.CONTINUE_POPUP_DISMISS), 30f));
+		Assert.True(WaitUntil(() => Main.GameManager.m_State == cGameManager.eState.RESULTS_SCREEN, 5f));
+
+		Assert.Contains("\"BEST: 3\"", m_Host.Screen());
+		GameObject effect = Main.ResultsScreen.GetComponentsInChildren<Transform>(true).Single(t => t.name == "m_HighScorePFX").gameObject;
+		Assert.True(WaitUntil(() => effect.activeSelf, 5f));
+		Assert.True(Tally() > 3);
+	}
+
 	[Fact]
 	public void TheRowsOfObstaclesFollowTheDifficultyStageOfEachStretchOfTheRun()
 	{
