@@ -270,10 +270,11 @@ public class cLootBagScreen : MonoBehaviour
             {
                 string watchText = ScriptLocalization.UI_TitleScreen.LootBagWatchVideo;
 
-                // Example: 1800 seconds gives 30 minutes and the "watch" text with that number;
-                // 1799 seconds gives 29 and the "finish" text instead.
-                int displayTimeMinutes = (int)(m_fTimeReduceAmount / 60.0f);
-                if(displayTimeMinutes >= 30)
+                // A video takes off at least 30 minutes (cLootBagManager.VideoWatched). Example:
+                // 1800 seconds or less gives 30 minutes and the "watch" text with that number; a
+                // bag with no more than that left gets the "finish" text instead.
+                int displayTimeMinutes = (int)(Mathf.Max(m_fTimeReduceAmount, 1800.0f) / 60.0f);
+                if(lootBag.m_Timer > displayTimeMinutes * 60.0f)
                 {
                     element.m_WatchButtonText.SetText(watchText, displayTimeMinutes);
                 }
