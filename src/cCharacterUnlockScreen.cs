@@ -59,6 +59,9 @@ public class cCharacterUnlockScreen : MonoBehaviour
     {
         if(m_CharacterObject != null)
             Destroy(m_CharacterObject);
+
+        // A celebration still waiting is dropped with the screen.
+        m_fTimer = 0.0f;
     }
 
 

@@ -149,8 +149,8 @@ public class cGameplayScreen : MonoBehaviour, IAwake
         m_CameraTimer = m_CameraTransitionTime;
         m_Timer = m_IntroTime;
 
-        // The start sound is timed one second before the intro ends; StartContinue reuses
-        // m_IntroTime here, not m_ContinueTime.
+        // The start sound is timed one second before the intro ends; StartContinue times it
+        // the same way from m_ContinueTime.
         Main.AudioManager.TryPlaySound(cAudioManager.eSound.RUN_START, m_IntroTime - 1f, true);
 
         // Clearing and stopping both systems hides particles left from the previous run.
@@ -170,7 +170,7 @@ public class cGameplayScreen : MonoBehaviour, IAwake
         // Only the continue countdown shows the timer digits; the intro keeps them hidden.
         m_TimerText.gameObject.SetActive(true);
         m_Timer = m_ContinueTime;
-        Main.AudioManager.TryPlaySound(cAudioManager.eSound.RUN_START, m_IntroTime - 1f, true);
+        Main.AudioManager.TryPlaySound(cAudioManager.eSound.RUN_START, m_ContinueTime - 1f, true);
         enabled = true;
     }
 
