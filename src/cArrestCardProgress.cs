@@ -26,7 +26,7 @@ public class cArrestCardProgress : MonoBehaviour
 	private float m_fLerpTime = 0.5f;
 
 	private int m_LastRobbersNeeded = -1;
-	private int m_LastRobbersCaught = -1;
+	protected int m_LastRobbersCaught = -1;
 
 	// Use this for initialization
 	void Start ()
@@ -37,6 +37,11 @@ public class cArrestCardProgress : MonoBehaviour
 		{
 			m_PickupDestination.m_OnPickupKilledEvent += PickupKilled;
 		}
+	}
+
+	void OnDestroy()
+	{
+		cSaveDataComponent_Player.cSaveDataPlayer.OnRobbersCaughtChanged -= UpdateProgress;
 	}
 
 	void OnEnable()

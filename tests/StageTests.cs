@@ -32,6 +32,10 @@ public class StageTests : GameTest
 		Assert.True(RunToTheStageEndIn(eLane.LEFT));
 		Assert.Equal(cGameManager.eState.HIT_THE_ROBBER, Main.GameManager.m_State);
 		Assert.True(Main.UIManager.IsPageActive(cPage.ePage.FIND_THE_ROBBER_SCREEN));
+		// Its background, one per area, is the current area's alone.
+		Transform backgrounds = Main.FindTheRobberScreen.m_EnvironmentParent;
+		Assert.Equal(Main.EnvironmentManager.m_iEnvironmentCount, backgrounds.childCount);
+		Assert.Equal(new[] { (int)Main.SaveDataPlayer.GetCurrentEnvironment() }, Enumerable.Range(0, backgrounds.childCount).Where(i => backgrounds.GetChild(i).gameObject.activeSelf));
 		int score = player.GetScore();
 		Assert.True(score >= distance * Main.GameManager.m_GameData.m_PointsPerYard / Main.GameManager.m_GameData.m_DistancePerYard);
 
@@ -139,6 +143,27 @@ public class StageTests : GameTest
 		Assert.True(WaitUntil(felled, 30f));
 		Assert.True(WaitUntil(results, 5f));
 		Assert.False(offered());
+	}
+
+	/// <summary>In the first results of a session, a new best counts up from the best saved before: its effect comes as the tally passes it.</summary>
+	[Fact]
+	public void ANewBestInASessionsFirstResultsCountsUpFromTheSavedBest()
+	{
+		PastTheGameplayTutorial();
+		Main.SaveDataPlayer.TrySetHighScore(3);
+		Main.TimeManager.MarkSaveDirty();
+		Restart();
+		UnityEngine.Random.InitState(5);
+		cCharacterController player = Main.CharacterController;
+		m_Host.Press(cButton.eButton.TITLE_SCREEN_PLAY);
+		Assert.True(Dodge(() => player.GetScore() > 3, 30f));
+		Assert.True(WaitUntil(() => Main.GameManager.m_State == cGameManager.eState.RESULTS_SCREEN || m_Host.Press(cButton.eButton.CONTINUE_POPUP_DISMISS), 30f));
+		Assert.True(WaitUntil(() => Main.GameManager.m_State == cGameManager.eState.RESULTS_SCREEN, 5f));
+
+		Assert.Contains("\"BEST: 3\"", m_Host.Screen());
+		GameObject effect = Main.ResultsScreen.GetComponentsInChildren<Transform>(true).Single(t => t.name == "m_HighScorePFX").gameObject;
+		Assert.True(WaitUntil(() => effect.activeSelf, 5f));
+		Assert.True(Tally() > 3);
 	}
 
 	[Fact]
