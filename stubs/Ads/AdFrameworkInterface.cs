@@ -30,10 +30,8 @@ public class AdFrameworkInterface : MonoBehaviour
 		public int m_InterstitialMax = -1;
 	}
 
-	// Ads given by a test: location -> reward
-	private static Dictionary<string, int> s_TestAds = new Dictionary<string, int>();
-	// Of those, the errors their rewarded videos answer with: location -> error (0 for none)
-	private static Dictionary<string, int> s_TestAdErrors = new Dictionary<string, int>();
+	// Ads given by a test: location -> the reward, and the error its rewarded video answers with (0 for none)
+	private static Dictionary<string, (int reward, int error)> s_TestAds = new Dictionary<string, (int reward, int error)>();
 
 	private Dictionary<string, cLocation> m_Locations = new Dictionary<string, cLocation>();
 	private Dictionary<string, int> m_InterstitialsShown = new Dictionary<string, int>();
@@ -57,15 +55,13 @@ public class AdFrameworkInterface : MonoBehaviour
 	/// </summary>
 	public static void TestGivesAd( string location, int reward, int error = 0 )
 	{
-		s_TestAds[location] = reward;
-		s_TestAdErrors[location] = error;
+		s_TestAds[location] = ( reward, error );
 	}
 
 	// The game closes: ads given and not yet requested go with it.
 	void OnDestroy()
 	{
 		s_TestAds.Clear();
-		s_TestAdErrors.Clear();
 	}
 
 	void Update()
@@ -103,10 +99,8 @@ public class AdFrameworkInterface : MonoBehaviour
 			return false;
 		}
 
-		m_ShowingReward = s_TestAds[location];
-		m_ShowingError = s_TestAdErrors[location];
+		( m_ShowingReward, m_ShowingError ) = s_TestAds[location];
 		s_TestAds.Remove( location );
-		s_TestAdErrors.Remove( location );
 		m_ShowingCurrency = currency;
 		m_bShowing = true;
 		Debug.Log( "Ad framework: showing the ad given for " + location );
