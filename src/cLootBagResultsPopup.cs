@@ -100,6 +100,7 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
 
     private bool m_CanGiveClue;
     private bool m_ClueGiven;
+    private bool m_ClueCounted;
 
     /// <summary>
     /// INVALID here means no state has been shown yet, so the first RefreshUI goes straight to
@@ -440,7 +441,12 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
         }
 
         m_VideoWatched = true;
-        RefreshUI();
+        // The currency case's Continue has already refreshed into the close; another refresh would
+        // restart the out-clip and drop the extra exit time.
+        if (m_State != eState.INVALID)
+        {
+            RefreshUI();
+        }
     }
 
     public eLootBagReward GetRewardType()
@@ -586,8 +592,9 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
         }
 
         // Clues stop counting at the number needed for the identity parade; extra clues still log
-        // analytics but add nothing.
-        if ( Main.SaveDataPlayer.GetClues() < Main.GameManager.m_EconomyData.m_CluesNeededForIdentityParade )
+        // analytics but add nothing, and fly no pickup.
+        m_ClueCounted = Main.SaveDataPlayer.GetClues() < Main.GameManager.m_EconomyData.m_CluesNeededForIdentityParade;
+        if ( m_ClueCounted )
         {
             Main.PickupManager.AddPickupAmount(cPickupManager.ePickupType.CLUES, 1);
             Main.SaveDataPlayer.IncrementClues();
@@ -598,8 +605,11 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
 
     private void SpawnCluePickup()
     {
-        Main.PickupManager.RemovePickupAmount(cPickupManager.ePickupType.CLUES, 1);
-        Main.PickupManager.SpawnUIPickup(cPickupManager.ePickupType.CLUES, cPickupManager.ePickupDestination.CLUES, cPickupManager.ePickupSource.LOOT_BAG_CLUE, 1);
+        if (m_ClueCounted)
+        {
+            Main.PickupManager.RemovePickupAmount(cPickupManager.ePickupType.CLUES, 1);
+            Main.PickupManager.SpawnUIPickup(cPickupManager.ePickupType.CLUES, cPickupManager.ePickupDestination.CLUES, cPickupManager.ePickupSource.LOOT_BAG_CLUE, 1);
+        }
     }
     
     /// <summary>
@@ -710,7 +720,7 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
                 m_ClueRootAnimation.enabled = false;
                 m_ClueRootAnimation.enabled = true;
                 m_fTransitionTimer = m_ClueOutClip.length;
-                // The clue pickup spawns as the clue panel leaves; GiveClue already counted it.
+                // The clue pickup spawns as the clue panel leaves, if GiveClue counted it.
                 SpawnCluePickup();
                 break;
 

@@ -165,10 +165,15 @@ namespace ElneRex.ZendeNor
 			if ( ( m_SocialPlayer != null ) && ( m_Avatar != null ) )
 			{
 				// GetAvatar fills m_Texture by reference. On true, each call builds a new sprite
-				// covering the whole texture with a centred pivot.
+				// covering the whole texture with a centred pivot, and destroys the one built before.
 				if ( m_SocialPlayer.GetAvatar( socialType, ref m_Texture ) )
 				{
-					m_Avatar.sprite = Sprite.Create( m_Texture, new Rect( 0, 0, m_Texture.width, m_Texture.height ), new Vector2( 0.5f, 0.5f ) );
+					if ( m_AvatarSprite != null )
+					{
+						Destroy( m_AvatarSprite );
+					}
+					m_AvatarSprite = Sprite.Create( m_Texture, new Rect( 0, 0, m_Texture.width, m_Texture.height ), new Vector2( 0.5f, 0.5f ) );
+					m_Avatar.sprite = m_AvatarSprite;
 				}
 			}
 		}
@@ -315,6 +320,7 @@ namespace ElneRex.ZendeNor
 
 		protected eSocialType m_SocialType;
 		protected Texture2D m_Texture;
+		protected Sprite m_AvatarSprite;
 		protected string m_LeaderboardName = string.Empty;
 	}
 }
