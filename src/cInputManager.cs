@@ -409,7 +409,7 @@ public class cInputManager : MonoBehaviour
 			m_fSwipeMinimumLength = m_InputReceiver.GetMinimumSwipeLength();
 			// The minimum length scales with screen density. Example: a receiver value of 15 on a
 			// 424 DPI screen becomes 30 px.
-			m_fSwipeMinimumLength *= ElneRex.EffectiveDPI.Value / 212.0f;	// Is 212.0f because cInputManager.m_fSwipeMinimumLength used to be hardcoded to 15.0f and this worked on most devices, but 15/212 == APD7,arbitrarily represents a 'small' handheld device
+			m_fSwipeMinimumLength *= ElneRex.EffectiveDPI.Value / 212.0f;	// Is 212.0f because cInputManager.m_fSwipeMinimumLength used to be hardcoded to 15.0f and this worked on most devices, and 212 DPI arbitrarily represents a 'small' handheld device
 		}
 		else if ( m_InputReceiver == receiver )
 		{
