@@ -351,7 +351,7 @@ public class cCharacterManager : MonoBehaviour
 					m_NumUnlockedCharacters++;						
 
 					// Check if we need to mark all of it's loot item as Unlocked.
-					for(int i = 0; i < 3; i++)
+					for(int i = 0; i < cGlobalData.NUM_LOOT_ITEMS; i++)
 					{
 						// Marks the first three loot slots as collected regardless of how many
 						// slots the character has, so unlocked characters drop out of the priority

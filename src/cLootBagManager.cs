@@ -26,7 +26,7 @@ public class cLootBagManager : MonoBehaviour, IResumeComponent, IUpdateComponent
 	/// <summary>
 	/// Four fixed slots. A slot is empty when its rarity is NOT_SET.
 	/// </summary>
-	private cLootBag[] m_LootBags = new cLootBag[4];
+	private cLootBag[] m_LootBags = new cLootBag[cGlobalData.NUM_LOOT_BAGS];
 
 	public ElneRex.cUserNotificationManager.cLocalNotification.cLocalNotificationContents [] m_LootBagNotifications;
 

@@ -139,49 +139,49 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 				m_PlayerSettings[i]	= false;
 			}
 			
-			m_CharacterLootItemsUnlocked						= new bool[100][];
+			m_CharacterLootItemsUnlocked						= new bool[cGlobalData.MAX_CHARACTERS][];
 			m_FindTheRobberWeightings							= new float[3];
 			m_LootBagRewardRaritiesReceived						= new int[4];
 			m_LootBagRaritiesReceived							= new int[4];
-			m_EnvironmentsUnlocked								= new bool[10];
-			m_CrimeLordSkinColours								= new int[10][];
-			m_CrimeLordHairColours								= new int[10][];
-			m_CrimeLordsCaught									= new int[10];
-			m_LootBagEnvironments								= new int[4];
-			m_LootBagRarities									= new int[4];
-			m_LootBagTimers										= new float[4];
+			m_EnvironmentsUnlocked								= new bool[cGlobalData.MAX_ENVIRONMENTS];
+			m_CrimeLordSkinColours								= new int[cGlobalData.MAX_ENVIRONMENTS][];
+			m_CrimeLordHairColours								= new int[cGlobalData.MAX_ENVIRONMENTS][];
+			m_CrimeLordsCaught									= new int[cGlobalData.MAX_ENVIRONMENTS];
+			m_LootBagEnvironments								= new int[cGlobalData.NUM_LOOT_BAGS];
+			m_LootBagRarities									= new int[cGlobalData.NUM_LOOT_BAGS];
+			m_LootBagTimers										= new float[cGlobalData.NUM_LOOT_BAGS];
 			m_LootBagCharacters									= new int[4];
 			m_FTUEAttempts										= new int[7];
 			m_FTUEStages										= new int[7];
 			m_FTUELogged										= new int[7];
 			// Indexed by environment (10), then name type (2), then name (50).
-			m_RobberNamesUsed									= new bool[10][][];
+			m_RobberNamesUsed									= new bool[cGlobalData.MAX_ENVIRONMENTS][][];
 			
-			for (int iEnv = 0; iEnv < 10; iEnv++)
+			for (int iEnv = 0; iEnv < cGlobalData.MAX_ENVIRONMENTS; iEnv++)
 			{
 				m_RobberNamesUsed[iEnv]							= new bool[2][];
 				
 				for (int iRobberNameType = 0; iRobberNameType < 2; iRobberNameType++)
 				{
-					m_RobberNamesUsed[iEnv][iRobberNameType]	= new bool[50];
+					m_RobberNamesUsed[iEnv][iRobberNameType]	= new bool[cGlobalData.MAX_ROBBER_NAMES];
 					
-					for (int iRobberName = 0; iRobberName < 50; iRobberName++)
+					for (int iRobberName = 0; iRobberName < cGlobalData.MAX_ROBBER_NAMES; iRobberName++)
 					{
 						m_RobberNamesUsed[iEnv][iRobberNameType][iRobberName] = false;
 					}
 				}
 				
 				// Six colour slots for each environment. -1 means no colour has been chosen yet.
-				m_CrimeLordSkinColours[iEnv]					= new int[ 6];
+				m_CrimeLordSkinColours[iEnv]					= new int[ cGlobalData.MAX_CRIME_LORDS];
 				
-				for (int iColour = 0; iColour < 6; iColour++)
+				for (int iColour = 0; iColour < cGlobalData.MAX_CRIME_LORDS; iColour++)
 				{
 					m_CrimeLordSkinColours[iEnv][iColour]		= -1;
 				}
 				
-				m_CrimeLordHairColours[iEnv]					= new int[ 6];
+				m_CrimeLordHairColours[iEnv]					= new int[ cGlobalData.MAX_CRIME_LORDS];
 				
-				for (int iColour = 0; iColour < 6; iColour++)
+				for (int iColour = 0; iColour < cGlobalData.MAX_CRIME_LORDS; iColour++)
 				{
 					m_CrimeLordHairColours[iEnv][iColour]		= -1;
 				}
@@ -190,11 +190,11 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 				m_CrimeLordsCaught[iEnv]						= 0;
 			}
 			
-			for (int i = 0; i < 100; i++)
+			for (int i = 0; i < cGlobalData.MAX_CHARACTERS; i++)
 			{
-				m_CharacterLootItemsUnlocked[i]					= new bool[3];
+				m_CharacterLootItemsUnlocked[i]					= new bool[cGlobalData.NUM_LOOT_ITEMS];
 				
-				for (int j = 0; j < 3; j++)
+				for (int j = 0; j < cGlobalData.NUM_LOOT_ITEMS; j++)
 				{
 					m_CharacterLootItemsUnlocked[i][j]			= false;
 				}
@@ -212,7 +212,7 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 				m_LootBagCharacters[i]							= -1;
 			}
 			
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < cGlobalData.NUM_LOOT_BAGS; i++)
 			{
 				m_LootBagEnvironments[i]						= -1;
 				m_LootBagRarities[i]							= -1;
@@ -258,20 +258,20 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 		{
 			// When the outer array is replaced, every entry is null, so the loop below rebuilds
 			// each inner row.
-			if (m_CharacterLootItemsUnlocked == null || m_CharacterLootItemsUnlocked.Length != 100)
+			if (m_CharacterLootItemsUnlocked == null || m_CharacterLootItemsUnlocked.Length != cGlobalData.MAX_CHARACTERS)
 			{
-				m_CharacterLootItemsUnlocked					= new bool[100][];
+				m_CharacterLootItemsUnlocked					= new bool[cGlobalData.MAX_CHARACTERS][];
 			}
 			// This loop also runs when the outer array was kept. That way a single short or null
 			// inner row is rebuilt without clearing the others.
-			for (int i = 0; i < 100; i++)
+			for (int i = 0; i < cGlobalData.MAX_CHARACTERS; i++)
 			{
 				if (m_CharacterLootItemsUnlocked[i] 			== null || 
-					m_CharacterLootItemsUnlocked[i].Length 		!= 3)
+					m_CharacterLootItemsUnlocked[i].Length 		!= cGlobalData.NUM_LOOT_ITEMS)
 				{
-					m_CharacterLootItemsUnlocked[i]					= new bool[3];
+					m_CharacterLootItemsUnlocked[i]					= new bool[cGlobalData.NUM_LOOT_ITEMS];
 					
-					for (int j = 0; j < 3; j++)
+					for (int j = 0; j < cGlobalData.NUM_LOOT_ITEMS; j++)
 					{
 						m_CharacterLootItemsUnlocked[i][j]			= false;
 					}
@@ -279,18 +279,18 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 			}
 			
 			if (m_CrimeLordSkinColours == null || 
-				m_CrimeLordSkinColours.Length != 10)
+				m_CrimeLordSkinColours.Length != cGlobalData.MAX_ENVIRONMENTS)
 			{
-				m_CrimeLordSkinColours							= new int[10][];
+				m_CrimeLordSkinColours							= new int[cGlobalData.MAX_ENVIRONMENTS][];
 			}
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < cGlobalData.MAX_ENVIRONMENTS; i++)
 			{
 				if (m_CrimeLordSkinColours[i] 		== null || 
-					m_CrimeLordSkinColours[i].Length != 6)
+					m_CrimeLordSkinColours[i].Length != cGlobalData.MAX_CRIME_LORDS)
 				{
-					m_CrimeLordSkinColours[i]					= new int[6];
+					m_CrimeLordSkinColours[i]					= new int[cGlobalData.MAX_CRIME_LORDS];
 					
-					for (int j = 0; j < 6; j++)
+					for (int j = 0; j < cGlobalData.MAX_CRIME_LORDS; j++)
 					{
 						m_CrimeLordSkinColours[i][j]			= -1;
 					}
@@ -298,18 +298,18 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 			}
 			
 			if (m_CrimeLordHairColours == null || 
-				m_CrimeLordHairColours.Length != 10)
+				m_CrimeLordHairColours.Length != cGlobalData.MAX_ENVIRONMENTS)
 			{
-				m_CrimeLordHairColours							= new int[10][];
+				m_CrimeLordHairColours							= new int[cGlobalData.MAX_ENVIRONMENTS][];
 			}
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < cGlobalData.MAX_ENVIRONMENTS; i++)
 			{
 				if (m_CrimeLordHairColours[i] 			== null || 
-					m_CrimeLordHairColours[i].Length 	!= 6)
+					m_CrimeLordHairColours[i].Length 	!= cGlobalData.MAX_CRIME_LORDS)
 				{
-					m_CrimeLordHairColours[i]					= new int[6];
+					m_CrimeLordHairColours[i]					= new int[cGlobalData.MAX_CRIME_LORDS];
 					
-					for (int j = 0; j < 6; j++)
+					for (int j = 0; j < cGlobalData.MAX_CRIME_LORDS; j++)
 					{
 						m_CrimeLordHairColours[i][j]			= -1;
 					}
@@ -350,55 +350,55 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 			}
 			
 			if (m_EnvironmentsUnlocked == null || 
-				m_EnvironmentsUnlocked.Length != 10)
+				m_EnvironmentsUnlocked.Length != cGlobalData.MAX_ENVIRONMENTS)
 			{
-				m_EnvironmentsUnlocked							= new bool[10];
+				m_EnvironmentsUnlocked							= new bool[cGlobalData.MAX_ENVIRONMENTS];
 				
-				for (int i = 0; i < 10; i++)
+				for (int i = 0; i < cGlobalData.MAX_ENVIRONMENTS; i++)
 				{
 					m_EnvironmentsUnlocked[i]					= false;
 				}
 			}
 			
 			if (m_CrimeLordsCaught == null || 
-				m_CrimeLordsCaught.Length != 10)
+				m_CrimeLordsCaught.Length != cGlobalData.MAX_ENVIRONMENTS)
 			{
-				m_CrimeLordsCaught								= new int[10];
+				m_CrimeLordsCaught								= new int[cGlobalData.MAX_ENVIRONMENTS];
 				
-				for (int i = 0; i < 10; i++)
+				for (int i = 0; i < cGlobalData.MAX_ENVIRONMENTS; i++)
 				{
 					m_CrimeLordsCaught[i]						= 0;
 				}
 			}
 			
 			if (m_LootBagEnvironments == null || 
-				m_LootBagEnvironments.Length != 4)
+				m_LootBagEnvironments.Length != cGlobalData.NUM_LOOT_BAGS)
 			{
-				m_LootBagEnvironments							= new int[4];
+				m_LootBagEnvironments							= new int[cGlobalData.NUM_LOOT_BAGS];
 				
-				for (int i = 0; i < 4; i++)
+				for (int i = 0; i < cGlobalData.NUM_LOOT_BAGS; i++)
 				{
 					m_LootBagEnvironments[i]					= -1;
 				}
 			}
 			
 			if (m_LootBagRarities == null || 
-				m_LootBagRarities.Length != 4)
+				m_LootBagRarities.Length != cGlobalData.NUM_LOOT_BAGS)
 			{
-				m_LootBagRarities								= new int[4];
+				m_LootBagRarities								= new int[cGlobalData.NUM_LOOT_BAGS];
 				
-				for (int i = 0; i < 4; i++)
+				for (int i = 0; i < cGlobalData.NUM_LOOT_BAGS; i++)
 				{
 					m_LootBagRarities[i]						= -1;
 				}
 			}
 			
 			if (m_LootBagTimers == null || 
-				m_LootBagTimers.Length != 4)
+				m_LootBagTimers.Length != cGlobalData.NUM_LOOT_BAGS)
 			{
-				m_LootBagTimers									= new float[4];
+				m_LootBagTimers									= new float[cGlobalData.NUM_LOOT_BAGS];
 				
-				for (int i = 0; i < 4; i++)
+				for (int i = 0; i < cGlobalData.NUM_LOOT_BAGS; i++)
 				{
 					m_LootBagTimers[i]							= 0.0f;
 				}
@@ -451,11 +451,11 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 			// The name table is repaired row by row, as the loot items are, so rows that
 			// match keep the names already used.
 			if (m_RobberNamesUsed == null || 
-				m_RobberNamesUsed.Length != 10)
+				m_RobberNamesUsed.Length != cGlobalData.MAX_ENVIRONMENTS)
 			{
-				m_RobberNamesUsed								= new bool[10][][];
+				m_RobberNamesUsed								= new bool[cGlobalData.MAX_ENVIRONMENTS][][];
 			}
-			for (int iEnv = 0; iEnv < 10; iEnv++)
+			for (int iEnv = 0; iEnv < cGlobalData.MAX_ENVIRONMENTS; iEnv++)
 			{
 				if (m_RobberNamesUsed[iEnv] 			== null || 
 					m_RobberNamesUsed[iEnv].Length 		!= 2)
@@ -465,9 +465,9 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 				for (int iRobberNameType = 0; iRobberNameType < 2; iRobberNameType++)
 				{
 					if (m_RobberNamesUsed[iEnv][iRobberNameType] 			== null || 
-						m_RobberNamesUsed[iEnv][iRobberNameType].Length 	!= 50)
+						m_RobberNamesUsed[iEnv][iRobberNameType].Length 	!= cGlobalData.MAX_ROBBER_NAMES)
 					{
-						m_RobberNamesUsed[iEnv][iRobberNameType]	= new bool[50];
+						m_RobberNamesUsed[iEnv][iRobberNameType]	= new bool[cGlobalData.MAX_ROBBER_NAMES];
 					}
 				}
 			}
@@ -1070,7 +1070,7 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 		/// </summary>
 		public void ResetNames(eEnvironment environment, eRobberNameType nameType)
 		{
-			for (int i = 0; i < m_NumPlayerSettings; i++)
+			for (int i = 0; i < cGlobalData.MAX_ROBBER_NAMES; i++)
 			{
 				m_RobberNamesUsed[(int) environment][(int) nameType][i] = false;
 			}
