@@ -66,9 +66,8 @@ public class cReward : MonoBehaviour
 
     public void SpawnReward(Vector3 spawnPosition, float fKillTime)
     {
-        // A cast of -1 stands for no currency. GiveReward then takes the reward-type branch,
-        // unless -1 equals NOT_SET.
-        SpawnReward(spawnPosition, (eCurrencyType)(-1), 0, fKillTime);
+        // No currency, so GiveReward takes the reward-type branch.
+        SpawnReward(spawnPosition, eCurrencyType.NOT_SET, 0, fKillTime);
     }
 
     public void GiveReward()
