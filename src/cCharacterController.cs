@@ -482,7 +482,7 @@ public class cCharacterController : MonoBehaviour, IReceiveInput, ICollisionList
 			Destroy(m_Character);
 		}
 
-		m_Character = Instantiate(characterPrefab, m_CharacterHolder, false) as GameObject;
+		m_Character = Instantiate(characterPrefab, m_CharacterHolder, false);
 		m_Animation = m_Character.GetComponentInChildren<Animation>();
 		m_CharacterScript = m_Character.GetComponentInChildren<cCharacter>(true);
 		m_CharacterScript.Init();

@@ -90,7 +90,7 @@ public class cEnvironmentManager : UnityEngine.MonoBehaviour
 				// Cache environment.
 				eEnvironment environment = (eEnvironment)i;
 				// Progression assumes each next environment is the enum value plus one.
-				eEnvironment nextEnvironment = (eEnvironment)(environment + 1);
+				eEnvironment nextEnvironment = environment + 1;
 
 				// Has already unlocked next environment.
 				if (Main.SaveDataPlayer.IsEnvironmentUnlocked(nextEnvironment))
@@ -133,7 +133,7 @@ public class cEnvironmentManager : UnityEngine.MonoBehaviour
 			Main.EnvironmentScreen.SetEnvironment(environment);
 
 			// Try the next one.
-			eEnvironment nextEnvironment = (eEnvironment)(environment + 1);
+			eEnvironment nextEnvironment = environment + 1;
 
 			// Check that we even HAVE the next environment.
 			if (!m_Environments.ContainsKey((int)nextEnvironment))
@@ -227,7 +227,7 @@ public class cEnvironmentManager : UnityEngine.MonoBehaviour
 		}
 
 		// If next environment is on the list then there is still more to catch.
-		eEnvironment nextEnvironment = (eEnvironment)(environment.m_EnvironmentType + 1);
+		eEnvironment nextEnvironment = environment.m_EnvironmentType + 1;
 		if (m_Environments.ContainsKey((int)nextEnvironment))
 		{
 			// Reached when the quota is met but the next environment is not yet unlocked.
@@ -251,7 +251,7 @@ public class cEnvironmentManager : UnityEngine.MonoBehaviour
 			eEnvironment environment = (eEnvironment)i;
 			// Returns the first environment whose next one is locked; with gaps in the unlocks
 			// this may not be the highest unlocked.
-			eEnvironment nextEnvironment = (eEnvironment)(environment + 1);
+			eEnvironment nextEnvironment = environment + 1;
 
 			// Has already unlocked next environment.
 			if (Main.SaveDataPlayer.IsEnvironmentUnlocked(nextEnvironment))

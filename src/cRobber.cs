@@ -145,7 +145,7 @@ public class cRobber : MonoBehaviour, ICollisionListener
             DestroyImmediate(m_RobberObj);
 		}
 
-        m_RobberObj = (GameObject)Instantiate(l_Robber, m_ScaleHolder);
+        m_RobberObj = Instantiate(l_Robber, m_ScaleHolder);
 
 		m_Animation = m_RobberObj.GetComponentInChildren<Animation>();
         m_CharacterScript = m_RobberObj.GetComponentInChildren<cCharacter>();
