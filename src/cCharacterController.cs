@@ -78,7 +78,7 @@ public class cCharacterController : MonoBehaviour, IReceiveInput, ICollisionList
 	public Transform m_PlayerControllerHolder;
 	public float m_fHitTheRobberEndTimer = 2.5f;
 	bool m_bUpdateBaton = false;
-	Vector3 m_bBatonStartPos;
+	Vector3 m_BatonStartPos;
 	Vector3 m_NewBatonRot;
 	float m_fBatonThrowTimer = 0.0f;
 	bool m_HitTheRobberEnded = false;

@@ -424,11 +424,11 @@ public class cRobber : MonoBehaviour, ICollisionListener
         m_newPosition.x = Mathf.Cos(m_fnewTime * Mathf.PI * (m_HitTheRobberMovementSpeed * 0.2f)) * 0.5f * m_MaxLaneWidth;
 
         // Margin used both for detecting the sway edges and for the player-alignment window.
-        float thingy = 0.25f;
+        float l_Margin = 0.25f;
 
         if(m_bPingPongDir == true)
 		{
-            if(m_newPosition.x + thingy > m_MaxLaneWidth * 0.5f)
+            if(m_newPosition.x + l_Margin > m_MaxLaneWidth * 0.5f)
 			{
                 // Counts edge touches so the find-the-robber tutorial only starts after
                 // m_FTUELaneCounter swings.
@@ -438,7 +438,7 @@ public class cRobber : MonoBehaviour, ICollisionListener
         }
         else
 		{
-            if (m_newPosition.x - thingy < -m_MaxLaneWidth * 0.5f)
+            if (m_newPosition.x - l_Margin < -m_MaxLaneWidth * 0.5f)
             {
                 m_nChangedDirCount++;
                 m_bPingPongDir = true;
@@ -449,8 +449,8 @@ public class cRobber : MonoBehaviour, ICollisionListener
         // toward the player's x until within the margin.
         if(m_nChangedDirCount >= m_FTUELaneCounter && m_bFTUEUpdateMovement && !Main.FTUEManager.HasFTUEBeenDone(cFTUEManager.eFTUEType.FIND_THE_ROBBER))
 		{
-            if (m_newPosition.x < Main.LevelManager.GetPlayer().m_CharacterHolder.parent.position.x + thingy
-                && m_newPosition.x > Main.LevelManager.GetPlayer().m_CharacterHolder.parent.position.x - thingy)
+            if (m_newPosition.x < Main.LevelManager.GetPlayer().m_CharacterHolder.parent.position.x + l_Margin
+                && m_newPosition.x > Main.LevelManager.GetPlayer().m_CharacterHolder.parent.position.x - l_Margin)
             {
                 m_bFTUEUpdateMovement = false;
                 Main.FTUEManager.AttemptToStartType(cFTUEManager.eFTUEType.FIND_THE_ROBBER);
