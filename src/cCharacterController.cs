@@ -283,7 +283,7 @@ public class cCharacterController : MonoBehaviour, IReceiveInput, ICollisionList
 			Main.RateMeManager.SetHasPassedAdditionalConditions(true);
 		}
 
-		PlayerPrefs.SetInt("prefs_key_runs_per_session", PlayerPrefs.GetInt("prefs_key_runs_per_session") + 1);
+		PlayerPrefs.SetInt(cGlobalData.PREFS_KEY_RUNS_PER_SESSION, PlayerPrefs.GetInt(cGlobalData.PREFS_KEY_RUNS_PER_SESSION) + 1);
 
 		// The score is written to the temp stats before the commit below, so it is included when
 		// the stats are committed.

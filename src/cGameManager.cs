@@ -110,7 +110,7 @@ public class cGameManager : MonoBehaviour, ITweakable
         m_TintStringHash = Shader.PropertyToID("_Tint");
 
         // The per-session run counter is reset on every launch.
-        PlayerPrefs.SetInt("prefs_key_runs_per_session", 0);
+        PlayerPrefs.SetInt(cGlobalData.PREFS_KEY_RUNS_PER_SESSION, 0);
         m_SuspectData.Init();
         m_FTUEData.Init();
 
