@@ -78,7 +78,7 @@ public class cCharacterController : MonoBehaviour, IReceiveInput, ICollisionList
 	public Transform m_PlayerControllerHolder;
 	public float m_fHitTheRobberEndTimer = 2.5f;
 	bool m_bUpdateBaton = false;
-	Vector3 m_bBatonStartPos;
+	Vector3 m_BatonStartPos;
 	Vector3 m_NewBatonRot;
 	float m_fBatonThrowTimer = 0.0f;
 	bool m_HitTheRobberEnded = false;
@@ -283,7 +283,7 @@ public class cCharacterController : MonoBehaviour, IReceiveInput, ICollisionList
 			Main.RateMeManager.SetHasPassedAdditionalConditions(true);
 		}
 
-		PlayerPrefs.SetInt("prefs_key_runs_per_session", PlayerPrefs.GetInt("prefs_key_runs_per_session") + 1);
+		PlayerPrefs.SetInt(cGlobalData.PREFS_KEY_RUNS_PER_SESSION, PlayerPrefs.GetInt(cGlobalData.PREFS_KEY_RUNS_PER_SESSION) + 1);
 
 		// The score is written to the temp stats before the commit below, so it is included when
 		// the stats are committed.
@@ -482,7 +482,7 @@ public class cCharacterController : MonoBehaviour, IReceiveInput, ICollisionList
 			Destroy(m_Character);
 		}
 
-		m_Character = Instantiate(characterPrefab, m_CharacterHolder, false) as GameObject;
+		m_Character = Instantiate(characterPrefab, m_CharacterHolder, false);
 		m_Animation = m_Character.GetComponentInChildren<Animation>();
 		m_CharacterScript = m_Character.GetComponentInChildren<cCharacter>(true);
 		m_CharacterScript.Init();
