@@ -14,7 +14,7 @@ public class cFTUEScreenReferences : MonoBehaviour {
 	/// index.
 	/// </summary>
 	public void ResizeList() {
-		int maxPopUpObjects = 3;
+		int maxPopUpObjects = (int)cFTUEStageData.eScreenType.COUNT;
 		
 		if (m_ScreenTypeObjects.Count > maxPopUpObjects) {
 			while (m_ScreenTypeObjects.Count > maxPopUpObjects) {
@@ -26,7 +26,7 @@ public class cFTUEScreenReferences : MonoBehaviour {
 			}
 		}
 		
-		maxPopUpObjects = 5;
+		maxPopUpObjects = (int)cFTUEStageData.eFingerAnim.COUNT;
 		
 		if (m_FingerAnimClips.Count > maxPopUpObjects) {
 			while (m_FingerAnimClips.Count > maxPopUpObjects) {
