@@ -71,7 +71,7 @@ public class cCoinsDisplay : MonoBehaviour
 		// Skips SetText when the value is unchanged.
 		if (m_nLastDisplayed != nBalance)
 		{
-			m_Text.SetText("{0}", (float)nBalance);
+			m_Text.SetText("{0}", nBalance);
 			m_nLastDisplayed = nBalance;
 		}
     }
