@@ -110,8 +110,7 @@ public class cUIManager : MonoBehaviour
             }
             else
             {
-                sPageResource pagePrefabResource = m_PageDrawOrder[i];
-                if (pagePrefabResource.m_Type == cPage.ePage.NOT_SET)
+                if (pageResource.m_Type == cPage.ePage.NOT_SET)
                 {
                     Debug.LogError("Page enum on the " + pagePrefab.name + " was not set");
                     continue;
