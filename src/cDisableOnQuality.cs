@@ -32,10 +32,10 @@ public class cDisableOnQuality : MonoBehaviour
         {
             // Changes the shared material, so every renderer using it gets the swapped shader.
             ParentRenderer.sharedMaterial.shader = m_ShaderToSwap;
-            cMaterialTimeProperty Material = GetComponent<cMaterialTimeProperty>();
-            if (Material != null)
+            cMaterialTimeProperty MaterialTimeProperty = GetComponent<cMaterialTimeProperty>();
+            if (MaterialTimeProperty != null)
             {
-                Material.enabled = false;
+                MaterialTimeProperty.enabled = false;
             }
         }
 
