@@ -102,13 +102,13 @@ public class cVideoAdsManager : MonoBehaviour
             Main.UIManager.HidePage( cPage.ePage.VIDEO_LOADING_SCREEN );
 
             int amount = 0;
-            int unusedNumber = 0;
+            int error = 0;
 
-            Main.AdFrameworkManager.GetLastReward(m_AdsData[m_CurrentAdType].m_Currency, out amount, out unusedNumber);
+            Main.AdFrameworkManager.GetLastReward(m_AdsData[m_CurrentAdType].m_Currency, out amount, out error);
 
-            // A zero amount together with a non-zero second value is taken to mean no ad was
+            // A zero amount together with a non-zero error is taken to mean no ad was
             // served, and a fallback is tried.
-            if ( amount == 0 && unusedNumber != 0 )
+            if ( amount == 0 && error != 0 )
             {
                 Main.AdFrameworkManager.AttemptFallback(m_AdsData[m_CurrentAdType].m_Location, m_AdsData[m_CurrentAdType].m_Currency);
 
