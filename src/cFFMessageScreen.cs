@@ -16,10 +16,10 @@ public class cFFMessageScreen : MonoBehaviour
     {
         string title;
         string body;
-        string messageId;
+        string link;
 
         // Get the contents of the message
-        Main.RemoteDataManager.GetFFMessageContents(out title, out body, out messageId);
+        Main.RemoteDataManager.GetFFMessageContents(out title, out body, out link);
 
         // Set it to shown since we're now showing the message
         Main.RemoteDataManager.SetFFMessageShown();
@@ -35,11 +35,11 @@ public class cFFMessageScreen : MonoBehaviour
             m_Body.text = body;
         }
 
-        // Uses one button when there is no message id. If either layout is missing, it falls into
+        // Uses one button when there is no link. If either layout is missing, it falls into
         // the else branch, which assumes both are assigned.
-        if (string.IsNullOrEmpty(messageId) && m_OneButtonLayout != null && m_TwoButtonLayout != null)
+        if (string.IsNullOrEmpty(link) && m_OneButtonLayout != null && m_TwoButtonLayout != null)
         {
-            // If there is no message id, use the one button layout
+            // If there is no link, use the one button layout
             m_OneButtonLayout.SetActive(true);
             m_TwoButtonLayout.SetActive(false);
         }
