@@ -208,11 +208,11 @@ namespace ElneRex.SaveData
             SetAchievementProgress( cAchievements.eAchievements.IDENTIFY_10_CRIME_LORDS_SUPERINTENDENT, (1.0f * iCrimeLordsCaught) / 10.0f );
             // This value is kept so the same fraction that sets the 15 crime lord achievement also
             // decides the extra unlock below.
-            var bC = (1.0f * iCrimeLordsCaught) / 15.0f;
-            SetAchievementProgress( cAchievements.eAchievements.IDENTIFY_15_CRIME_LORDS_SHERIFF, bC);
+            var sheriffProgress = (1.0f * iCrimeLordsCaught) / 15.0f;
+            SetAchievementProgress( cAchievements.eAchievements.IDENTIFY_15_CRIME_LORDS_SHERIFF, sheriffProgress);
 
             // If have caught all crime lords:
-            if( bC >= 1.0f )
+            if( sheriffProgress >= 1.0f )
             {
                 // Unlock other achievement for having found all suspects.
                 SetAchievementProgress( cAchievements.eAchievements.ACCUSE_INNOCENT_SUSPECT_ACCUSER );
