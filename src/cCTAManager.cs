@@ -153,7 +153,7 @@ public class cCTAManager : MonoBehaviour
 				}
 
 				// Get stats.
-				int balance = (int)Main.Coins.BalanceToReport;
+				int balance = Main.Coins.BalanceToReport;
 				int bagCost = Main.GameManager.m_EconomyData.GetBlindBagCost(m_TargetBlindLootBag);
 
 				// Active check, show if we can afford a blind bag.
@@ -172,11 +172,11 @@ public class cCTAManager : MonoBehaviour
 				}
 
 				// Get stats.
-				int balance1 = (int)Main.Coins.BalanceToReport;
-				int bagCost1 = Main.GameManager.m_EconomyData.GetBlindBagCost(eLootBagRarity.COMMON);
+				int commonBalance = Main.Coins.BalanceToReport;
+				int commonBagCost = Main.GameManager.m_EconomyData.GetBlindBagCost(eLootBagRarity.COMMON);
 
 				// Active check, show if we can afford a blind bag.
-				if (bagCost1 != 0 && balance1 >= bagCost1)
+				if (commonBagCost != 0 && commonBalance >= commonBagCost)
 				{
 					return true;
 				}
@@ -191,11 +191,11 @@ public class cCTAManager : MonoBehaviour
 				}
 
 				// Get stats.
-				int balance2 = (int)Main.Coins.BalanceToReport;
-				int bagCost2 = Main.GameManager.m_EconomyData.GetBlindBagCost(eLootBagRarity.RARE);
+				int rareBalance = Main.Coins.BalanceToReport;
+				int rareBagCost = Main.GameManager.m_EconomyData.GetBlindBagCost(eLootBagRarity.RARE);
 
 				// Active check, show if we can afford a blind bag.
-				if (bagCost2 != 0 && balance2 >= bagCost2)
+				if (rareBagCost != 0 && rareBalance >= rareBagCost)
 				{
 					return true;
 				}
@@ -210,11 +210,11 @@ public class cCTAManager : MonoBehaviour
 				}
 
 				// Get stats.
-				int balance3 = (int)Main.Coins.BalanceToReport;
-				int bagCost3 = Main.GameManager.m_EconomyData.GetBlindBagCost(eLootBagRarity.EPIC);
+				int epicBalance = Main.Coins.BalanceToReport;
+				int epicBagCost = Main.GameManager.m_EconomyData.GetBlindBagCost(eLootBagRarity.EPIC);
 
 				// Active check, show if we can afford a blind bag.
-				if (bagCost3 != 0 && balance3 >= bagCost3)
+				if (epicBagCost != 0 && epicBalance >= epicBagCost)
 				{
 					return true;
 				}
@@ -242,7 +242,7 @@ public class cCTAManager : MonoBehaviour
 		// NOT_SET stays only when every bag is affordable, which the shop badge then hides through
 		// a zero cost.
 		m_TargetBlindLootBag = eLootBagRarity.NOT_SET;
-		int balance = (int)Main.Coins.BalanceToReport;
+		int balance = Main.Coins.BalanceToReport;
 
 		// Finds the cheapest rarity in order 0 to 2 the player cannot yet afford, so the badge
 		// tracks the next goal; for example a balance of 150 with costs 100, 300 and 900 targets
