@@ -45,7 +45,7 @@ public class cDebugFPSScreenItem : MonoBehaviour
     {
         if (m_Value != null)
         {
-            m_Value.SetText("{0}", (float)value1);
+            m_Value.SetText("{0}", value1);
         }
     }
 
@@ -53,7 +53,7 @@ public class cDebugFPSScreenItem : MonoBehaviour
     {
         if (m_Value != null)
         {
-            m_Value.SetText("{0}/{1}", (float)value1, (float)value2);
+            m_Value.SetText("{0}/{1}", value1, value2);
         }
     }
 

@@ -45,10 +45,9 @@ public class cStoreItemNormal : MonoBehaviour
     {
 		switch (m_StoreItem)
         {
-			// Cast to float for the TMP SetText format overload.
-			case eStoreItem.COMMON_BAG: m_ItemPrice.SetText("{0}", (float)Main.GameManager.m_EconomyData.m_CommonBlindBagCost); break;
-			case eStoreItem.RARE_BAG: m_ItemPrice.SetText("{0}", (float)Main.GameManager.m_EconomyData.m_RareBlindBagCost); break;
-			case eStoreItem.EPIC_BAG: m_ItemPrice.SetText("{0}", (float)Main.GameManager.m_EconomyData.m_EpicBlindBagCost); break;
+			case eStoreItem.COMMON_BAG: m_ItemPrice.SetText("{0}", Main.GameManager.m_EconomyData.m_CommonBlindBagCost); break;
+			case eStoreItem.RARE_BAG: m_ItemPrice.SetText("{0}", Main.GameManager.m_EconomyData.m_RareBlindBagCost); break;
+			case eStoreItem.EPIC_BAG: m_ItemPrice.SetText("{0}", Main.GameManager.m_EconomyData.m_EpicBlindBagCost); break;
         }
     }
 
