@@ -4,11 +4,8 @@ public class EnumFlagAttribute : PropertyAttribute
 {
     public int columnCount;
 
-    /// <summary>
-    /// The value passed is stored as the column count despite the parameter name.
-    /// </summary>
-    public EnumFlagAttribute(int rowCount)
+    public EnumFlagAttribute(int columns)
     {
-        columnCount = rowCount;
+        columnCount = columns;
     }
 }
