@@ -15,8 +15,7 @@ namespace ElneRex {
 		/// </summary>
 		public static string GetAppInStoreURL(FatApp fatApp)
 		{
-			string format = app_format_android;
-			return string.Format (format, UnityEngine.Application.identifier);
+			return string.Format (app_format_android, UnityEngine.Application.identifier);
 		} 
 		
 		/// <summary>
