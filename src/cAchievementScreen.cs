@@ -19,9 +19,7 @@ public class cAchievementScreen : MonoBehaviour, IAwake
         item.Init(ElneRex.SaveData.cSaveDataComponent_Achievements.cAchievements.eAchievements.CATCH_1_ROBBER_ROOKIE);
         m_Items.Add(item);
 
-        // The count of 24 is fixed here. It must match the number of achievements and the size of
-        // the progress array.
-        for(int i = 1; i < 24; ++i)
+        for(int i = 1; i < (int)ElneRex.SaveData.cSaveDataComponent_Achievements.cAchievements.eAchievements.ACHIEVEMENT_COUNT; ++i)
         {
             GameObject obj = Instantiate(m_AchievementItemTemplate, m_AchievementItemTemplate.transform.parent);
             cAchievementItem item2 = obj.GetComponent<cAchievementItem>();

@@ -300,8 +300,8 @@ public class cButton : MonoBehaviour, IUIBackButtonListener
 			{
 				// Counts runs per session in PlayerPrefs. A missing key reads as 0, so the first
 				// pause stores 1.
-				int runs = PlayerPrefs.GetInt( "prefs_key_runs_per_session", 0 );
-				PlayerPrefs.SetInt( "prefs_key_runs_per_session", ++runs );
+				int runs = PlayerPrefs.GetInt( cGlobalData.PREFS_KEY_RUNS_PER_SESSION, 0 );
+				PlayerPrefs.SetInt( cGlobalData.PREFS_KEY_RUNS_PER_SESSION, ++runs );
 
 				Main.GameManager.StartState( cGameManager.eState.TITLE_SCREEN );
 				break;

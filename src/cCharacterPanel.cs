@@ -119,7 +119,7 @@ public class cCharacterPanel : MonoBehaviour
 
         m_PurchaseItemButton.SetActive(false);
         // There are always three loot slots; unused slots are hidden.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < cGlobalData.NUM_LOOT_ITEMS; i++)
         {
             // Locked slots are shown only while the character is locked; once it's unlocked, every
             // loot item shows as unlocked.
@@ -237,7 +237,7 @@ public class cCharacterPanel : MonoBehaviour
 		// Characters without loot items show a speech bubble instead of the loot row.
 		m_SpeechHolder.SetActive(m_Character.m_CharacterLootItems.Length <= 0);
 		m_LootHolder.SetActive(m_Character.m_CharacterLootItems.Length > 0);
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < cGlobalData.NUM_LOOT_ITEMS; i++)
 		{
 			int nNumOfLootItemsToBuy = m_Character.m_CharacterLootItems.Length;
 			if (i < nNumOfLootItemsToBuy)
@@ -320,7 +320,7 @@ public class cCharacterPanel : MonoBehaviour
 			case eLootItemBuyType.LAST_ONLY:
                 // With LAST_ONLY the item can only be bought when it is the last locked one of the
                 // three.
-                for (int j = 0; j < 3; j++)
+                for (int j = 0; j < cGlobalData.NUM_LOOT_ITEMS; j++)
                 {
                     if ((nIndex != j) && !Main.SaveDataPlayer.IsCharacterLootItemUnlocked(m_Character.m_Index, j))
                     {

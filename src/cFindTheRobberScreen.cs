@@ -403,13 +403,13 @@ public class cFindTheRobberScreen : MonoBehaviour, IAwake {
 		m_LootbagPanelAnimator.SetTrigger (m_LootbagPlaneAnimatorShowTrigger);
 
 		// accessin into enum and rarity enum are depedant on these being sequential
-		cPickupManager.ePickupType ePickupType = (cPickupManager.ePickupType)( 6 + (int)rarity );
+		cPickupManager.ePickupType ePickupType = cPickupManager.ePickupType.LOOT_BAG_COMMON + (int)rarity;
 
 		// A return of -1 means every bag slot is full. Otherwise the slot index maps to
-		// destination 4 + index, and the destination enum must keep that order.
+		// destination LOOT_BAG_0 + index, and the destination enum must keep that order.
 		int nBagIndex = Main.LootBagManager.AttemptToGiveLootBag( environment, rarity );
 		if( nBagIndex != -1 ) {
-			cPickupManager.ePickupDestination ePickupDestination = (cPickupManager.ePickupDestination)( 4 + nBagIndex );
+			cPickupManager.ePickupDestination ePickupDestination = cPickupManager.ePickupDestination.LOOT_BAG_0 + nBagIndex;
 			Main.PickupManager.SpawnUIPickup( ePickupType, ePickupDestination, pickupSource, 1, m_LootbagAnimClip.length );
 			Main.SaveDataPlayer.IncrementLootBagRarityReceived( rarity );
 			Main.SaveDataPlayer.IncrementLootBagsReceived();

@@ -13,8 +13,8 @@ public class cLootBagInteractableScreen : MonoBehaviour, IAwake
 
     public void OpenLootBag(cButton button)
     {
-        // This assumes the slot buttons are consecutive enum values, with slot 0 at value 57.
-        int lootBagSlot = (int)button.m_Button - 57;
+        // This assumes the slot buttons are consecutive enum values, with slot 0 at OPEN_LOOT_BAG_1.
+        int lootBagSlot = button.m_Button - cButton.eButton.OPEN_LOOT_BAG_1;
         cLootBagManager.cLootBag lootBag = Main.LootBagManager.GetLootBag(lootBagSlot);
         if(lootBag.m_Rarity != eLootBagRarity.NOT_SET)
         {

@@ -135,7 +135,7 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
     public void OnAwake()
     {
         m_FTUERewards.Clear();
-        for (int nIndex = 0; nIndex < 3; ++nIndex)
+        for (int nIndex = 0; nIndex < cGlobalData.NUM_LOOT_ITEMS; ++nIndex)
         {
             m_FTUERewards.Add(nIndex);
             m_StolenItemUnlockEffect[nIndex].SetActive(false);
@@ -622,7 +622,7 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
         
         int nItemsOwned = 0;
         
-        for (int nIndex = 0; nIndex < 3; ++nIndex){
+        for (int nIndex = 0; nIndex < cGlobalData.NUM_LOOT_ITEMS; ++nIndex){
             Sprite itemSprite = objCharacter.m_CharacterLootItems[nIndex].m_Icon;
             bool bComplete = Main.SaveDataPlayer.IsCharacterLootItemUnlocked(m_CharacterIndex, nIndex);
             
@@ -655,7 +655,7 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
         }
         
         // With all three owned, the final effect plays only if this bag supplied the last one.
-        if (nItemsOwned == 3){
+        if (nItemsOwned == cGlobalData.NUM_LOOT_ITEMS){
             //last EFFECT
             if (m_WinSlot != -1) {
                 
@@ -664,11 +664,11 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
         }
 
         // Show Final PFX if this is the last item added
-        bool showLastHitPFX = nItemsOwned >= 3;
+        bool showLastHitPFX = nItemsOwned >= cGlobalData.NUM_LOOT_ITEMS;
         this.m_LastItemPFX.SetActive(showLastHitPFX);
 
         //updates progress text
-        m_StolenItemAmountText.SetText("{0}/{1}", nItemsOwned, 3);
+        m_StolenItemAmountText.SetText("{0}/{1}", nItemsOwned, cGlobalData.NUM_LOOT_ITEMS);
     }
 
 
@@ -792,8 +792,8 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
                 else
                 {
                     m_TitleText.SetText(ScriptLocalization.UI_LootBagResults.FreeGift);
-                    // The gift box art must sit at index 3 of m_LootBags.
-                    m_LootBags[3].SetActive(true);
+                    // The gift box art is the FREE rarity's entry of m_LootBags.
+                    m_LootBags[(int)eLootBagRarity.FREE].SetActive(true);
                 }
 
                 if (m_LootBagRarity != eLootBagRarity.FREE && m_Environment != eEnvironment.NOT_SET)
