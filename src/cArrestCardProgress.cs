@@ -77,7 +77,7 @@ public class cArrestCardProgress : MonoBehaviour
         {
             return;
         }
-        float fRobbersRequired = (float)Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag();
+        float fRobbersRequired = Main.GameManager.m_EconomyData.GetCaughtRobbersForLootBag();
         if (robbersCaught == -1)
         {
             robbersCaught = Main.SaveDataPlayer.GetRobbersCaught();
@@ -86,10 +86,10 @@ public class cArrestCardProgress : MonoBehaviour
 		// Robbers still on the field as pickups are not yet counted, e.g. 12 saved minus 3 pickups
 		// shows 9.
 		robbersCaught -= Main.PickupManager.GetPickupAmount(cPickupManager.ePickupType.ROBBERS);
-        m_ProgressText.SetText("{0}/{1}", (float)robbersCaught, fRobbersRequired);
+        m_ProgressText.SetText("{0}/{1}", robbersCaught, fRobbersRequired);
         // Clamped to 1 so a count above the requirement never overfills the bar, e.g. 12/10 gives
         // 1.0.
-        m_fTargetProgress = Mathf.Min(1.0f, (float)robbersCaught / fRobbersRequired);
+        m_fTargetProgress = Mathf.Min(1.0f, robbersCaught / fRobbersRequired);
 		if (m_bShowOpenText && m_fTargetProgress >= 1.0f)
 		{
 			m_ProgressText.SetText(ScriptLocalization.UI_General.Open);

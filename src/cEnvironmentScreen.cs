@@ -153,7 +153,7 @@ public class cEnvironmentScreen : MonoBehaviour, IAwake
             // Going back from the first location moves to the last one.
             if ((sbyte)m_CurrentlySelectedEnvironment <= -1)
             {
-                m_CurrentlySelectedEnvironment = (eEnvironment)((sbyte)nEnvironmentCount - 1);
+                m_CurrentlySelectedEnvironment = (eEnvironment)(nEnvironmentCount - 1);
             }
         }
 

@@ -364,9 +364,9 @@ public class cFindTheRobberScreen : MonoBehaviour, IAwake {
 	void GiveCurrency (cPickupManager.ePickupSource pickupSource, Transform trashCan, eCurrencyType type, int nAmount, string why) {
 		// The bonus scales with difficulty above 1. With modifier 0.1, difficulty 3 and 50 coins,
 		// the bonus is CeilToInt(50 × 0.2) = 10, for a total of 60. Difficulty 1 adds nothing.
-		float fDifficulty = (float)(Main.GameManager.m_DifficultyData.GetCurrentDifficulty() - 1);
+		float fDifficulty = Main.GameManager.m_DifficultyData.GetCurrentDifficulty() - 1;
 		float fRewardModifier = Main.GameManager.m_EconomyData.m_FindTheRobberDifficultyRewardModifier * fDifficulty;
-		int iReward = Mathf.CeilToInt( (float)nAmount * fRewardModifier ) + nAmount;
+		int iReward = Mathf.CeilToInt( nAmount * fRewardModifier ) + nAmount;
 
 		switch (type) {
 		case eCurrencyType.COINS:              

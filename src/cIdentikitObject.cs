@@ -163,7 +163,7 @@ public class cIdentikitObject : MonoBehaviour
         {
             // Placed under the root but given this object's local transform values, which match
             // its placement only when this object is a direct child of the root.
-            GameObject childObject = (GameObject)Instantiate( itemPrefab, root.m_Transform, false );
+            GameObject childObject = Instantiate( itemPrefab, root.m_Transform, false );
             childItem = childObject.transform;
 			childItem.localEulerAngles = m_Transform.localEulerAngles;
 			childItem.localPosition = m_Transform.localPosition;
@@ -171,7 +171,7 @@ public class cIdentikitObject : MonoBehaviour
         }
         else
         {
-            GameObject childObject = (GameObject)Instantiate( itemPrefab, m_Transform, false );
+            GameObject childObject = Instantiate( itemPrefab, m_Transform, false );
 			childItem = childObject.transform;
 			childItem.localEulerAngles = new Vector3( 0, 0, 0 );
 			childItem.localPosition = new Vector3( 0, 0, 0 );

@@ -360,7 +360,7 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
                     int numClueParents = m_ClueParents.Length;
                     for (int index0 = 0; index0 < numClueParents; index0++)
                     {
-                        cPickupManager.ePickupDestination destination = (cPickupManager.ePickupDestination)(cPickupManager.ePickupDestination.TOP_BAR_CLUE_0 + index0);
+                        cPickupManager.ePickupDestination destination = cPickupManager.ePickupDestination.TOP_BAR_CLUE_0 + index0;
                         float fDelayTime = m_IntroDelayTime + (m_TimePerClueIntro * index0);
 
                         Main.PickupManager.SpawnUIPickup(cPickupManager.ePickupType.CLUE_ITEM,

@@ -481,7 +481,7 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
                     GiveCurrency(Main.GameManager.m_EconomyData.m_DuplicateCurrencyType, Main.GameManager.m_EconomyData.m_DuplicateCurrencyAmount, "DuplicateLootItem");
                     SpawnCurrencyPickup(Main.GameManager.m_EconomyData.m_DuplicateCurrencyType, Main.GameManager.m_EconomyData.m_DuplicateCurrencyAmount);
 
-                    GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Coins", (float)Main.GameManager.m_EconomyData.m_DuplicateCurrencyAmount, AnalyticsTypeFromBagType(), "DuplicateLootItem");
+                    GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Coins", Main.GameManager.m_EconomyData.m_DuplicateCurrencyAmount, AnalyticsTypeFromBagType(), "DuplicateLootItem");
                 }
                 break;
 
@@ -516,7 +516,7 @@ public class cLootBagResultsPopup : MonoBehaviour, IAwake
             case eLootBagReward.CURRENCY:
                 GiveCurrency(m_CurrencyType, m_CurrencyAmount, "LootBag");
 
-                GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Coins", (float)m_CurrencyAmount, AnalyticsTypeFromBagType(), "Coins");
+                GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Coins", m_CurrencyAmount, AnalyticsTypeFromBagType(), "Coins");
                 break;
 
             case eLootBagReward.ITEM:

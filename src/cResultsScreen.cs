@@ -80,7 +80,7 @@ public class cResultsScreen : MonoBehaviour, IAwake
                 }
 
                 m_nLastHighscore = currentValue;
-                m_HighScoreText.SetText(ScriptLocalization.UI_TitleScreen.Best_, (float)m_nLastHighscore);
+                m_HighScoreText.SetText(ScriptLocalization.UI_TitleScreen.Best_, m_nLastHighscore);
             }
 
             // Tracking stops once the tally ends, so the best text no longer changes.
@@ -105,14 +105,14 @@ public class cResultsScreen : MonoBehaviour, IAwake
 
             // m_nLastHighscore still holds the best score saved when the screen last closed (or
             // when the game started), so the best text starts from the previous record.
-            m_HighScoreText.SetText(ScriptLocalization.UI_TitleScreen.Best_, (float)m_nLastHighscore);
+            m_HighScoreText.SetText(ScriptLocalization.UI_TitleScreen.Best_, m_nLastHighscore);
         }
         else
         {
             m_GameOverText.SetText(ScriptLocalization.UI_Results.GameOver);
 
             int nHighscore = Main.SaveDataPlayer.GetHighScore();
-            m_HighScoreText.SetText(ScriptLocalization.UI_TitleScreen.Best_, (float)nHighscore);
+            m_HighScoreText.SetText(ScriptLocalization.UI_TitleScreen.Best_, nHighscore);
         }
     }
 
