@@ -156,12 +156,12 @@ public class cCharacterPanel : MonoBehaviour
         {
 			// Only characters that are neither default unlocks nor achievement unlocks can be
 			// bought with real money.
-			bool isDefaultCharacterForEnvironment = !m_Character.m_DefaultUnlocked;
+			bool isPurchasable = !m_Character.m_DefaultUnlocked;
 			if (m_Character.m_AchievementUnlocked)
 			{
-				isDefaultCharacterForEnvironment = false;
+				isPurchasable = false;
 			}
-			m_PurchaseButton.gameObject.SetActive(isDefaultCharacterForEnvironment);
+			m_PurchaseButton.gameObject.SetActive(isPurchasable);
 			m_SelectButton.SetActive(false);
 			m_SelectedImage.SetActive(false);
 		}

@@ -403,14 +403,14 @@ public class cFindTheRobberScreen : MonoBehaviour, IAwake {
 		m_LootbagPanelAnimator.SetTrigger (m_LootbagPlaneAnimatorShowTrigger);
 
 		// accessin into enum and rarity enum are depedant on these being sequential
-		cPickupManager.ePickupType ePickupType = cPickupManager.ePickupType.LOOT_BAG_COMMON + (int)rarity;
+		cPickupManager.ePickupType pickupType = cPickupManager.ePickupType.LOOT_BAG_COMMON + (int)rarity;
 
 		// A return of -1 means every bag slot is full. Otherwise the slot index maps to
 		// destination LOOT_BAG_0 + index, and the destination enum must keep that order.
 		int nBagIndex = Main.LootBagManager.AttemptToGiveLootBag( environment, rarity );
 		if( nBagIndex != -1 ) {
-			cPickupManager.ePickupDestination ePickupDestination = cPickupManager.ePickupDestination.LOOT_BAG_0 + nBagIndex;
-			Main.PickupManager.SpawnUIPickup( ePickupType, ePickupDestination, pickupSource, 1, m_LootbagAnimClip.length );
+			cPickupManager.ePickupDestination pickupDestination = cPickupManager.ePickupDestination.LOOT_BAG_0 + nBagIndex;
+			Main.PickupManager.SpawnUIPickup( pickupType, pickupDestination, pickupSource, 1, m_LootbagAnimClip.length );
 			Main.SaveDataPlayer.IncrementLootBagRarityReceived( rarity );
 			Main.SaveDataPlayer.IncrementLootBagsReceived();
 
@@ -418,7 +418,7 @@ public class cFindTheRobberScreen : MonoBehaviour, IAwake {
 			m_BagsFullTimer = 0;
 		}
 		else {
-			Main.PickupManager.SpawnUIPickup( ePickupType, cPickupManager.ePickupDestination.BAGS_FULL, pickupSource, 1, m_LootbagAnimClip.length );
+			Main.PickupManager.SpawnUIPickup( pickupType, cPickupManager.ePickupDestination.BAGS_FULL, pickupSource, 1, m_LootbagAnimClip.length );
 			Main.AudioManager.TryPlaySound( cAudioManager.eSound.DUPLICATE_ITEM, m_LootbagAnimClip.length, true, -1 );
 			// With bags full, the "bags full" text appears once the bag flight animation finishes.
 			m_BagsFullTimer = m_LootbagAnimClip.length;

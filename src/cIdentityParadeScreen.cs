@@ -104,18 +104,18 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
     public void OnAwake()
     {
         int numSuspectPanels = m_SuspectPanels.Length;
-        for (int index0 = 0; index0 < numSuspectPanels; index0++)
+        for (int i = 0; i < numSuspectPanels; i++)
         {
-            cSuspectPanel suspectPanel = m_SuspectPanels[index0];
-            m_SuspectsBag.Add(index0);
-            suspectPanel.Init(index0);
+            cSuspectPanel suspectPanel = m_SuspectPanels[i];
+            m_SuspectsBag.Add(i);
+            suspectPanel.Init(i);
         }
 
         numSuspectPanels = m_ClueParents.Length;
-        for (int index0 = 0; index0 < numSuspectPanels; index0++)
+        for (int i = 0; i < numSuspectPanels; i++)
         {
-            cSuspectPanel suspectPanel = m_ClueParents[index0];
-            suspectPanel.Init(index0);
+            cSuspectPanel suspectPanel = m_ClueParents[i];
+            suspectPanel.Init(i);
         }
 
         m_ClueMappings = new Dictionary<cSuspectItemData, cIdentikitObject>(numSuspectPanels);
@@ -181,15 +181,15 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
                         CalculateHighlight();
 
                         int numSuspectPanels = m_SuspectPanels.Length;
-                        for (int index0 = 0; index0 < numSuspectPanels; index0++)
+                        for (int i = 0; i < numSuspectPanels; i++)
                         {
-                            m_SuspectPanels[index0].UpdateHighlighting(m_OffHighlight, m_Highlight);
+                            m_SuspectPanels[i].UpdateHighlighting(m_OffHighlight, m_Highlight);
                         }
                         
                         int numClueParents = m_ClueParents.Length;
-                        for (int index0 = 0; index0 < numClueParents; index0++)
+                        for (int i = 0; i < numClueParents; i++)
                         {
-                            m_ClueParents[index0].UpdateHighlighting(m_OffHighlight, m_Highlight);
+                            m_ClueParents[i].UpdateHighlighting(m_OffHighlight, m_Highlight);
                         }
 
                         cFTUEStageData currentStage = Main.FTUEManager.GetCurrentStageData();
@@ -319,21 +319,21 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
                     Main.AnalyticsManager.LogParadeEntered();
                     
                     int numSuspectPanels = m_SuspectPanels.Length;
-                    for (int index0 = 0; index0 < numSuspectPanels; index0++)
+                    for (int i = 0; i < numSuspectPanels; i++)
                     {
-                        m_SuspectPanels[index0].gameObject.SetActive(true);
+                        m_SuspectPanels[i].gameObject.SetActive(true);
                     }
 
                     numSuspectPanels = m_ClueRootObjects.Length;
-                    for (int index0 = 0; index0 < numSuspectPanels; index0++)
+                    for (int i = 0; i < numSuspectPanels; i++)
                     {
-                        m_ClueRootObjects[index0].SetActive(true);
+                        m_ClueRootObjects[i].SetActive(true);
                     }
 
                     int numPickingObjects = m_PickingObjects.Length;
-                    for (int index0 = 0; index0 < numPickingObjects; index0++)
+                    for (int i = 0; i < numPickingObjects; i++)
                     {
-                        m_PickingObjects[index0].SetActive(false);
+                        m_PickingObjects[i].SetActive(false);
                     }
 
                     m_ArrestedObject.SetActive(false);
@@ -358,10 +358,10 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
                     Main.SaveDataPlayer.ResetClues();
 
                     int numClueParents = m_ClueParents.Length;
-                    for (int index0 = 0; index0 < numClueParents; index0++)
+                    for (int i = 0; i < numClueParents; i++)
                     {
-                        cPickupManager.ePickupDestination destination = cPickupManager.ePickupDestination.TOP_BAR_CLUE_0 + index0;
-                        float fDelayTime = m_IntroDelayTime + (m_TimePerClueIntro * index0);
+                        cPickupManager.ePickupDestination destination = cPickupManager.ePickupDestination.TOP_BAR_CLUE_0 + i;
+                        float fDelayTime = m_IntroDelayTime + (m_TimePerClueIntro * i);
 
                         Main.PickupManager.SpawnUIPickup(cPickupManager.ePickupType.CLUE_ITEM,
                                                          destination,
@@ -392,9 +392,9 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
             case eState.PICKING:
                 {
                     int numPickingObjects = m_PickingObjects.Length;
-                    for (int index0 = 0; index0 < numPickingObjects; index0++)
+                    for (int i = 0; i < numPickingObjects; i++)
                     {
-                        m_PickingObjects[index0].SetActive(true);
+                        m_PickingObjects[i].SetActive(true);
                     }
 
                     m_Vignette.SetActive(false);
@@ -422,9 +422,9 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
             case eState.IDLE:
                 {
                     int numPickingObjects = m_PickingObjects.Length;
-                    for (int index0 = 0; index0 < numPickingObjects; index0++)
+                    for (int i = 0; i < numPickingObjects; i++)
                     {
-                        m_PickingObjects[index0].SetActive(false);
+                        m_PickingObjects[i].SetActive(false);
                     }
                     m_Vignette.SetActive(false);
 
@@ -463,16 +463,16 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
 
         suspectsPanel.SetItems(ref suspectItems);
         int numSuspectItems = suspectItems.Count;
-        for (int index1 = 0; index1 < numSuspectItems; index1++)
+        for (int i = 0; i < numSuspectItems; i++)
         {
             if (m_MainSuspectSkinColourData == null)
             {
-                m_MainSuspectSkinColourData = suspectItems[index1].GetSkinColour();
+                m_MainSuspectSkinColourData = suspectItems[i].GetSkinColour();
             }
 
             if (m_MainSuspectHairColourData == null)
             {
-                m_MainSuspectHairColourData = suspectItems[index1].GetHairColour();
+                m_MainSuspectHairColourData = suspectItems[i].GetHairColour();
             }
         }
 
@@ -481,9 +481,9 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
         suspectsPanel.GetClues(ref suspectItems, ref m_ClueMappings);
 
         numClueParents = Mathf.Min(suspectItems.Count, numClueParents);
-        for (int index0 = 0; index0 < numClueParents; index0++)
+        for (int i = 0; i < numClueParents; i++)
         {
-            cSuspectItemData clueItemData = suspectItems[index0];
+            cSuspectItemData clueItemData = suspectItems[i];
             if (m_ClueMappings.ContainsKey(clueItemData) == false)
             {
                 continue;
@@ -491,14 +491,14 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
 
             cIdentikitObject clueIdentikitObject = m_ClueMappings[clueItemData];
 
-            suspectsPanel = m_ClueParents[index0];
+            suspectsPanel = m_ClueParents[i];
             suspectsPanel.SetClue(clueItemData.m_ClueParentItem, clueItemData, clueIdentikitObject);
         }
 
         int numSuspectPanels = m_SuspectPanels.Length - 1;
-        for (int index0 = 0; index0 < numSuspectPanels; index0++)
+        for (int i = 0; i < numSuspectPanels; i++)
         {
-            int numItemsInCommon = Main.GameManager.m_SuspectData.GetNumItemsInCommon(index0);
+            int numItemsInCommon = Main.GameManager.m_SuspectData.GetNumItemsInCommon(i);
             suspectItems = Main.GameManager.m_SuspectData.GetRandomFakeSuspectItems(numItemsInCommon);
             suspectsIndex = m_SuspectsBag.GetNext();
             suspectsPanel = m_SuspectPanels[suspectsIndex];
@@ -508,9 +508,9 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
         m_SuspectsBag.Reset();
 
         int numClueRoots = m_ClueRootObjects.Length;
-        for (int index0 = 0; index0 < numClueRoots; index0++)
+        for (int i = 0; i < numClueRoots; i++)
         {
-            m_ClueRootObjects[index0].SetActive(false);
+            m_ClueRootObjects[i].SetActive(false);
         }
     }
 
@@ -621,15 +621,15 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
         Main.GameManager.m_SuspectData.ClearAll();
 
         int numSuspectsPanels = m_SuspectPanels.Length;
-        for (int index0 = 0; index0 < numSuspectsPanels; index0++)
+        for (int i = 0; i < numSuspectsPanels; i++)
         {
-            m_SuspectPanels[index0].Clear();
+            m_SuspectPanels[i].Clear();
         }
         
         int numClueParents = m_ClueParents.Length;
-        for (int index0 = 0; index0 < numClueParents; index0++)
+        for (int i = 0; i < numClueParents; i++)
         {
-            m_ClueParents[index0].Clear();
+            m_ClueParents[i].Clear();
         }
         
         m_ClueMappings.Clear();
@@ -749,18 +749,18 @@ public class cIdentityParadeScreen : MonoBehaviour, IAwake
     void SetClueHighlighting(cHighlightData highlightData)
     {
         int numClueParents = m_ClueParents.Length;
-        for (int index0 = 0; index0 < numClueParents; index0++)
+        for (int i = 0; i < numClueParents; i++)
         {
-            m_ClueParents[index0].SetHighlighting(highlightData);
+            m_ClueParents[i].SetHighlighting(highlightData);
         }
     }
 
     void SetHighlighting(cHighlightData highlightData)
     {
         int numSuspectPanels = m_SuspectPanels.Length;
-        for (int index0 = 0; index0 < numSuspectPanels; index0++)
+        for (int i = 0; i < numSuspectPanels; i++)
         {
-            m_SuspectPanels[index0].SetHighlighting(highlightData);
+            m_SuspectPanels[i].SetHighlighting(highlightData);
         }
     }
 

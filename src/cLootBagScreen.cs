@@ -96,8 +96,8 @@ public class cLootBagScreen : MonoBehaviour
         {
             // Slot indices are taken from the element array, so the manager must hold at least
             // this many bags.
-            int sNumBags = m_LootBagElements.Length;
-            for (int nSlot = 0; nSlot < sNumBags; nSlot++)
+            int nNumBags = m_LootBagElements.Length;
+            for (int nSlot = 0; nSlot < nNumBags; nSlot++)
             {
                 cLootBag slot = Main.LootBagManager.GetLootBag(nSlot);
                 cLootBagElement element = m_LootBagElements[nSlot];
@@ -167,8 +167,8 @@ public class cLootBagScreen : MonoBehaviour
 
     public void RefreshAll()
     {
-        int sNumBags = m_LootBagElements.Length;
-        for (int nSlot = 0; nSlot < sNumBags; nSlot++)
+        int nNumBags = m_LootBagElements.Length;
+        for (int nSlot = 0; nSlot < nNumBags; nSlot++)
         {
             RefreshUI(nSlot);
         }
