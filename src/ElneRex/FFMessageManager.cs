@@ -102,7 +102,7 @@ namespace ElneRex {
 			}
 
 			if (!bForced) {
-				int RunsThisSession = PlayerPrefs.GetInt ("prefs_key_runs_per_session");
+				int RunsThisSession = PlayerPrefs.GetInt (cGlobalData.PREFS_KEY_RUNS_PER_SESSION);
 				if (RunsThisSession < Main.TweakablesManager.m_NumberOfRunsBeforeFFMessage ||
 					RunsThisSession <= m_LastSessionRunCount) {
 					return false;
@@ -129,7 +129,7 @@ namespace ElneRex {
 		{
 			if (CanShowInterstitial(bForced)) {
 				// Recorded before trying to show, so a failed attempt also waits for the next run.
-				m_LastSessionRunCount = PlayerPrefs.GetInt ("prefs_key_runs_per_session");
+				m_LastSessionRunCount = PlayerPrefs.GetInt (cGlobalData.PREFS_KEY_RUNS_PER_SESSION);
 				bool bShown = Main.AdFrameworkInterface.ShowFFMessage(bForced);
 				if (bShown) {
 					Main.AnalyticsManager.LogFFMessagePressed("Shown FFM2");															
