@@ -243,20 +243,17 @@ public class cEconomyData : ScriptableObject, IRemoteAsset
 
 	public cCurrencyRewardData GetRandomLootBagCurrencyReward(eLootBagRarity rarity)
 	{
-		cCurrencyRewardData options = GetRandomCurrencyReward(ref m_LootBagRewardData[(int)rarity].m_CurrencyRewards);
-		return options;
+		return GetRandomCurrencyReward(ref m_LootBagRewardData[(int)rarity].m_CurrencyRewards);
 	}
 
 	public cItemRewardData GetRandomLootBagItemReward(eLootBagRarity rarity)
 	{
-		cItemRewardData options = GetRandomItemReward(ref m_LootBagRewardData[(int)rarity].m_ItemRewards);
-		return options;
+		return GetRandomItemReward(ref m_LootBagRewardData[(int)rarity].m_ItemRewards);
 	}
 
 	public cLootBagRewardData GetLootBagData(eLootBagRarity rarity)
 	{
-		cLootBagRewardData options = m_LootBagRewardData[(int)rarity];
-		return options;
+		return m_LootBagRewardData[(int)rarity];
 	}
 
 	/// <summary>
@@ -342,14 +339,12 @@ public class cEconomyData : ScriptableObject, IRemoteAsset
 
 	public cCurrencyRewardData GetRandomFindTheRobberLargeCurrencyReward()
 	{
-		cCurrencyRewardData data = GetRandomCurrencyReward(ref m_FindTheRobberLargeRewardData);
-		return data;
+		return GetRandomCurrencyReward(ref m_FindTheRobberLargeRewardData);
 	}
 	
 	public cCurrencyRewardData GetRandomFindTheRobberSmallCurrencyReward()
 	{
-		cCurrencyRewardData data = GetRandomCurrencyReward(ref m_FindTheRobberSmallRewardData);
-		return data;
+		return GetRandomCurrencyReward(ref m_FindTheRobberSmallRewardData);
 	}
 
 	/// <summary>
